@@ -407,7 +407,9 @@ namespace SelbeNo.VDraw
                             cm.Scale = dlg.Scale;
                             ScaleAndTxtHeights.Add(LayoutName, cm);
                         }
-                        ScaleAndTxtHeights[LayoutName].Scale = dlg.Scale;
+                        var entry = ScaleAndTxtHeights[LayoutName];
+                        entry.Scale = dlg.Scale;
+                        ScaleAndTxtHeights[LayoutName] = entry;
                     }
                 }
 

@@ -21,8 +21,6 @@ namespace SelbeNo.VDraw
 {
     public partial class VDrawCommonControl : UserControl
     {
-        private Dictionary<int, bool> _dictEntityStauts;
-        private vdInsert _rotateSphere;
 
         /// <summary>
         /// vDraw对象，外部通过此对象来操控VDrawXControl对象
@@ -33,17 +31,8 @@ namespace SelbeNo.VDraw
         /// 工具条
         /// </summary>
         public Bar toolBar;
-        private Dictionary<string, int> _dictPropertyEntityID;
-        private List<CategoryFamilyEntityInfo> _listCategoryFamilyInfo;
-        private vdRender.Mode _rendingMode;
 
-        private Dictionary<string, int> colorEntities;
-        private Color _bgColor;
-        private vdRect _rectLine;
-        private AdvTree _treeModel;
-        private bool _toolbarButtonTextVisible;
 
-        public object ActiveDocument { get; set; }
 
         public void ShowEntity(vdFigure vdf)
         {

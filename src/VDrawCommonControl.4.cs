@@ -82,6 +82,7 @@ namespace SelbeNo.VDraw
                     {
                         continue;
                     }
+                    _dictPropertyEntityID[guid] = fig.Id;
                     string categroy = GetEntityProperty(fig, "#category");
                     if (string.IsNullOrEmpty(categroy))
                     {
@@ -155,6 +156,7 @@ namespace SelbeNo.VDraw
                         fig.Layer = curLayer;
                     string guid = GetEntityProperty(fig, "#guid");
                     if (string.IsNullOrEmpty(guid)) continue;
+                    _dictPropertyEntityID[guid] = fig.Id;
                     string categroy = GetEntityProperty(fig, "#category");
                     if (string.IsNullOrEmpty(categroy))
                     {

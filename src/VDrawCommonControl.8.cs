@@ -808,8 +808,8 @@ namespace SelbeNo.VDraw
                 bmpMain.UnlockBits();
                 bmpCompare.UnlockBits();
                 // Paints the marked bitmap directly over the control after the normal draw.
-                System.Drawing.Graphics g11 = vDraw.CreateGraphics();
-                vdRender.DrawImageUnscaled(g11, bmp1, 0, 0);
+                System.Drawing.Graphics gView = vDraw.CreateGraphics();
+                vdRender.DrawImageUnscaled(gView, bmp1, 0, 0);
             }
             catch (Exception ee) { MessageBox.Show(ee.Message); }
         }

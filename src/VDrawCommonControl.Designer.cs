@@ -1027,6 +1027,7 @@ namespace SelbeNo.VDraw
             this.btnCancel.SymbolSet = DevComponents.DotNetBar.eSymbolSet.Material;
             this.btnCancel.SymbolSize = 14F;
             resources.ApplyResources(this.btnCancel, "btnCancel");
+            this.btnCancel.Click += new System.EventHandler(this.buttonItem9_Click);
             // 
             // buttonItem4
             // 
@@ -1822,9 +1823,8 @@ namespace SelbeNo.VDraw
         private System.Windows.Forms.Panel panelvDrawParent;
 		private System.Windows.Forms.Panel panelBar;
 		private System.Windows.Forms.Panel panel1;
-		private Bar bar2;
-		private Bar toolBar;
-		private Bar bar1;
+		public Bar bar2;
+		public Bar bar1;
 		private ButtonItem btnCancel;
 		private ButtonItem btnClose;
 		private ButtonItem btnZoomAll;
@@ -1867,14 +1867,14 @@ namespace SelbeNo.VDraw
 		private ButtonItem AddCAdFileToCurrent;
 		private DevComponents.DotNetBar.LabelX labelX1;
 		private DevComponents.DotNetBar.LabelX labelX2;
-		private System.Windows.Forms.ToolTip tip;
+		public System.Windows.Forms.ToolTip tip;
 		private ButtonItem buttonItem2;
 		private ButtonItem buttonItem3;
 		private ButtonItem btnMarkCard;
 		private ColorPickerDropDown colorPicker;
 		private ColorPickerDropDown colorPickerDropDown1;
 		private DevComponents.DotNetBar.ControlContainerItem controlContainerItem1;
-		private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
+		public System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
 		private System.Windows.Forms.ToolStripMenuItem itemSelectLarge;
 		private System.Windows.Forms.ToolStripMenuItem 平移horizalMove;
@@ -1893,7 +1893,6 @@ namespace SelbeNo.VDraw
 		private System.Windows.Forms.ToolStripMenuItem 放大ToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem 缩小ToolStripMenuItem;
 		private System.Windows.Forms.ToolTip entityTip;
-        private VectorDraw.Professional.Control.VectorDrawBaseControl vDraw;
         private AdvTree treeModel;
         private NodeConnector nodeConnector1;
         private ElementStyle elementStyle1;

@@ -80,11 +80,6 @@ namespace SelbeNo.VDraw
         /// </summary>
         public bool IsPureColor { get; set; } = true;
 
-        /// <summary>
-        /// The handle and message parameters are declared as 32-bit ints.
-        /// </summary>
-        [DllImport("user32.dll")]
-        private static extern bool PostMessage(int hwnd, int wMsg, uint wParam, uint lparam);
 
         private readonly Dictionary<int, Action> _dictMessageMap = new Dictionary<int, Action>();
 
@@ -613,12 +608,11 @@ namespace SelbeNo.VDraw
 
         /// <summary>
         /// The call is asynchronous. The mapped action runs later, when the message loop delivers
-        /// the message to DefWndProc, not inside this call. The handle is cut to 32 bits to match
-        /// the int parameter of the import.
+        /// the message to DefWndProc, not inside this call.
         /// </summary>
         public void PostMessageToVDraw(int message)
         {
-            PostMessage(Handle.ToInt32(), message, 0, 0);
+            BeginInvoke(new Action(() => { Message m = Message.Create(Handle, message, IntPtr.Zero, IntPtr.Zero); DefWndProc(ref m); }));
         }
 
 
@@ -629,7 +623,7 @@ namespace SelbeNo.VDraw
 
         public bool IsNeedUpdateArea = false;
 
-        public delegate void IterateFigureWhenLoadModelMethod(cadModelAttribute modelAttr, Action<List<vdFigure>> iterateCallback);
+        public delegate void IterateFigureWhenLoadModelMethod(string fileID, vdFigure figure);
         public IterateFigureWhenLoadModelMethod IterateFigureWhenLoadModel = null;
 
         bool InMeasure = false;
@@ -709,104 +703,30 @@ namespace SelbeNo.VDraw
         private System.Collections.Generic.List<vdDimension> lstdim = new List<vdDimension>();
         frmSearchTextUpgrade fo = null;
 
-        private System.ComponentModel.IContainer components = null;
 
         private DevComponents.DotNetBar.ButtonItem btnPerspactive;
         private DevComponents.DotNetBar.ButtonItem btnWalkThrough;
         private DevComponents.DotNetBar.ButtonItem btnSlice;
         private DevComponents.DotNetBar.ButtonItem btnTrans;
-        private DevComponents.DotNetBar.ButtonItem btnZoomAll;
-        private DevComponents.DotNetBar.ButtonItem btnRotation;
-        private DevComponents.DotNetBar.ButtonItem btnViews;
-        private DevComponents.DotNetBar.ButtonItem btnTopView;
-        private DevComponents.DotNetBar.ButtonItem btnBottomView;
-        private DevComponents.DotNetBar.ButtonItem btnFrontView;
-        private DevComponents.DotNetBar.ButtonItem btnBackView;
-        private DevComponents.DotNetBar.ButtonItem btnLeftView;
-        private DevComponents.DotNetBar.ButtonItem btnRightView;
-        private DevComponents.DotNetBar.ButtonItem btnNEView;
-        private DevComponents.DotNetBar.ButtonItem btnNWView;
-        private DevComponents.DotNetBar.ButtonItem btnSEView;
-        private DevComponents.DotNetBar.ButtonItem btnSWView;
-        private DevComponents.DotNetBar.ButtonItem btnDistance;
-        private DevComponents.DotNetBar.LabelItem labelItem2;
         private DevComponents.DotNetBar.ComboBoxItem comboPerformance;
         private DevComponents.Editors.ComboItem itemVideo;
         private DevComponents.Editors.ComboItem itemBalance;
         private DevComponents.Editors.ComboItem itemCPU;
-        private DevComponents.DotNetBar.ColorPickerDropDown colorPicker;
-        public VectorDraw.Professional.Control.VectorDrawBaseControl vDraw;
-        private DevComponents.DotNetBar.ButtonItem btnRotAroundPt;
-        public System.Windows.Forms.ToolTip tip;
         private DevComponents.DotNetBar.ButtonItem btnShadeMode;
-        private DevComponents.DotNetBar.ButtonItem btnDist;
-        private DevComponents.DotNetBar.ButtonItem btnVerDist;
-        private DevComponents.DotNetBar.ButtonItem btnHorDist;
-        private DevComponents.DotNetBar.ButtonItem btnCleanDim;
-        private DevComponents.AdvTree.AdvTree treeModel;
-        private DevComponents.AdvTree.NodeConnector nodeConnector1;
-        private DevComponents.DotNetBar.ElementStyle elementStyle1;
-        private DevComponents.DotNetBar.ButtonItem btnDebug;
-        private DevComponents.DotNetBar.ButtonItem btnOpen;
-        private DevComponents.DotNetBar.ButtonItem btnAddToCurrent;
-        private DevComponents.DotNetBar.ButtonItem AddCAdFileToCurrent;
-        private DevComponents.DotNetBar.ButtonItem btnSaveCurrent;
-        private DevComponents.DotNetBar.ButtonItem buttonItem1;
-        private System.Windows.Forms.ToolTip entityTip;
         private DevComponents.DotNetBar.ButtonItem btnTest;
-        private System.Windows.Forms.Panel panelBar;
-        public DevComponents.DotNetBar.Bar toolBar;
         private DevComponents.DotNetBar.ButtonItem btnTest2;
-        private DevComponents.DotNetBar.ButtonItem btnArea;
-        private System.Windows.Forms.SplitContainer splitContainerView;
-        private System.Windows.Forms.SplitContainer splitContainerWindow;
-        private DevComponents.Editors.ComboItem comboItem1;
-        private DevComponents.Editors.ComboItem comboItem2;
-        private DevComponents.Editors.ComboItem comboItem3;
-        private DevComponents.DotNetBar.ButtonItem buttonItem2;
-        private DevComponents.DotNetBar.ButtonItem buttonItem3;
         private DevComponents.DotNetBar.ButtonItem btnRenderMode;
-        private DevComponents.DotNetBar.ButtonItem buttonItem4;
         private DevComponents.DotNetBar.ButtonItem btnShade;
         private DevComponents.DotNetBar.ButtonItem btnShadeOn;
         private DevComponents.DotNetBar.ButtonItem btnRender;
         private DevComponents.DotNetBar.ButtonItem btnHide;
-        private DevComponents.DotNetBar.ButtonItem btnCancel;
-        private DevComponents.DotNetBar.LabelX labelX1;
-        private DevComponents.DotNetBar.ButtonItem buttonItem10;
-        private DevComponents.DotNetBar.ButtonItem btnClose;
         private DevComponents.DotNetBar.ButtonItem btnWire2D;
-        private System.Windows.Forms.Panel panel1;
-        public DevComponents.DotNetBar.Bar bar1;
-        private DevComponents.DotNetBar.ButtonItem btnCancel_2D;
-        private DevComponents.DotNetBar.ButtonItem btnZoomE_2D;
-        private DevComponents.DotNetBar.ButtonItem btnLength_2D;
-        private DevComponents.DotNetBar.ButtonItem btnOrtho;
-        private DevComponents.DotNetBar.ButtonItem btnOsnap;
         private DevComponents.Editors.ComboItem comboItem4;
         private DevComponents.Editors.ComboItem comboItem5;
         private DevComponents.Editors.ComboItem comboItem6;
-        private DevComponents.DotNetBar.ColorPickerDropDown colorPickerDropDown1;
-        private DevComponents.DotNetBar.ButtonItem btnZoomOut_2D;
-        private DevComponents.DotNetBar.ButtonItem btnZoomIn_2D;
-        private DevComponents.DotNetBar.ButtonItem btnPan_2D;
-        private DevComponents.DotNetBar.ButtonItem btnArea_2D;
-        private DevComponents.DotNetBar.ButtonItem btnLayer_2D;
         private DevComponents.DotNetBar.ButtonItem openDWG;
         private DevComponents.DotNetBar.ColorPickerDropDown colorPickerDropDown3;
-        private DevComponents.DotNetBar.ButtonItem buttonItem5;
-        public DevComponents.DotNetBar.Bar bar2;
-        private DevComponents.DotNetBar.ButtonItem buttonItem6;
         private C1.Win.C1FlexGrid.C1FlexGrid GridLayer;
-        private System.Windows.Forms.SplitContainer splitContainer1;
-        private System.Windows.Forms.Panel panel2;
-        private DevComponents.DotNetBar.LabelX labelX2;
-        private System.Windows.Forms.Button button3;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Button button1;
-        private DevComponents.DotNetBar.Controls.ProgressBarX progressbarX;
-        private DevComponents.DotNetBar.ControlContainerItem controlContainerItem1;
-        private DevComponents.DotNetBar.ButtonItem buttonItem7;
         private System.Windows.Forms.ContextMenuStrip menuRightClick;
         private System.Windows.Forms.ToolStripMenuItem menuShowAll;
         private System.Windows.Forms.ToolStripMenuItem menuTopView;
@@ -818,49 +738,10 @@ namespace SelbeNo.VDraw
         private System.Windows.Forms.ToolStripMenuItem menuModelWindow;
         private System.Windows.Forms.ToolStripMenuItem menuPropertyWindow;
         private CtrlProperty ctrlProperty;
-        public System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem 放大ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 缩小ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 长度ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 面积ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 图层ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 文字查找ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem itemSelectLarge;
-        private System.Windows.Forms.ToolStripMenuItem 平移horizalMove;
-        private System.Windows.Forms.ToolStripMenuItem btnClearLineMenu;
-        private DevComponents.DotNetBar.ButtonItem btnClear2DLine;
-        private DevComponents.DotNetBar.ButtonItem buttonItem8;
-        private DevComponents.DotNetBar.ButtonItem btnSet;
-        private DevComponents.DotNetBar.ButtonItem btnLayer_brush;
-        private DevComponents.DotNetBar.ButtonItem btnLine;
-        private DevComponents.DotNetBar.ButtonItem btnRect;
-        private DevComponents.DotNetBar.ButtonItem btnPLine;
-        private DevComponents.DotNetBar.ButtonItem btnArc;
-        private DevComponents.DotNetBar.ButtonItem btnCircle;
-        private DevComponents.DotNetBar.ButtonItem btnBrushClear;
-        private DevComponents.DotNetBar.ButtonItem btnClearAll;
-        private DevComponents.DotNetBar.ButtonItem btnClearSelected;
         private System.Windows.Forms.ToolStripMenuItem 清除画笔ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 全部ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 选中ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 清除画笔ToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem 全部ToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem 选中ToolStripMenuItem1;
-        private DevComponents.DotNetBar.ButtonItem btnCloseLayer;
         private DevComponents.DotNetBar.ButtonItem btnCloseOtherLayer;
-        private DevComponents.DotNetBar.ButtonItem btnOrtho2;
-        private DevComponents.DotNetBar.ButtonItem btnClearSelectDim;
-        private System.Windows.Forms.ToolStripMenuItem tripClearAllMeasure;
-        private System.Windows.Forms.ToolStripMenuItem tripClearSelectMeasure;
-        private DevComponents.DotNetBar.ButtonItem btnClearAllDim;
-        private System.Windows.Forms.Panel panelvDrawParent;
         public DevComponents.DotNetBar.LabelX lblFileName;
-        private DevComponents.DotNetBar.ButtonItem btnAlignment;
-        private DevComponents.DotNetBar.ButtonItem btnLineMeasure;
-        private DevComponents.DotNetBar.ButtonItem btnMeasureLenght;
-        private System.Windows.Forms.ToolStripMenuItem 任意测量toolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 正交测量ToolStripMenuItem;
-        private DevComponents.DotNetBar.ButtonItem btnMarkCard;
     }
 }

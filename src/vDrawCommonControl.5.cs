@@ -471,7 +471,7 @@ namespace SelbeNo.VDraw
 					(tline.StartPoint.y + tline.EndPoint.y) / 2,
 					(tline.StartPoint.z + tline.EndPoint.z) / 2);
 				vdText txtDim = new vdText(vDraw.ActiveDocument, text, pt, 15);
-				vdTextStyle style = GetMeasureTextStyle();
+				vdTextstyle style = GetMeasureTextStyle();
 				txtDim.Style = style;
 				txtDim.HorJustify = VdConstHorJust.vdTextHorMid;
 				txtDim.VerJustify = VdConstVerJust.vdTextVerBottom;
