@@ -1,4 +1,3 @@
-using BimEx.Draw;
 using C1.Win.C1FlexGrid;
 using DevComponents.DotNetBar;
 using Newtonsoft.Json;
@@ -7,22 +6,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using VectorDraw.Actions;
 using VectorDraw.Geometry;
-using VectorDraw.Geometry.OGC_Functions;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.Command;
-using VectorDraw.Professional.Command.Prompt;
-using VectorDraw.Professional.ComponentOthers;
 using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.Control;
-using VectorDraw.Professional.PromptForms;
 using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.vdCommandLine;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
-using VectorDraw.Serialize;
 
 namespace SelbeNo.VDraw
 {

@@ -11,13 +11,9 @@ using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Render;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.vdUtilities;
 using DevComponents.DotNetBar;
-using VectorDraw.Professional.Actions;
 using VectorDraw.Professional.Constants;
-using VectorDraw.Professional.Utils;
 
-using Bim.Draw;
 using DevComponents.AdvTree;
 namespace SelbeNo.VDraw
 {

@@ -9,7 +9,6 @@ using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using VectorDraw.Actions;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.Control;
 using VectorDraw.Professional.vdFigures;

@@ -9,7 +9,6 @@ using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Geometry;
-using VectorDraw.Serialize;
 using VectorDraw.Render;
 using DevComponents.DotNetBar;
 

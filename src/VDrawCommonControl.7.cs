@@ -347,7 +347,7 @@ namespace SelbeNo.VDraw
             // Forces a full collection after loading, and waits for it, before the final
             // regeneration.
             GC.Collect();
-            GC.WaitForFullGCComplete();
+            GC.WaitForPendingFinalizers();
             vDraw.ActiveDocument.CommandAction.RegenAll();
             return true;
         }
@@ -440,7 +440,7 @@ namespace SelbeNo.VDraw
             }
 
             GC.Collect();
-            GC.WaitForFullGCComplete();
+            GC.WaitForPendingFinalizers();
 
             vDraw.Cursor = Cursors.Default;
             vDraw.ActiveDocument.CommandAction.RegenAll();

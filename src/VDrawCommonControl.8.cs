@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using VectorDraw.Actions;
 using VectorDraw.Professional.Control;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
@@ -10,7 +9,6 @@ using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Render;
 using VectorDraw.Geometry;
-using BimEx.Draw.Services;
 using VectorDraw.Professional.Constants;
 
 namespace SelbeNo.VDraw
@@ -610,7 +608,7 @@ namespace SelbeNo.VDraw
             // Forces a full collection after loading, since opening a large drawing leaves many
             // short-lived objects behind.
             GC.Collect();
-            GC.WaitForFullGCComplete();
+            GC.WaitForPendingFinalizers();
         }
 
         public void openDwgFileU3d(String strDwgFile, vdDocument doc)

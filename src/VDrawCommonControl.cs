@@ -11,32 +11,16 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using VectorDraw.Professional.Control;
-using VectorDraw.Professional.ActionUtilities;
-using VectorDraw.Professional.Control.DynamicCursor;
-using VectorDraw.Professional.ConstantCollection;
-using VectorDraw.Professional.ConstantEnumaration;
-using VectorDraw.Professional.dbCommand;
-using VectorDraw.Professional.dbCommon;
-using VectorDraw.Professional.dbViews;
-using VectorDraw.Professional.Events;
-using VectorDraw.Professional.General;
-using VectorDraw.Professional.Objects;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
-using VectorDraw.Professional.vdOptions;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Render;
-using VectorDraw.Serialize;
-using VectorDraw.Professional.vdLSTypes;
 using C1.Win.C1BarCode;
-using VectorDraw.Professional.Utils;
 using VectorDraw.Geometry;
-using VectorDraw.SpatialIndex;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using System.Collections.Concurrent;
-using VectorDraw.Professional.Options;
 
 namespace SelbeNo.VDraw
 {

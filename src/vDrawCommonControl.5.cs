@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using DevComponents.DotNetBar;
-using VectorDraw.Actions;
 using VectorDraw.Geometry;
-using VectorDraw.Professional.ActionUtilities;
 using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.Control;
 using VectorDraw.Professional.vdCollections;
@@ -15,12 +13,10 @@ using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Render;
 using vdBlock = VectorDraw.Professional.vdObjects.vdBlock;
 using System.IO;
-using VectorDraw.Professional.vdDraw;
 
 using System.Collections.Generic;
 using System.Drawing;
 #if !FreeVersion
-using VectorDraw.Version;
 using C1.Win.C1BarCode;
 #endif
 
