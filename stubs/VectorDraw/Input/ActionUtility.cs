@@ -202,7 +202,7 @@ namespace VectorDraw.Professional.vdObjects
 
         public StatusCode getUserEntity(ref vdFigure fig, ref gPoint pt) => getUserEntity(ref fig, ref pt, 0);
 
-        // Figures on locked layers are picked only with ApplyUnLockLayers; WarningMessageBox tells the user about the lock.
+        // Figures on locked layers are picked only with ApplyUnLockLayers; otherwise WarningMessageBox says why nothing was picked.
         public StatusCode getUserEntity(ref vdFigure fig, ref gPoint pt, vdDocument.LockLayerMethodEnum lockMethod)
         {
             fig = null;
@@ -210,11 +210,10 @@ namespace VectorDraw.Professional.vdObjects
             pt = p;
             vdFigure f = Ctl.PickAt(pixel);
             if (f == null) return StatusCode.Failed;
-            if (f.Layer != null && f.Layer.Lock)
+            if (f.Layer != null && f.Layer.Lock && (lockMethod & vdDocument.LockLayerMethodEnum.ApplyUnLockLayers) == 0)
             {
-                if ((lockMethod & vdDocument.LockLayerMethodEnum.WarningMessageBox) != 0)
-                    MessageBox.Show("图元所在图层“" + f.Layer.Name + "”已锁定", "提示");
-                if ((lockMethod & vdDocument.LockLayerMethodEnum.ApplyUnLockLayers) == 0) return StatusCode.Failed;
+                if ((lockMethod & vdDocument.LockLayerMethodEnum.WarningMessageBox) != 0) MessageBox.Show("图元所在图层“" + f.Layer.Name + "”已锁定", "提示");
+                return StatusCode.Failed;
             }
             fig = f;
             return StatusCode.Success;

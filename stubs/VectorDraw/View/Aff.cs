@@ -24,8 +24,6 @@ namespace VectorDraw.Render
             };
         }
 
-        public static Aff Translate(double x, double y, double z) => new Aff(1, 0, 0, x, 0, 1, 0, y, 0, 0, 1, z);
-        public static Aff Scale(double x, double y, double z) => new Aff(x, 0, 0, 0, 0, y, 0, 0, 0, 0, z, 0);
         public static Aff RotZ(double r) => new Aff(Math.Cos(r), -Math.Sin(r), 0, 0, Math.Sin(r), Math.Cos(r), 0, 0, 0, 0, 1, 0);
 
         // Rotation about the unit axis (x, y, z) by r radians.

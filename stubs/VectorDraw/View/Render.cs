@@ -7,7 +7,15 @@ using VectorDraw.Professional.vdObjects;
 
 namespace VectorDraw.Render
 {
-    public enum iVectorRenderSpeedUpModel { None, iisDrawSpeed }
+    // Callers assign both the int 1 and iisDrawSpeed, so this is a value that converts from int.
+    public struct iVectorRenderSpeedUpModel
+    {
+        readonly int value;
+        iVectorRenderSpeedUpModel(int v) { value = v; }
+        public static iVectorRenderSpeedUpModel iisDrawSpeed => new iVectorRenderSpeedUpModel(1);
+        public static implicit operator iVectorRenderSpeedUpModel(int v) => new iVectorRenderSpeedUpModel(v);
+        public override string ToString() => value.ToString();
+    }
 
     // The render of one layout: its pixel surface and the view it draws through.
     public class vdRender

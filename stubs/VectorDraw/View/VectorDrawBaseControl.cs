@@ -96,7 +96,7 @@ namespace VectorDraw.Professional.Control
             if (Lay == null) return;
             if (Tracker != null) { Tracker.MouseDown(e); return; }
             if (e.Button == MouseButtons.Middle) { panFrom = e.Location; panning = true; Globals.InPaning = true; return; }
-            if (e.Button == MouseButtons.Left && !InputActive) Pick(e.Location);
+            if (e.Button == MouseButtons.Left && !InputActive && EnableAutoGripOn) Pick(e.Location);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
@@ -144,23 +144,9 @@ namespace VectorDraw.Professional.Control
             bool add = ActiveDocument.GlobalRenderProperties.PickAdd;
             vdSelection sel = lay.GripSelection;
             if (!add || f == null && (ModifierKeys & Keys.Shift) == 0) sel = lay.GripSelection = new vdSelection();
-            if (f != null)
-            {
-                if (add && lay.GripContains(f)) lay.GripSelection = sel = lay.GripWithout(f);
-                else sel.Add(f);
-            }
+            if (f != null && !(add && sel.RemoveItem(f))) sel.Add(f);
             GripSelectionModified?.Invoke(this, lay, sel);
             Invalidate();
-        }
-
-        // Selects the figures inside (window) or touching (crossing) the pixel rectangle and raises GripSelectionModified.
-        internal vdSelection SelectInRect(Rectangle r, bool crossing)
-        {
-            vdLayout lay = Lay;
-            vdSelection sel = lay.GripSelection = lay.SelectPixelRect(r, crossing);
-            GripSelectionModified?.Invoke(this, lay, sel);
-            Invalidate();
-            return sel;
         }
     }
 

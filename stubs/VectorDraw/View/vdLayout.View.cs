@@ -17,6 +17,7 @@ namespace VectorDraw.Professional.vdObjects
         Aff rot = Aff.Identity, ucs = Aff.Identity;
         gPoint center = new gPoint(0, 0, 0);
         double size = 100;
+        bool viewSet;
         vdRender render;
 
         [JsonIgnore] internal int PixelWidth { get; private set; } = 1;
@@ -30,8 +31,8 @@ namespace VectorDraw.Professional.vdObjects
         [JsonIgnore] public vdRender.VdConstPerspectiveMod PerspectiveMod { get; set; }
         [JsonIgnore] public bool InSectionClipMode { get; set; }
 
-        [JsonIgnore] public gPoint ViewCenter { get => new gPoint(center.x, center.y, center.z); set { if (value != null) center = new gPoint(value.x, value.y, value.z); } }
-        [JsonIgnore] public double ViewSize { get => size; set { if (value > 1e-12 && !double.IsInfinity(value)) size = value; } }
+        [JsonIgnore] public gPoint ViewCenter { get => new gPoint(center.x, center.y, center.z); set { if (value != null) { center = new gPoint(value.x, value.y, value.z); viewSet = true; } } }
+        [JsonIgnore] public double ViewSize { get => size; set { if (value > 1e-12 && !double.IsInfinity(value)) { size = value; viewSet = true; } } }
         // Setting keeps the view centre; only the rotation (direction and twist) of the matrix is taken.
         [JsonIgnore] public Matrix World2ViewMatrix { get => rot.ToMatrix(); set { if (value != null) rot = Aff.From(value).Orthonormal(); } }
         [JsonIgnore] public Matrix View2WorldMatrix => rot.Transposed().ToMatrix();
@@ -115,7 +116,7 @@ namespace VectorDraw.Professional.vdObjects
             Aff q = Aff.Rot(rot[0], rot[1], rot[2], pitch).Mul(Aff.RotZ(yaw));
             rot = rot.Mul(q.Transposed()).Orthonormal();
             gPoint d = q.Apply(center.x - pivot.x, center.y - pivot.y, center.z - pivot.z);
-            center = new gPoint(pivot.x + d.x, pivot.y + d.y, pivot.z + d.z);
+            ViewCenter = new gPoint(pivot.x + d.x, pivot.y + d.y, pivot.z + d.z);
         }
 
         // Moves the view centre by (x, y, z) in view axes and narrows the view by forward (the walk's step).
@@ -126,7 +127,7 @@ namespace VectorDraw.Professional.vdObjects
             ViewSize = Math.Max(size * 0.05, size - forward);
         }
 
-        internal void PanBy(double dx, double dy, double dz) => center = new gPoint(center.x + dx, center.y + dy, center.z + dz);
+        internal void PanBy(double dx, double dy, double dz) => ViewCenter = new gPoint(center.x + dx, center.y + dy, center.z + dz);
 
         public void ZoomScale(double factor) { if (factor > 0) ViewSize = size / factor; }
 
@@ -198,15 +199,6 @@ namespace VectorDraw.Professional.vdObjects
 
         public vdFigure GetEntityFromPoint(Point pixel, int aperture, bool useBoundingBox) => HitDepth(pixel, aperture, out _);
 
-        internal bool GripContains(vdFigure f) { foreach (vdFigure g in GripSelection) if (g == f) return true; return false; }
-
-        internal vdSelection GripWithout(vdFigure f)
-        {
-            var sel = new vdSelection();
-            foreach (vdFigure g in GripSelection) if (g != f) sel.Add(g);
-            return sel;
-        }
-
         // Window: figures wholly inside the pixel rectangle; crossing: figures inside or touching it.
         internal vdSelection SelectPixelRect(Rectangle r, bool crossing)
         {
@@ -244,8 +236,10 @@ namespace VectorDraw.Professional.vdObjects
         }
 
         // Paints the visible figures into MemoryBitmap (reused while the size stays) and returns it.
+        // A layout whose view was never set (new or just read) first zooms to its extents.
         internal Bitmap Paint()
         {
+            if (!viewSet) ZoomExtents();
             if (MemoryBitmap == null || MemoryBitmap.Width != PixelWidth || MemoryBitmap.Height != PixelHeight)
             {
                 MemoryBitmap?.Dispose();
