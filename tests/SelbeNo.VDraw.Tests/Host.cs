@@ -1,8 +1,13 @@
 // Test host: a Form that docks the control as a host program does, and drawings the tests write themselves.
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using DevComponents.DotNetBar;
 using SelbeNo.VDraw;
+using VectorDraw.Geometry;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -44,6 +49,75 @@ namespace SelbeNo.VDraw.Tests
     {""type"":""Text"",""Layer"":""Notes"",""InsertionPoint"":[2500,2000],""TextString"":""客厅"",""Height"":300},
     {""type"":""Insert"",""Block"":""Door"",""InsertionPoint"":[1000,0]} ]},
   ""Layouts"": [ {""Name"":""Layout1"",""Entities"":[ {""type"":""Text"",""InsertionPoint"":[10,5],""TextString"":""一层平面图"",""Height"":5} ]} ] }";
+
+        /// <summary>The pixel of the view where a world point is shown.</summary>
+        public Point Pixel(gPoint world)
+        {
+            var layout = Viewer.vDraw.ActiveDocument.ActiveLayOut;
+            gPoint p = layout.View2PixelMatrix.Transform(layout.World2ViewMatrix.Transform(world));
+            return new Point((int)Math.Round(p.x), (int)Math.Round(p.y));
+        }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>Raises a protected Control event method of the view, as the user's mouse or keyboard does.</summary>
+        public void Raise(string method, EventArgs e) => Raise(Viewer.vDraw, method, e);
+
+        static void Raise(Control target, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, Any, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
+        }
+
+        /// <summary>The control's own field (a button, menu entry, panel) as its designer made it.</summary>
+        public T Field<T>(string name) => (T)typeof(VDrawCommonControl).GetField(name, Any).GetValue(Viewer);
+
+        /// <summary>A user's click on a toolbar item: a button on its bar, or an entry of a button's drop-down.</summary>
+        public void Press(string field) => Press(Field<BaseItem>(field));
+
+        public void Press(BaseItem item)
+        {
+            var bar = (Bar)typeof(BaseItem).GetMethod("GetBar", Any).Invoke(item, null);
+            if (typeof(BaseItem).GetField("Owner", Any).GetValue(item) == bar)
+            {
+                var r = (Rectangle)typeof(BaseItem).GetField("Bounds", Any).GetValue(item);
+                var at = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+                Raise(bar, "OnMouseDown", at);
+                Raise(bar, "OnMouseUp", at);
+                return;
+            }
+            var e = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+            typeof(BaseItem).GetMethod("RaiseMouseDown", Any).Invoke(item, new object[] { e });
+            typeof(BaseItem).GetMethod("RaiseMouseUp", Any).Invoke(item, new object[] { e });
+            typeof(Bar).GetMethod("ClickItem", Any).Invoke(bar, new object[] { item });
+        }
+
+        /// <summary>A left (or other) click on the view at a world point.</summary>
+        public void Click(gPoint world, MouseButtons button = MouseButtons.Left)
+        {
+            Point p = Pixel(world);
+            var e = new MouseEventArgs(button, 1, p.X, p.Y, 0);
+            Raise("OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+            Raise("OnMouseDown", e);
+            Raise("OnMouseUp", e);
+        }
+
+        public void Key(Keys key) => Raise("OnKeyDown", new KeyEventArgs(key));
+
+        /// <summary>
+        /// Runs the steps one by one from the message loop, so they reach a command that waits for the user's input;
+        /// then runs start (the user's command) and pumps until every step has run.
+        /// </summary>
+        public void Input(Action start, params Action[] steps)
+        {
+            var queue = new Queue<Action>(steps);
+            var timer = new Timer { Interval = 30 };
+            timer.Tick += (s, e) => { if (queue.Count > 0) queue.Dequeue()(); else timer.Stop(); };
+            timer.Start();
+            start();
+            for (int i = 0; i < 200 && (queue.Count > 0 || timer.Enabled); i++) Pump();
+            timer.Dispose();
+            Pump();
+        }
 
         public void Dispose()
         {
