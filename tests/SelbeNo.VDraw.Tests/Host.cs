@@ -124,5 +124,14 @@ namespace SelbeNo.VDraw.Tests
             Form.Close();
             Form.Dispose();
         }
+
+        /// <summary>A host that sets the control up (e.g. QrCodeGenerator) before it shows it.</summary>
+        public Host(Action<VDrawCommonControl> setup)
+        {
+            setup(Viewer);
+            Form.Controls.Add(Viewer);
+            Form.Show();
+            Pump();
+        }
     }
 }

@@ -200,7 +200,8 @@ namespace VectorDraw.Professional.vdObjects
             return StatusCode.Success;
         }
 
-        public StatusCode getUserEntity(ref vdFigure fig, ref gPoint pt) => getUserEntity(ref fig, ref pt, 0);
+        // The plain form picks on any layer: the control locks every layer of a drawing it opens, and still lets the user pick.
+        public StatusCode getUserEntity(ref vdFigure fig, ref gPoint pt) => getUserEntity(ref fig, ref pt, vdDocument.LockLayerMethodEnum.ApplyUnLockLayers);
 
         // Figures on locked layers are picked only with ApplyUnLockLayers; otherwise WarningMessageBox says why nothing was picked.
         public StatusCode getUserEntity(ref vdFigure fig, ref gPoint pt, vdDocument.LockLayerMethodEnum lockMethod)
