@@ -211,6 +211,7 @@ namespace SelbeNo.VDraw
             // when the detach succeeds.
             var ret = vDraw.ActiveDocument.CommandAction.CmdXref("D", fileName,
                 new VectorDraw.Geometry.gPoint(), 1.0, 0.0, (short)0);
+            if (ret) XrefsFigure.Remove(fileName);
             if (ret && XrefsColor.ContainsKey(fileName))
             {
                 XrefsColor.Remove(fileName);
