@@ -30,11 +30,9 @@ namespace SelbeNo.VDraw
             // Existing blocks are renamed before AddFromFile, so block names coming from the new
             // file do not clash with ones already in the document.
             ProcessExistingBlkName();
-            // On the early false return below, UnLockvDraw is never reached, so the lock taken
-            // here stays held.
             LockvDraw();
             vdBlock newBlk = vDraw.ActiveDocument.Blocks.AddFromFile(filePathName, true);
-            if (newBlk == null) { return false; }
+            if (newBlk == null) { UnLockvDraw(); return false; }
             // Reusing a layer with the same fileID means loading the same file twice puts both
             // copies on one layer.
             vdLayer curLayer = vDraw.ActiveDocument.Layers.FindName(fileID);

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
@@ -123,6 +124,15 @@ namespace SelbeNo.VDraw.Tests
         {
             Form.Close();
             Form.Dispose();
+        }
+
+        /// <summary>A user's answer to the open modal dialog (file dialog, message box): types text, if any, into its
+        /// focused box and presses its default button (Enter).</summary>
+        public static void Answer(string text = null)
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().Last(f => f.Modal);
+            if (text != null) dialog.ActiveControl.Text = text;
+            dialog.AcceptButton.PerformClick();
         }
     }
 }

@@ -26,6 +26,7 @@ namespace VectorDraw.Professional.vdObjects
     internal static class DrawingFile
     {
         [ThreadStatic] static vdDocument ctx;
+        [ThreadStatic] static int loaded, total, percent;
         static readonly Dictionary<Type, object> protos = new Dictionary<Type, object>();
         static readonly JsonSerializer ser = JsonSerializer.Create(new JsonSerializerSettings
         {
@@ -43,7 +44,7 @@ namespace VectorDraw.Professional.vdObjects
             try
             {
                 doc.ClearAll(); doc.EnsureDefaults();
-                Load(doc, jo, null, path);
+                Loading(doc, jo, null, path);
                 doc.IsNewFormat = (int?)jo["Version"] != 0;
                 return true;
             }
@@ -67,7 +68,7 @@ namespace VectorDraw.Professional.vdObjects
             var blk = doc.Blocks.Add(name);
             blk.IsXref = xref; if (xref) blk.ExternalReferencePath = path;
             var old = ctx; ctx = doc;
-            try { Load(doc, jo, blk, path); return blk; }
+            try { Loading(doc, jo, blk, path); return blk; }
             catch (Exception e) when (e is JsonException || e is InvalidCastException || e is FormatException || e is ArgumentException || e is NullReferenceException)
             { doc.Blocks.RemoveItem(blk); return null; }
             finally { ctx = old; }
@@ -77,6 +78,16 @@ namespace VectorDraw.Professional.vdObjects
         {
             try { return JObject.Parse(File.ReadAllText(path, Encoding.UTF8)); }
             catch (Exception e) when (e is IOException || e is JsonException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException) { return null; }
+        }
+
+        // Load, reporting the share of entities read to the document's control as Progress 0..100.
+        static void Loading(vdDocument doc, JObject jo, vdBlock into, string path)
+        {
+            total = jo.Descendants().OfType<JProperty>().Where(p => p.Name == "Entities").Sum(p => (p.Value as JArray)?.Count ?? 0);
+            loaded = percent = 0;
+            doc.ReportProgress(0, "打开图纸");
+            try { Load(doc, jo, into, path); }
+            finally { doc.ReportProgress(100, "打开图纸"); }
         }
 
         static void Load(vdDocument doc, JObject jo, vdBlock into, string path)
@@ -126,7 +137,12 @@ namespace VectorDraw.Professional.vdObjects
 
         static void ReadEntities(JObject o, vdEntities into)
         {
-            foreach (var e in o["Entities"] as JArray ?? new JArray()) into.Add(e.ToObject<vdFigure>(ser));
+            foreach (var e in o["Entities"] as JArray ?? new JArray())
+            {
+                into.Add(e.ToObject<vdFigure>(ser));
+                int p = total > 0 ? Math.Min(99, ++loaded * 100 / total) : 0;
+                if (p > percent) ctx?.ReportProgress(percent = p, "打开图纸");
+            }
         }
 
         internal static void Save(vdDocument doc, string path)
