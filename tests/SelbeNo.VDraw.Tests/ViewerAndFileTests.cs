@@ -165,7 +165,12 @@ namespace SelbeNo.VDraw.Tests
                 v.OpenDwgFile(Host.Drawing(Host.Plan.Replace(@"""Layouts"": [", @"""Layouts"": [ {""Name"":""图框""},")));
                 Assert.Equal(new[] { "图纸", "图框", "布局1" }, Texts(v.bar2));
                 var items = v.bar2.Items.OfType<ButtonItem>().ToList();
+                Host.Pump();
+                string painted = null;
+                v.vDraw.DrawAfter += (s, r) => painted = v.vDraw.ActiveDocument.ActiveLayOut.Name;
                 host.Press(items[2]);
+                Host.Pump();
+                Assert.Equal("Layout1", painted);                        // the view shows the layout
                 Assert.Equal("Layout1", v.vDraw.ActiveDocument.ActiveLayOut.Name);
                 Assert.Equal(new[] { false, false, true }, items.Select(i => i.Checked));
                 Assert.Contains(v.vDraw.ActiveDocument.ActiveLayOut.Entities.OfType<vdText>(), t => t.TextString == "一层平面图");

@@ -40,7 +40,7 @@ namespace VectorDraw.Professional.vdObjects
         public vdLayout Model { get; private set; }
         /// <summary>The paper layouts (Model is not among them).</summary>
         public vdLayouts LayOuts { get; private set; }
-        public vdLayout ActiveLayOut { get => active ?? Model; set => active = value ?? Model; }
+        public vdLayout ActiveLayOut { get => active ?? Model; set { active = value ?? Model; RaiseChanged(null); } }
         /// <summary>The layout user actions work on (the active one).</summary>
         public vdLayout ActionLayout => ActiveLayOut;
         /// <summary>Entities of the active layout.</summary>
