@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
@@ -19,12 +20,7 @@ namespace SelbeNo.VDraw.Tests
         public readonly Form Form = new Form { Width = 1200, Height = 800 };
         public readonly VDrawCommonControl Viewer = new VDrawCommonControl { Dock = DockStyle.Fill };
 
-        public Host()
-        {
-            Form.Controls.Add(Viewer);
-            Form.Show();
-            Pump();
-        }
+        public Host() : this(viewer => { }) { }
 
         /// <summary>Lets the message loop deliver what was posted (toolbar commands, paints).</summary>
         public static void Pump()
@@ -132,6 +128,15 @@ namespace SelbeNo.VDraw.Tests
             Form.Controls.Add(Viewer);
             Form.Show();
             Pump();
+        }
+
+        /// <summary>A user's answer to the open modal dialog (file dialog, message box): types text, if any, into its
+        /// focused box and presses its default button (Enter).</summary>
+        public static void Answer(string text = null)
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().Last(f => f.Modal);
+            if (text != null) dialog.ActiveControl.Text = text;
+            dialog.AcceptButton.PerformClick();
         }
     }
 }
