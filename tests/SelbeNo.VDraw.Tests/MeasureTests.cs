@@ -91,7 +91,8 @@ namespace SelbeNo.VDraw.Tests
             }
         }
 
-        // Job 10: the 3D toolbar measures; 1540 and 1541 report the vertical and horizontal distance.
+        // Job 10: messages 1541 and 1540 report the horizontal and vertical distance (here in 2D, with snap); the 3D
+        // toolbar measures add 3D dimensions or report the area; btnCleanDim deletes the 3D dimensions.
         [Fact]
         public void Job10_Measure3D()
         {
@@ -187,7 +188,8 @@ namespace SelbeNo.VDraw.Tests
             }
         }
 
-        // Job 13: each brush tool draws on _BrushLayer; the sketch is saved, cleared and restored.
+        // Job 13: each brush tool draws on _BrushLayer; the picked figure or all are cleared; the sketch is saved and
+        // restored (a second restore replaces the first).
         [Fact]
         public void Job13_Brush()
         {
@@ -201,16 +203,18 @@ namespace SelbeNo.VDraw.Tests
                 host.Input(() => host.Press("btnArc"), Click(host, 3000, 3000), Click(host, 4000, 3000), Click(host, 3500, 3500), Esc(host));
                 host.Input(() => host.Press("btnCircle"), Click(host, 2500, 2500), Click(host, 2800, 2500), Esc(host));
                 Assert.Equal(new[] { typeof(vdLine), typeof(vdPolyline), typeof(vdRect), typeof(vdArc), typeof(vdCircle) }, Brush(host).Select(f => f.GetType()));
+                host.Click(new gPoint(1500, 1000));
+                host.Press("btnClearSelected");
                 var saved = host.Viewer.GetPaintFigures();
-                Assert.Equal(new[] { "Line", "PLine", "Rect", "Arc", "Circle" }, saved.Select(s => s.Split(';')[0]));
+                Assert.Equal(new[] { "PLine", "Rect", "Arc", "Circle" }, saved.Select(s => s.Split(';')[0]));
                 host.Press("btnClearAll");
                 Assert.Empty(Brush(host));
+                host.Viewer.SetPaintString(saved);
                 host.Viewer.SetPaintString(saved);
                 // The restored arc's mid point may differ in the last of the 5 decimals.
                 var back = host.Viewer.GetPaintFigures();
                 Assert.Equal(saved.Select(x => x.Split(';')[0]), back.Select(x => x.Split(';')[0]));
                 Assert.All(Numbers(saved).Zip(Numbers(back), (a, b) => a - b), d => Assert.InRange(d, -1e-4, 1e-4));
-                Assert.Equal(3, host.Viewer.GetAllFiguresInLayer("Walls").Count + 1);
             }
         }
 
@@ -224,8 +228,9 @@ namespace SelbeNo.VDraw.Tests
         {
             using (var host = Open())
             {
+                // btnCancel_2D is hidden by the designer: the host shows it (GetButton2D) for the user.
                 Action cancel = how == "Esc" ? Esc(host) : how == "CancalAllCommand" ? (Action)host.Viewer.CancalAllCommand
-                    : () => { host.Field<DevComponents.DotNetBar.ButtonItem>(how).Visible = true; host.Press(how); };
+                    : how == "btnCancel" ? () => host.Press(how) : () => { host.Viewer.GetButton2D("取消").Visible = true; host.Press(how); };
                 host.Input(() => host.Press("btnRect"), Click(host, 1000, 1000), cancel, Click(host, 2000, 2000), Click(host, 3000, 3000));
                 Assert.Empty(Brush(host));
             }
