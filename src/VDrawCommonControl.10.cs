@@ -202,12 +202,11 @@ namespace SelbeNo.VDraw
             if (vp == null)
                 return null;
             gPoint planeGp = new gPoint(gp);
-            // This is the reverse of Draw2DtoDraw3D: the angles are measured max-to-min and
-            // subtracted the other way, and the point is moved back to the old PlaneMid_PT before
-            // scaling.
+            // This is the reverse of Draw2DtoDraw3D: the point is taken relative to PlaneMid_PT_New,
+            // turned back by the angle change and moved back to the old PlaneMid_PT before scaling.
             if (vp.PlaneMax_PT_New != null)
             {
-                planeGp = new gPoint(gp.x - vp.PlaneMid_PT.x, gp.y - vp.PlaneMid_PT.y);
+                planeGp = new gPoint(gp.x - vp.PlaneMid_PT_New.x, gp.y - vp.PlaneMid_PT_New.y);
                 Matrix m = new Matrix();
                 var oldRtd = Globals.GetAngle(vp.PlaneMax_PT, vp.PlaneMin_PT);
                 var newRtd = Globals.GetAngle(vp.PlaneMax_PT_New, vp.PlaneMin_PT_New);
