@@ -202,11 +202,13 @@ namespace SelbeNo.VDraw.Tests
                 host.Input(() => host.Press("btnRect"), Click(host, 3000, 1000), Click(host, 4000, 2000), Esc(host));
                 host.Input(() => host.Press("btnArc"), Click(host, 3000, 3000), Click(host, 4000, 3000), Click(host, 3500, 3500), Esc(host));
                 host.Input(() => host.Press("btnCircle"), Click(host, 2500, 2500), Click(host, 2800, 2500), Esc(host));
-                Assert.Equal(new[] { typeof(vdLine), typeof(vdPolyline), typeof(vdRect), typeof(vdArc), typeof(vdCircle) }, Brush(host).Select(f => f.GetType()));
+                // The leader has no button; a host posts its message.
+                host.Input(() => host.Viewer.PostMessageToVDraw(1558), Click(host, 500, 500), Click(host, 800, 900), () => host.Key(Keys.Enter), Esc(host));
+                Assert.Equal(new[] { typeof(vdLine), typeof(vdPolyline), typeof(vdRect), typeof(vdArc), typeof(vdCircle), typeof(vdLeader) }, Brush(host).Select(f => f.GetType()));
                 host.Click(new gPoint(1500, 1000));
                 host.Press("btnClearSelected");
                 var saved = host.Viewer.GetPaintFigures();
-                Assert.Equal(new[] { "PLine", "Rect", "Arc", "Circle" }, saved.Select(s => s.Split(';')[0]));
+                Assert.Equal(new[] { "PLine", "Rect", "Arc", "Circle", "PLine" }, saved.Select(s => s.Split(';')[0]));
                 host.Press("btnClearAll");
                 Assert.Empty(Brush(host));
                 host.Viewer.SetPaintString(saved);
