@@ -28,7 +28,7 @@ namespace VectorDraw.Professional.vdObjects
 
     public partial class vdDocument
     {
-        [Flags] public enum LockLayerMethodEnum { None = 0, ApplyUnLockLayers = 1, WarningMessageBox = 2, TransparentMessageForLockLayers = 4 }
+        [Flags] public enum LockLayerMethodEnum { ApplyUnLockLayers = 1, WarningMessageBox = 2, TransparentMessageForLockLayers = 4 }
 
         readonly Dictionary<int, vdFigure> ids = new Dictionary<int, vdFigure>();
         int nextId = 1;

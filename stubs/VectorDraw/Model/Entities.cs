@@ -16,10 +16,8 @@ namespace VectorDraw.Professional.vdFigures
     {
         public vdLine() { }
         public vdLine(vdDocument doc) { Document = doc; setDocumentDefaults(); }
-        public vdLine(vdDocument doc, gPoint start, gPoint end) : this(doc) { StartPoint = start; EndPoint = end; }
         public gPoint StartPoint { get; set; } = new gPoint();
         public gPoint EndPoint { get; set; } = new gPoint();
-        [JsonIgnore] public double Length => StartPoint.Distance3D(EndPoint);
         public override void Transformby(Matrix m) { StartPoint = m.Transform(StartPoint); EndPoint = m.Transform(EndPoint); }
         internal override IEnumerable<gPoint> SnapPoints() => new[] { StartPoint, EndPoint };
     }
@@ -43,7 +41,6 @@ namespace VectorDraw.Professional.vdFigures
         public gPoint Center { get; set; } = new gPoint();
         public double Radius { get; set; }
         [JsonIgnore] public override Box BoundingBox => new Box(new gPoint(Center.x - Radius, Center.y - Radius, Center.z), new gPoint(Center.x + Radius, Center.y + Radius, Center.z));
-        public double Area() => Math.PI * Radius * Radius;
         public override void Transformby(Matrix m)
         {
             var q = m.Transform(new gPoint(Center.x + Radius, Center.y, Center.z));
@@ -56,14 +53,10 @@ namespace VectorDraw.Professional.vdFigures
 
     public class vdArc : vdCircle
     {
-        public vdArc() { }
-        public vdArc(vdDocument doc) : base(doc) { }
-        public vdArc(vdDocument doc, gPoint center, double radius, double startAngle, double endAngle) : base(doc, center, radius) { StartAngle = startAngle; EndAngle = endAngle; }
         public double StartAngle { get; set; }
         public double EndAngle { get; set; }
         /// <summary>Swept angle, 0..2PI, counter-clockwise from StartAngle.</summary>
         [JsonIgnore] public double SweepAngle { get { var s = Globals.FixAngle(EndAngle - StartAngle); return s == 0 ? Globals.VD_TWOPI : s; } }
-        [JsonIgnore] public double Length => SweepAngle * Radius;
         public gPoint getStartPoint() => getPointAtParam(0);
         public gPoint getEndPoint() => getPointAtParam(1);
         /// <summary>Point at a fraction (0 start .. 1 end) of the arc.</summary>
@@ -122,7 +115,6 @@ namespace VectorDraw.Professional.vdFigures
         public vdPolyline() { }
         public vdPolyline(vdDocument doc) { Document = doc; setDocumentDefaults(); }
         public vdPolyline(vdDocument doc, Vertexes vertexes) : this(doc) { VertexList = vertexes ?? new Vertexes(); }
-        public vdPolyline(vdDocument doc, gPoints points) : this(doc, new Vertexes(points)) { }
         public Vertexes VertexList { get; set; } = new Vertexes();
         public VdConstSplineFlag SPlineFlag { get; set; }
         /// <summary>Enclosed area (straight and bulged segments), always positive; the last vertex joins the first.</summary>
@@ -133,7 +125,6 @@ namespace VectorDraw.Professional.vdFigures
             for (int i = 0; i < p.Count; i++) { var q = p[(i + 1) % p.Count]; a += p[i].x * q.y - q.x * p[i].y; }
             return Math.Abs(a / 2);
         }
-        public double Length() => Segments().Sum(s => s.Item1.Distance3D(s.Item2));
         public override void Transformby(Matrix m) { for (int i = 0; i < VertexList.Count; i++) VertexList[i] = new Vertex(m.Transform(VertexList[i]), VertexList[i].Bulge); }
         internal override IEnumerable<gPoint> SnapPoints() => VertexList;
         internal override IEnumerable<Tuple<gPoint, gPoint>> Segments()
@@ -220,15 +211,12 @@ namespace VectorDraw.Professional.vdFigures
 
     public class vdAttrib : vdText
     {
-        public string TagString { get; set; } = "";
     }
 
     public class vdMText : vdText
     {
         public vdMText() { }
         public vdMText(vdDocument doc) : base(doc) { }
-        /// <summary>Wrapping width; 0 = no wrapping (lines break only at \P or a new line).</summary>
-        public double BoxWidth { get; set; }
         List<vdEntities> lines;
         /// <summary>One vdEntities (holding one vdText) per text line.</summary>
         [JsonIgnore]
@@ -455,8 +443,6 @@ namespace VectorDraw.Professional.vdFigures
     {
         public List<gPoints> Boundaries { get; set; } = new List<gPoints>();
         public vdHatchProperties HatchProperties { get; set; } = new vdHatchProperties();
-        static double Signed(gPoints p) { double a = 0; for (int i = 0; i < p.Count; i++) { var q = p[(i + 1) % p.Count]; a += p[i].x * q.y - q.x * p[i].y; } return a / 2; }
-        public double Area() => Boundaries.Count == 0 ? 0 : Math.Max(0, Math.Abs(Signed(Boundaries[0])) - Boundaries.Skip(1).Sum(b => Math.Abs(Signed(b))));
         public override void Transformby(Matrix m) { foreach (var b in Boundaries) for (int i = 0; i < b.Count; i++) b[i] = m.Transform(b[i]); }
         internal override IEnumerable<gPoint> SnapPoints() => Boundaries.SelectMany(b => b);
         internal override IEnumerable<Tuple<gPoint, gPoint>> Segments() => Boundaries.SelectMany(b => b.Select((p, i) => Tuple.Create(p, b[(i + 1) % b.Count])));

@@ -7,8 +7,8 @@ namespace VectorDraw.Professional.Constants
     /// <summary>Line weight in hundredths of a millimetre.</summary>
     public enum VdConstLineWeight
     {
-        ByLayer = -1, ByBlock = -2, Default = -3,
-        vdLineWeight000 = 0, vdLineWeight005 = 5, vdLw30 = 30,
+        ByLayer = -1, Default = -3,
+        vdLineWeight005 = 5, vdLw30 = 30,
         LW_50 = 50, LW_050 = 50, vdLineWeight050 = 50, vdLw50 = 50, LW_100 = 100,
     }
     public enum VdConstHorJust { vdTextHorLeft, vdTextHorCenter, vdTextHorRight, vdTextHorMid }
@@ -29,7 +29,7 @@ namespace VectorDraw.Professional.vdObjects
     public enum OsnapMode
     {
         NONE = 0, None = 0,
-        END = 1, Endpoint = 1, MID = 2, CEN = 4, INTERS = 8, NEA = 16, Vertex = 32,
+        END = 1, Endpoint = 1, INTERS = 8, Vertex = 32,
     }
     /// <summary>Result of a user action; Success, On and UserInput all mean "the user gave the input".</summary>
     public enum StatusCode { Success = 0, On = 0, UserInput = 0, Failed = 1, Canceled = 2 }
@@ -37,8 +37,8 @@ namespace VectorDraw.Professional.vdObjects
     public enum BooleanOperation { Union }
     public static class LUnits
     {
-        public enum LUnitType { luDecimal, luWindowsDesktop }
-        public enum LZeroSuppression { None, IncludeZeroFeetAndZeroInches }
+        public enum LUnitType { luWindowsDesktop = 1 }
+        public enum LZeroSuppression { IncludeZeroFeetAndZeroInches = 1 }
     }
     public static class grTextStyle
     {

@@ -82,7 +82,6 @@ namespace VectorDraw.Professional.vdPrimaries
         public virtual vdEntities Explode() => null;
         /// <summary>A deep copy (through the file format), tied to the same document but not in any list.</summary>
         internal vdFigure CloneFigure() => DrawingFile.CloneFigure(this);
-        internal static gPoint Tr(Matrix m, gPoint p) => p == null ? null : m.Transform(p);
     }
 }
 
@@ -130,8 +129,6 @@ namespace VectorDraw.Professional.vdCollections
     public class vdSelection : vdCollection<vdFigure>
     {
         internal vdDocument Document;
-        public vdSelection() { }
-        public vdSelection(string name) { Name = name; }
         public string Name { get; set; }
         public void Add(vdFigure f) => AddItem(f);
         public override bool AddItem(vdFigure f) => f != null && !items.Contains(f) && base.AddItem(f);

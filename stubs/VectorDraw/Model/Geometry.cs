@@ -19,7 +19,6 @@ namespace VectorDraw.Geometry
             x = a[0]; y = a.Length > 1 ? a[1] : 0; z = a.Length > 2 ? a[2] : 0;
         }
         public object Clone() => new gPoint(x, y, z);
-        public void CopyFrom(gPoint p) { x = p.x; y = p.y; z = p.z; }
         public double Distance2D(gPoint p) => Math.Sqrt((p.x - x) * (p.x - x) + (p.y - y) * (p.y - y));
         public double Distance3D(gPoint p) => Math.Sqrt((p.x - x) * (p.x - x) + (p.y - y) * (p.y - y) + (p.z - z) * (p.z - z));
         public string ToPointString(int decimals)
@@ -49,7 +48,6 @@ namespace VectorDraw.Geometry
         public double Bulge;
         public Vertex() { }
         public Vertex(gPoint p, double bulge = 0) : base(p.x, p.y, p.z) { Bulge = bulge; }
-        public Vertex(double x, double y, double z = 0) : base(x, y, z) { }
         public gPoint AsgPoint() => new gPoint(x, y, z);
     }
 
@@ -57,7 +55,6 @@ namespace VectorDraw.Geometry
     {
         public Vertexes() { }
         public Vertexes(IEnumerable<gPoint> pts) => AddRange(pts.Select(p => p as Vertex ?? new Vertex(p)));
-        public void Add(gPoint p) => base.Add(p as Vertex ?? new Vertex(p));
         public bool IsClosed => Count > 2 && this[0].AreEqual(this[Count - 1]);
         public void makeClosed() { if (Count > 1 && !IsClosed) base.Add(new Vertex(this[0])); }
     }
@@ -65,7 +62,6 @@ namespace VectorDraw.Geometry
     public class Vector
     {
         public double x, y, z;
-        public Vector() { }
         public Vector(double x, double y, double z) { this.x = x; this.y = y; this.z = z; }
         public Vector(gPoint from, gPoint to) : this(to.x - from.x, to.y - from.y, to.z - from.z) { }
         public double Length => Math.Sqrt(x * x + y * y + z * z);
@@ -80,7 +76,6 @@ namespace VectorDraw.Geometry
     {
         public double A00 = 1, A01, A02, A03, A10, A11 = 1, A12, A13, A20, A21, A22 = 1, A23, A30, A31, A32, A33 = 1;
         public Matrix() { }
-        public Matrix(Matrix m) { SetValues(m.ToArray()); }
         public double[] ToArray() => new[] { A00, A01, A02, A03, A10, A11, A12, A13, A20, A21, A22, A23, A30, A31, A32, A33 };
         public void SetValues(double[] v)
         {
@@ -88,7 +83,6 @@ namespace VectorDraw.Geometry
             A20 = v[8]; A21 = v[9]; A22 = v[10]; A23 = v[11]; A30 = v[12]; A31 = v[13]; A32 = v[14]; A33 = v[15];
         }
         public void IdentityMatrix() => SetValues(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
-        public bool IsIdentity => ToArray().SequenceEqual(new Matrix().ToArray());
         /// <summary>this = m * this: m is applied after the current transform.</summary>
         public void Multiply(Matrix m)
         {
@@ -102,8 +96,6 @@ namespace VectorDraw.Geometry
         public void TranslateMatrix(gPoint offset) => TranslateMatrix(offset.x, offset.y, offset.z);
         public void ScaleMatrix(double sx, double sy, double sz) => Multiply(new Matrix { A00 = sx, A11 = sy, A22 = sz });
         public void RotateZMatrix(double rad) { double c = Math.Cos(rad), s = Math.Sin(rad); Multiply(new Matrix { A00 = c, A01 = -s, A10 = s, A11 = c }); }
-        public void RotateXMatrix(double rad) { double c = Math.Cos(rad), s = Math.Sin(rad); Multiply(new Matrix { A11 = c, A12 = -s, A21 = s, A22 = c }); }
-        public void RotateYMatrix(double rad) { double c = Math.Cos(rad), s = Math.Sin(rad); Multiply(new Matrix { A00 = c, A02 = s, A20 = -s, A22 = c }); }
         public gPoint Transform(gPoint p)
         {
             double w = A30 * p.x + A31 * p.y + A32 * p.z + A33;
@@ -111,27 +103,6 @@ namespace VectorDraw.Geometry
             return new gPoint((A00 * p.x + A01 * p.y + A02 * p.z + A03) / w, (A10 * p.x + A11 * p.y + A12 * p.z + A13) / w, (A20 * p.x + A21 * p.y + A22 * p.z + A23) / w);
         }
         public Vector Transform(Vector v) => new Vector(A00 * v.x + A01 * v.y + A02 * v.z, A10 * v.x + A11 * v.y + A12 * v.z, A20 * v.x + A21 * v.y + A22 * v.z);
-        /// <summary>The inverse matrix (Gauss-Jordan); identity when singular.</summary>
-        public Matrix GetInvertion()
-        {
-            double[,] a = new double[4, 8];
-            var v = ToArray();
-            for (int i = 0; i < 4; i++) { for (int j = 0; j < 4; j++) a[i, j] = v[i * 4 + j]; a[i, i + 4] = 1; }
-            for (int c = 0; c < 4; c++)
-            {
-                int p = c;
-                for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
-                if (Math.Abs(a[p, c]) < 1e-15) return new Matrix();
-                for (int j = 0; j < 8; j++) { var t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
-                double d = a[c, c];
-                for (int j = 0; j < 8; j++) a[c, j] /= d;
-                for (int r = 0; r < 4; r++)
-                    if (r != c) { double f = a[r, c]; for (int j = 0; j < 8; j++) a[r, j] -= f * a[c, j]; }
-            }
-            var res = new double[16];
-            for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) res[i * 4 + j] = a[i, j + 4];
-            var m = new Matrix(); m.SetValues(res); return m;
-        }
         /// <summary>Makes this a world-to-view rotation: dir points from the target to the viewer (top view = 0,0,1);
         /// the view is then turned by twist (radians) about the view's z axis.</summary>
         public void SetToViewDirection(Vector dir, double twist)
@@ -169,9 +140,7 @@ namespace VectorDraw.Geometry
         public gPoint max => Max;
         public double Width => IsEmpty ? 0 : mx.x - mn.x;
         public double Height => IsEmpty ? 0 : mx.y - mn.y;
-        public double Thickness => IsEmpty ? 0 : mx.z - mn.z;
         public double ZMin => Min.z;
-        public double ZMax => Max.z;
         public gPoint MidPoint => IsEmpty ? new gPoint() : new gPoint((mn.x + mx.x) / 2, (mn.y + mx.y) / 2, (mn.z + mx.z) / 2);
         public gPoint UpperLeft => new gPoint(Min.x, Max.y, Min.z);
         public gPoint LowerRight => new gPoint(Max.x, Min.y, Min.z);

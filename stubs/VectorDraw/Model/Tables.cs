@@ -102,8 +102,6 @@ namespace VectorDraw.Professional.vdPrimaries
 
     public class vdLayer : vdTableItem
     {
-        public vdLayer() { }
-        public vdLayer(vdDocument doc) { Document = doc; }
         public bool On { get; set; } = true;
         public bool Frozen { get; set; }
         public bool Lock { get; set; }
@@ -140,8 +138,6 @@ namespace VectorDraw.Professional.vdPrimaries
 
     public class LineTypeSegment
     {
-        /// <summary>Dash length (negative = gap).</summary>
-        public double DashLen { get; set; }
         public vdTextstyle ShapeStyle { get; set; }
     }
 
@@ -152,7 +148,6 @@ namespace VectorDraw.Professional.vdPrimaries
 
     public class vdLight
     {
-        public string Name { get; set; }
         public bool Enable { get; set; } = true;
     }
 }
@@ -162,7 +157,6 @@ namespace VectorDraw.Professional.vdObjects
     public class vdBlock : vdTableItem
     {
         public vdBlock() { Entities = new vdEntities { Block = this }; }
-        public vdBlock(vdDocument doc) : this() { SetDocument(doc); }
         internal void SetDocument(vdDocument doc) { Document = doc; Entities.Document = doc; }
         [JsonIgnore] public vdEntities Entities { get; }
         /// <summary>Block origin: it lands on the insertion point of an insert.</summary>
@@ -218,7 +212,6 @@ namespace VectorDraw.Professional.vdCollections
         public virtual bool AddItem(T item) { if (item == null) return false; items.Add(item); return true; }
         public virtual bool RemoveItem(T item) => items.Remove(item);
         public virtual void RemoveAll() => items.Clear();
-        public int IndexOf(T item) => items.IndexOf(item);
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)items.ToArray()).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -285,7 +278,6 @@ namespace VectorDraw.Professional.vdCollections
     public class StringArray : List<string>
     {
         public bool Contains(string s, bool ignoreCase) => this.Any(x => string.Equals(x, s, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
-        public void AddItem(string s) => Add(s);
     }
 
     public class vdXProperties : vdCollection<vdXProperty>

@@ -85,7 +85,7 @@ namespace VectorDraw.Render
     public class vdRenderGlobalProperties
     {
         public enum DynamicRotFlags { DynamicRotAlways, byView, byPoint, byCenterSphere, byPointAndZAxis }
-        public enum SelectionPreviewFlags { disabled, enabled }
+        public enum SelectionPreviewFlags { enabled = 1 }
 
         public static double MinTextHeight { get; set; }
         public bool PickAdd { get; set; }

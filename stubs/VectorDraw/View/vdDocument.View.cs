@@ -10,7 +10,7 @@ namespace VectorDraw.Professional.vdObjects
 {
     public partial class vdDocument
     {
-        public enum KeyWithMouseStroke { NONE, SHIFT, CTRL, ALT }
+        public enum KeyWithMouseStroke { CTRL = 2 }
 
         public class WalkThroughKeySet
         {
