@@ -35,9 +35,6 @@ namespace VectorDraw.Professional.vdFigures
 
     public class vdCircle : vdFigure
     {
-        public vdCircle() { }
-        public vdCircle(vdDocument doc) { Document = doc; setDocumentDefaults(); }
-        public vdCircle(vdDocument doc, gPoint center, double radius) : this(doc) { Center = center; Radius = radius; }
         public gPoint Center { get; set; } = new gPoint();
         public double Radius { get; set; }
         [JsonIgnore] public override Box BoundingBox => new Box(new gPoint(Center.x - Radius, Center.y - Radius, Center.z), new gPoint(Center.x + Radius, Center.y + Radius, Center.z));

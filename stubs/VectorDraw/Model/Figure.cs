@@ -67,7 +67,7 @@ namespace VectorDraw.Professional.vdPrimaries
         /// <summary>Visible: not deleted, not hidden, and its layer is on and not frozen.</summary>
         internal bool IsVisible => !Deleted && FastVisible && Visibility == VisibilityEnum.Visible && (Layer == null || Layer.On && !Layer.Frozen);
         /// <summary>The colour to draw with (ByLayer / ByBlock resolved; byBlock is the colour of the insert that holds the figure).</summary>
-        internal Color DrawColor(Color? byBlock = null) => PenColor.Resolve(Layer, byBlock);
+        internal Color DrawColor(Color? byBlock) => PenColor.Resolve(Layer, byBlock);
         internal VdConstLineWeight DrawLineWeight => LineWeight == VdConstLineWeight.ByLayer && Layer != null ? Layer.LineWeight : LineWeight;
 
         [JsonIgnore] public virtual Box BoundingBox { get { var b = new Box(); b.AddPoints(SnapPoints()); return b; } }
@@ -129,7 +129,6 @@ namespace VectorDraw.Professional.vdCollections
     public class vdSelection : vdCollection<vdFigure>
     {
         internal vdDocument Document;
-        public string Name { get; set; }
         public void Add(vdFigure f) => AddItem(f);
         public override bool AddItem(vdFigure f) => f != null && !items.Contains(f) && base.AddItem(f);
         public void SetUnRegisterDocument(vdDocument doc) => Document = doc;
