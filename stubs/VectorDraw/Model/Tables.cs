@@ -25,7 +25,7 @@ namespace VectorDraw.Professional.vdPrimaries
         public vdColor(Color c) { SystemColor = c; }
         public bool ByLayer { get => index == 256; set { if (value) index = 256; else if (index == 256) index = 7; } }
         public bool ByBlock { get => index == 0; set { if (value) index = 0; else if (index == 0) index = 7; } }
-        public short ColorIndex { get => index < 0 ? (short)-1 : index; set { index = value; if (value > 0 && value < 256) rgb = AciColor(value); } }
+        public short ColorIndex { set { index = value; if (value > 0 && value < 256) rgb = AciColor(value); } }
         public byte AlphaBlending { get; set; } = 255;
         public Color SystemColor
         {
