@@ -6,12 +6,10 @@ using QRCoder;
 
 namespace C1.Win.C1BarCode
 {
-    public enum ErrorCorrectionLevel { L, M, Q, H }
+    public enum ErrorCorrectionLevel { M = (int)QRCodeGenerator.ECCLevel.M }
 
     public class C1QRCode : PictureBox
     {
-        private static readonly QRCodeGenerator.ECCLevel[] Levels =
-            { QRCodeGenerator.ECCLevel.L, QRCodeGenerator.ECCLevel.M, QRCodeGenerator.ECCLevel.Q, QRCodeGenerator.ECCLevel.H };
         private ErrorCorrectionLevel _level = ErrorCorrectionLevel.M;
 
         public ErrorCorrectionLevel ErrorCorrectionLevel
@@ -29,7 +27,7 @@ namespace C1.Win.C1BarCode
         private void Encode()
         {
             var old = Image;
-            Image = string.IsNullOrEmpty(Text) ? null : Draw(Text, Levels[(int)_level]);
+            Image = string.IsNullOrEmpty(Text) ? null : Draw(Text, (QRCodeGenerator.ECCLevel)_level);
             old?.Dispose();
         }
 

@@ -12,7 +12,7 @@ using C1.Win.C1FlexGrid.Util.BaseControls;
 
 namespace C1.Win.C1FlexGrid.Util.BaseControls
 {
-    public enum BorderStyleEnum { None, FixedSingle, Fixed3D, Light3D }
+    public enum BorderStyleEnum { None, Light3D }
 }
 
 namespace C1.Win.C1FlexGrid
@@ -24,7 +24,7 @@ namespace C1.Win.C1FlexGrid
         private readonly VScrollBar _vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
         private bool _initializing, _extendLastCol;
         private int _selRow = -1, _selCol = -1;
-        private BorderStyleEnum _borderStyle = BorderStyleEnum.Fixed3D;
+        private BorderStyleEnum _borderStyle = BorderStyleEnum.Light3D;
 
         public C1FlexGrid()
         {
@@ -68,11 +68,6 @@ namespace C1.Win.C1FlexGrid
 
         public string ColumnInfo
         {
-            get
-            {
-                return string.Join(";", Cols.Items.Select((c, i) => c.Name + "," + c.Caption + "," + c.Width
-                    + (c.DataType == typeof(bool) ? ",bool" : "") + (i < Cols.Fixed ? ",fixed" : "")));
-            }
             set
             {
                 var parts = (value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
@@ -94,11 +89,6 @@ namespace C1.Win.C1FlexGrid
 
         public string StyleInfo
         {
-            get
-            {
-                return string.Join(";", Styles.Items.Select(s => s.Name + ":" + ColorTranslator.ToHtml(s.BackColor)
-                    + "," + ColorTranslator.ToHtml(s.ForeColor)));
-            }
             set
             {
                 foreach (var entry in (value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
@@ -127,7 +117,7 @@ namespace C1.Win.C1FlexGrid
             return Rows[row].Cell(col, false)?.Check ?? CheckEnum.None;
         }
 
-        public void SetCellCheck(int row, int col, CheckEnum check)
+        private void SetCellCheck(int row, int col, CheckEnum check)
         {
             if (Rows[row][col] is bool || col < Cols.Count && Cols[col].DataType == typeof(bool))
                 Rows[row][col] = check == CheckEnum.Checked;
@@ -197,7 +187,7 @@ namespace C1.Win.C1FlexGrid
                 var chain = new[] { cellStyle, isFixed ? null : row.Style, isFixed ? Styles["Fixed"] : normal, normal };
                 var back = chain.Where(s => s != null).Select(s => s.BackColor).FirstOrDefault(cl => !cl.IsEmpty);
                 var fore = chain.Where(s => s != null).Select(s => s.ForeColor).FirstOrDefault(cl => !cl.IsEmpty);
-                if (!isFixed && cellStyle == null && r == _selRow && (c == _selCol || SelectionMode == SelectionModeEnum.Row))
+                if (!isFixed && cellStyle == null && r == _selRow && c == _selCol)
                 {
                     back = SystemColors.Highlight;
                     fore = SystemColors.HighlightText;
@@ -245,7 +235,7 @@ namespace C1.Win.C1FlexGrid
             var check = GetCellCheck(r, c);
             if (check == CheckEnum.None) return;
             SetCellCheck(r, c, check == CheckEnum.Checked ? CheckEnum.Unchecked : CheckEnum.Checked);
-            CellChecked?.Invoke(this, new RowColEventArgs(r, c));
+            CellChecked?.Invoke(this, new RowColEventArgs());
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)

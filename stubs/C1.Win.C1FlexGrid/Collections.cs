@@ -3,28 +3,23 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 
 namespace C1.Win.C1FlexGrid
 {
     public enum CheckEnum { None, Checked, Unchecked }
-    public enum DrawModeEnum { Normal, OwnerDraw }
-    public enum SelectionModeEnum { Default, Cell, Row }
-    [Flags] public enum TreeStyleFlags { None = 0, Lines = 1, Symbols = 2, Leaf = 4, Simple = Lines | Symbols }
+    public enum DrawModeEnum { OwnerDraw }
+    public enum SelectionModeEnum { Cell }
+    [Flags] public enum TreeStyleFlags { Simple = 3, Leaf = 4 }
 
     public delegate void RowColEventHandler(object sender, RowColEventArgs e);
 
     public class RowColEventArgs : EventArgs
     {
-        public RowColEventArgs(int row, int col) { Row = row; Col = col; }
-        public int Row { get; }
-        public int Col { get; }
     }
 
     public class CellStyle
     {
-        internal CellStyle(string name) { Name = name; }
-        public string Name { get; }
+        internal CellStyle() { }
         public Color BackColor { get; set; }
         public Color ForeColor { get; set; }
     }
@@ -33,21 +28,14 @@ namespace C1.Win.C1FlexGrid
     {
         private readonly Dictionary<string, CellStyle> _styles = new Dictionary<string, CellStyle>(StringComparer.OrdinalIgnoreCase);
 
-        internal CellStyleCollection()
-        {
-            Add("Normal").BackColor = SystemColors.Window;
-            Add("Fixed").BackColor = SystemColors.Control;
-            Add("Subtotal4").BackColor = Color.FromArgb(220, 230, 241);
-        }
-
-        internal IEnumerable<CellStyle> Items => _styles.Values;
+        internal CellStyleCollection() { }
 
         public CellStyle this[string name] => _styles.TryGetValue(name, out var style) ? style : null;
 
         /// <summary>Adds a style with this name, or returns the one that already has it.</summary>
         public CellStyle Add(string name)
         {
-            if (!_styles.TryGetValue(name, out var style)) _styles[name] = style = new CellStyle(name);
+            if (!_styles.TryGetValue(name, out var style)) _styles[name] = style = new CellStyle();
             return style;
         }
     }
@@ -109,8 +97,6 @@ namespace C1.Win.C1FlexGrid
     {
         internal ColumnCollection(C1FlexGrid grid) : base(grid, 80) { }
         protected override Column Create() => new Column();
-
-        public Column this[string name] => Items.FirstOrDefault(c => c.Name == name);
 
         /// <summary>Number of leading header columns.</summary>
         public int Fixed { get; set; }

@@ -70,19 +70,6 @@ namespace DevComponents.AdvTree
             if (item.CheckBoxVisible && tree != null) tree.CheckBoxes = true;
         }
 
-        protected override void SetItem(int index, Node item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].Parent = null;
-            view.RemoveAt(index);
-            base.RemoveItem(index);
-        }
-
         protected override void ClearItems()
         {
             foreach (Node node in this)

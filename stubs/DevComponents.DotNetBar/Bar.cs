@@ -114,7 +114,7 @@ namespace DevComponents.DotNetBar
         }
 
         private BaseItem HitTest(Point p) =>
-            Items.FirstOrDefault(i => i.Visible && i.Enabled && i.HostedControl == null && i.Bounds.Contains(p));
+            Items.FirstOrDefault(i => i.Visible && i.HostedControl == null && i.Bounds.Contains(p));
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
@@ -205,7 +205,6 @@ namespace DevComponents.DotNetBar
                 var button = item as ButtonItem;
                 var entry = new ToolStripMenuItem(item.DisplayText)
                 {
-                    Enabled = item.Enabled,
                     ToolTipText = item.Tooltip,
                     Checked = button != null && button.Checked,
                     Image = button?.Icon?.ToBitmap()
