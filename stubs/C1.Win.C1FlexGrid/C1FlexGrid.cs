@@ -24,7 +24,7 @@ namespace C1.Win.C1FlexGrid
         private readonly VScrollBar _vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
         private bool _initializing, _extendLastCol;
         private int _selRow = -1, _selCol = -1;
-        private BorderStyleEnum _borderStyle = BorderStyleEnum.Light3D;
+        private BorderStyleEnum _borderStyle;
 
         public C1FlexGrid()
         {

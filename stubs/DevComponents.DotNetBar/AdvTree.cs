@@ -25,7 +25,7 @@ namespace DevComponents.AdvTree
 
     public class NodeConnector
     {
-        public Color LineColor { get; set; } = SystemColors.ControlText;
+        public Color LineColor { get; set; }
     }
 
     // A tree node; its state lives in a TreeNode so the hosting TreeView shows it.
@@ -112,8 +112,6 @@ namespace DevComponents.AdvTree
 
         public event AdvTreeCellEventHandler AfterCheck;
         public event EventHandler ColumnResizing;
-
-        protected override Size DefaultSize => new Size(150, 200);
 
         public void BeginInit() => tree.BeginUpdate();
         public void EndInit() => tree.EndUpdate();

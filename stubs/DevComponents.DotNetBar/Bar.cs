@@ -36,8 +36,6 @@ namespace DevComponents.DotNetBar
 
         public event EventHandler ItemClick;
 
-        protected override Size DefaultSize => new Size(200, 28);
-
         public void BeginInit() { initializing = true; }
 
         public void EndInit()

@@ -21,8 +21,6 @@ namespace DevComponents.DotNetBar
         public int PaddingLeft { get { return paddingLeft; } set { paddingLeft = value; Invalidate(); } }
         public int PaddingRight { get { return paddingRight; } set { paddingRight = value; Invalidate(); } }
 
-        protected override Size DefaultSize => new Size(75, 23);
-
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
@@ -54,8 +52,8 @@ namespace DevComponents.DotNetBar.Controls
         }
 
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
-        public Color ChunkColor { get; set; } = Color.FromArgb(0, 192, 0);
-        public Color ChunkColor2 { get; set; } = Color.FromArgb(0, 192, 0);
+        public Color ChunkColor { get; set; }
+        public Color ChunkColor2 { get; set; }
         public eDotNetBarStyle Style { get; set; }
 
         public int Value
@@ -67,8 +65,6 @@ namespace DevComponents.DotNetBar.Controls
                 Invalidate();
             }
         }
-
-        protected override Size DefaultSize => new Size(100, 23);
 
         protected override void OnPaint(PaintEventArgs e)
         {
