@@ -114,16 +114,7 @@ namespace C1.Win.C1FlexGrid
             var value = Rows[row][col];
             if (value is bool) return (bool)value ? CheckEnum.Checked : CheckEnum.Unchecked;
             if (col < Cols.Count && Cols[col].DataType == typeof(bool)) return CheckEnum.Unchecked;
-            return Rows[row].Cell(col, false)?.Check ?? CheckEnum.None;
-        }
-
-        private void SetCellCheck(int row, int col, CheckEnum check)
-        {
-            if (Rows[row][col] is bool || col < Cols.Count && Cols[col].DataType == typeof(bool))
-                Rows[row][col] = check == CheckEnum.Checked;
-            else
-                Rows[row].Cell(col).Check = check;
-            Invalidate();
+            return CheckEnum.None;
         }
 
         public void BeginInit() { _initializing = true; }
@@ -234,7 +225,7 @@ namespace C1.Win.C1FlexGrid
             if (e.Button != MouseButtons.Left) return;
             var check = GetCellCheck(r, c);
             if (check == CheckEnum.None) return;
-            SetCellCheck(r, c, check == CheckEnum.Checked ? CheckEnum.Unchecked : CheckEnum.Checked);
+            Rows[r][c] = check == CheckEnum.Unchecked;
             CellChecked?.Invoke(this, new RowColEventArgs());
         }
 

@@ -122,7 +122,6 @@ namespace C1.Win.C1FlexGrid
     {
         public object Value;
         public CellStyle Style;
-        public CheckEnum Check;
     }
 
     public class Row
