@@ -36,8 +36,6 @@ namespace DevComponents.DotNetBar
 
         public event EventHandler ItemClick;
 
-        protected override Size DefaultSize => new Size(200, 28);
-
         public void BeginInit() { initializing = true; }
 
         public void EndInit()
@@ -114,7 +112,7 @@ namespace DevComponents.DotNetBar
         }
 
         private BaseItem HitTest(Point p) =>
-            Items.FirstOrDefault(i => i.Visible && i.Enabled && i.HostedControl == null && i.Bounds.Contains(p));
+            Items.FirstOrDefault(i => i.Visible && i.HostedControl == null && i.Bounds.Contains(p));
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
@@ -205,7 +203,6 @@ namespace DevComponents.DotNetBar
                 var button = item as ButtonItem;
                 var entry = new ToolStripMenuItem(item.DisplayText)
                 {
-                    Enabled = item.Enabled,
                     ToolTipText = item.Tooltip,
                     Checked = button != null && button.Checked,
                     Image = button?.Icon?.ToBitmap()
