@@ -107,12 +107,29 @@ namespace SelbeNo.VDraw.Tests
         {
             var queue = new Queue<Action>(steps);
             var timer = new Timer { Interval = 30 };
-            timer.Tick += (s, e) => { if (queue.Count > 0) queue.Dequeue()(); else timer.Stop(); };
+            // A step that ends the stand-in's wait for a pick is not followed by the next step until that wait has
+            // returned: within one pass of the message loop a second click would reach the finished wait.
+            object lastLoop = null;
+            bool lastDone = false;
+            timer.Tick += (s, e) =>
+            {
+                if (lastDone && WaitingLoop() == lastLoop) return;
+                if (queue.Count > 0) queue.Dequeue()(); else timer.Stop();
+                lastLoop = WaitingLoop();
+                lastDone = lastLoop != null && (bool)lastLoop.GetType().GetField("Done", Any).GetValue(lastLoop);
+            };
             timer.Start();
             start();
             for (int i = 0; i < 200 && (queue.Count > 0 || timer.Enabled); i++) Pump();
             timer.Dispose();
             Pump();
+        }
+
+        object WaitingLoop()
+        {
+            object commands = Viewer.vDraw.ActiveDocument.CommandAction;
+            var loops = (System.Collections.IList)commands.GetType().GetField("Loops", Any).GetValue(commands);
+            return loops.Count > 0 ? loops[loops.Count - 1] : null;
         }
 
         public void Dispose()
