@@ -17,24 +17,16 @@ namespace SelbeNo.VDraw.Tests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic;
 
-        static Host Open(string json = Host.Plan, Host host = null)
-        {
-            host = host ?? new Host();
-            Assert.True(host.Viewer.OpenDwgFile(Host.Drawing(json)));
-            Host.Pump();
-            return host;
-        }
+        static Host Open(string json = Host.Plan, Host host = null) => (host ?? new Host()).Open(json);
 
         static vdLayer Layer(Host host, string name) => host.Viewer.vDraw.ActiveDocument.Layers.FindName(name);
 
         static T Fig<T>(Host host) where T : vdFigure => host.Viewer.vDraw.ActiveDocument.ActiveLayOut.Entities.Cast<vdFigure>().OfType<T>().First();
 
         // The dialog the user faces now: the last form opened.
-        static Form Dialog() => Application.OpenForms.Cast<Form>().Last();
 
         static T Find<T>(Control c) where T : Control => c.Controls.OfType<T>().FirstOrDefault() ?? c.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
 
-        static void Press(Form dialog, string text) => dialog.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
 
         static Point Cell(C1FlexGrid grid, int row, int col)
         {
@@ -89,16 +81,16 @@ namespace SelbeNo.VDraw.Tests
                 Assert.False(Layer(host, "Notes").On);
                 list.SetItemChecked(2, true);
 
-                host.Input(() => host.Press("btnCloseLayer"), () => host.Click(new gPoint(3000, 0)), () => Dialog().Close(), () => host.Key(Keys.Escape));
+                host.Input(() => host.Press("btnCloseLayer"), () => host.Click(new gPoint(3000, 0)), () => Host.Dialog().Close(), () => host.Key(Keys.Escape));
                 Assert.False(Layer(host, "Walls").On);
                 Assert.False(list.GetItemChecked(1));
                 Assert.True(Layer(host, "Notes").On);
                 dialog.Close();
 
-                host.Input(() => host.Press("btnCloseOtherLayer"), () => host.Click(new gPoint(2500, 2000)), () => Dialog().Close());
+                host.Input(() => host.Press("btnCloseOtherLayer"), () => host.Click(new gPoint(2500, 2000)), () => Host.Dialog().Close());
                 Assert.True(Layer(host, "Notes").On && !Layer(host, "0").On);
 
-                host.Input(() => host.Press("buttonItem1"), () => { Find<CheckedListBox>(Dialog()).SetItemChecked(0, true); Press(Dialog(), "确定"); });
+                host.Input(() => host.Press("buttonItem1"), () => { Find<CheckedListBox>(Host.Dialog()).SetItemChecked(0, true); Host.Press(Host.Dialog(), "确定"); });
                 Assert.True(Layer(host, "0").On);
             }
         }
@@ -214,10 +206,10 @@ namespace SelbeNo.VDraw.Tests
                 Assert.False(poly.FastVisible);
                 host.Input(() => host.Field<ToolStripMenuItem>("menuCancelHide").PerformClick(), () =>
                 {
-                    var list = Find<CheckedListBox>(Dialog());
+                    var list = Find<CheckedListBox>(Host.Dialog());
                     Assert.Equal("外墙", list.Items.Cast<string>().Single());
                     list.SetItemChecked(0, true);
-                    Press(Dialog(), "确定");
+                    Host.Press(Host.Dialog(), "确定");
                 });
                 Assert.True(poly.FastVisible);
             }

@@ -28,6 +28,19 @@ namespace SelbeNo.VDraw.Tests
             for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
         }
 
+        /// <summary>Opens a drawing the way a 2D host does (OpenDwgFile) and lets it paint.</summary>
+        public Host Open(string json = Plan)
+        {
+            Assert.True(Viewer.OpenDwgFile(Drawing(json)));
+            Pump();
+            return this;
+        }
+
+        /// <summary>The dialog opened last, and a user's click on one of its buttons.</summary>
+        public static Form Dialog() => Application.OpenForms.Cast<Form>().Last();
+
+        public static void Press(Form dialog, string text) => dialog.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
+
         /// <summary>Writes a drawing in the stand-in's JSON format and returns its path.</summary>
         public static string Drawing(string json, string extension = ".dwg")
         {

@@ -13,13 +13,7 @@ namespace SelbeNo.VDraw.Tests
 {
     public class MeasureTests
     {
-        static Host Open()
-        {
-            var host = new Host();
-            host.Viewer.OpenDwgFile(Host.Drawing(Host.Plan));
-            Host.Pump();
-            return host;
-        }
+        static Host Open() => new Host().Open();
 
         static List<string> Labels(IEnumerable<vdFigure> figs) => figs.Select(f => f is vdText t ? t.TextString
             : f is vdMText m ? m.TextString : f is vdDimension d ? d.dimText : null).Where(s => s != null).ToList();

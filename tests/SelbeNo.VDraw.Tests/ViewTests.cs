@@ -20,11 +20,7 @@ namespace SelbeNo.VDraw.Tests
 
         public void Dispose() => host.Dispose();
 
-        void Open(string json = Host.Plan)
-        {
-            host.Viewer.OpenDwgFile(Host.Drawing(json));
-            Host.Pump();
-        }
+        void Open(string json = Host.Plan) => host.Open(json);
 
         static void Near(gPoint expected, gPoint actual, double tol = 1e-6)
             => Assert.True(actual != null && expected.Distance3D(actual) <= tol, "expected " + expected + " got " + actual);
@@ -39,7 +35,6 @@ namespace SelbeNo.VDraw.Tests
         void Move(Point p) => host.Raise("OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
         void Down(Point p) => host.Raise("OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
         Color Shown(Point p) => doc.ActiveLayOut.MemoryBitmap.GetPixel(p.X, p.Y);
-        static Form Dialog() => Application.OpenForms.Cast<Form>().Last();
         void Menu(string name) => host.Field<ToolStripMenuItem>(name).PerformClick();
 
         [Fact]
@@ -161,7 +156,7 @@ namespace SelbeNo.VDraw.Tests
             host.Press("btnSlice");
             Assert.False(doc.ActiveLayOut.InSectionClipMode);
 
-            host.Input(() => host.Press("btnTrans"), () => { var f = (frmTransparent)Dialog(); f.trackBar1.Value = 100; f.DialogResult = DialogResult.Yes; });
+            host.Input(() => host.Press("btnTrans"), () => { var f = (frmTransparent)Host.Dialog(); f.trackBar1.Value = 100; f.DialogResult = DialogResult.Yes; });
             Assert.All(doc.Layers.Cast<vdLayer>(), l => Assert.Equal(100, l.PenColor.AlphaBlending));
         }
 
@@ -207,7 +202,7 @@ namespace SelbeNo.VDraw.Tests
             {
                 var info = new ViewPortInfo { ViewWorldToViewMatrix = bad[0], ViewCenter = bad[1], ViewSize = 10 };
                 Form shown = null;
-                host.Input(() => host.Viewer.SetCurrentViewFromViewInfo(info), () => { shown = Dialog(); shown.DialogResult = DialogResult.OK; });
+                host.Input(() => host.Viewer.SetCurrentViewFromViewInfo(info), () => { shown = Host.Dialog(); shown.DialogResult = DialogResult.OK; });
                 Assert.NotSame(host.Form, shown);
                 Assert.Equal(matrix, doc.World2ViewMatrix.ToString());
                 Near(center, doc.ViewCenter);
@@ -224,7 +219,7 @@ namespace SelbeNo.VDraw.Tests
 
             var picker = host.Field<ColorPickerDropDown>("colorPicker");
             picker.SelectedColor = Color.Navy;
-            host.Input(() => host.Press(picker), () => Dialog().DialogResult = DialogResult.OK);
+            host.Input(() => host.Press(picker), () => Host.Dialog().DialogResult = DialogResult.OK);
             Assert.Equal(Color.Navy.ToArgb(), host.Viewer.BackgroundColor.ToArgb());
 
             host.Viewer.setBG(Color.White);
@@ -249,7 +244,7 @@ namespace SelbeNo.VDraw.Tests
             Globals.AutoChangePenColor = true;
             var picker = host.Field<ColorPickerDropDown>("colorPickerDropDown3");
             picker.SelectedColor = Color.Maroon;
-            host.Input(() => host.Press(picker), () => Dialog().DialogResult = DialogResult.OK);
+            host.Input(() => host.Press(picker), () => Host.Dialog().DialogResult = DialogResult.OK);
             Assert.Equal(Color.Maroon.ToArgb(), model.BkColorEx.ToArgb());
             Assert.Equal(Color.Transparent, model.BkGradientColor);
         }

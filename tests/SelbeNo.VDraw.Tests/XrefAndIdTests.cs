@@ -29,13 +29,11 @@ namespace SelbeNo.VDraw.Tests
   {'type':'Text','Layer':'__DimEntity','InsertionPoint':[0,3000],'TextString':'5000','Height':5000},
   {'type':'Insert','Block':'Tag','InsertionPoint':[3000,2000]}]}}";
 
-        static Host Start(string json) { var host = new Host(); host.Viewer.OpenDwgFile(Host.Drawing(json)); Host.Pump(); return host; }
 
         static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
         static TC Ctl<TC>(Form f, Func<TC, bool> which = null) where TC : Control => f.Controls.OfType<TC>().First(which ?? (c => true));
-        static void Press(Form f, string text) => Ctl<Button>(f, b => b.Text == text).PerformClick();
-        static void Type(Form f, string real) { Ctl<TextBox>(f, t => !t.ReadOnly).Text = real; Press(f, "确定"); }
-        static void Search(Form f, string key) { Ctl<TextBox>(f).Text = key; Press(f, "查找"); Host.Pump(); }
+        static void Type(Form f, string real) { Ctl<TextBox>(f, t => !t.ReadOnly).Text = real; Host.Press(f, "确定"); }
+        static void Search(Form f, string key) { Ctl<TextBox>(f).Text = key; Host.Press(f, "查找"); Host.Pump(); }
         static vdInsert XrefOf(Host host) => host.Viewer.vDraw.ActiveDocument.Entities.OfType<vdInsert>().SingleOrDefault(i => i.Block.IsXref);
         static int Searches => Application.OpenForms.OfType<frmSearchTextUpgrade>().Count();
 
@@ -52,7 +50,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job22_ExternalReferences()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 var ents = v.vDraw.ActiveDocument.Entities;
@@ -88,7 +86,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job22_XrefThatCannotBeLoaded_OrIsGone()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 int count = v.vDraw.ActiveDocument.Entities.Count;
@@ -102,7 +100,7 @@ namespace SelbeNo.VDraw.Tests
                 Assert.True(v.AddXRef(file));
                 bool ok = true;
                 host.Input(() => ok = v.SetXrefScale(file),
-                    () => host.Click(new gPoint(0, 0)), () => host.Click(new gPoint(5000, 0)), () => Press(Open<frmXrefScale>(), "取消"));
+                    () => host.Click(new gPoint(0, 0)), () => host.Click(new gPoint(5000, 0)), () => Host.Press(Open<frmXrefScale>(), "取消"));
                 Assert.False(ok);
                 Assert.Equal(2000, XrefOf(host).BoundingBox.Width, 3);
 
@@ -118,7 +116,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job25_ElementIds()
         {
-            using (var host = Start(Ids))
+            using (var host = new Host().Open(Ids))
             {
                 var v = host.Viewer;
                 var vd = v.vDraw;
@@ -151,7 +149,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job25_IdRules()
         {
-            using (var host = Start(Ids))
+            using (var host = new Host().Open(Ids))
             {
                 var v = host.Viewer;
                 var vd = v.vDraw;
@@ -174,7 +172,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job26_TextSearch()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 v.SetSearchText("[{'Text':'卧室一','Min':[500,3000],'Max':[1100,3300]},{'Text':'厨房','Min':[4000,500],'Max':[4600,800]}]");
@@ -197,7 +195,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job26_SearchWindowRules()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 v.SetSearchText("{ broken");
@@ -217,7 +215,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job27_FontsAndTextHeight()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 Assert.Equal(300, v.GetTxtHeight(), 3);
@@ -239,7 +237,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job27_TextHeightRules()
         {
-            using (var host = Start(Heights))
+            using (var host = new Host().Open(Heights))
             {
                 var v = host.Viewer;
                 Assert.Equal(200, v.GetTxtHeight(), 3);
@@ -255,7 +253,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job28_OptionsAndSnap()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 var doc = v.vDraw.ActiveDocument;
@@ -268,13 +266,13 @@ namespace SelbeNo.VDraw.Tests
                     Assert.Equal("黑体", Ctl<ComboBox>(f).SelectedItem);
                     Assert.Equal(2.5m, Ctl<NumericUpDown>(f).Value);
                     speed(f).Checked = true;
-                    Press(f, "确定");
+                    Host.Press(f, "确定");
                 });
                 var p = Assert.IsType<SetOptionParam>(result);
                 Assert.True(p.IsSet && p.IsFill && p.IsFirstSpeed && p.FontName == "黑体" && p.HeightScale == 2.5);
                 Assert.Equal(vdRender.RenderingQualityMode.HighSpeed, doc.RenderingQuality);
 
-                host.Input(() => host.Press("btnSet"), () => { var f = Open<frmOption>(); speed(f).Checked = false; Press(f, "确定"); });
+                host.Input(() => host.Press("btnSet"), () => { var f = Open<frmOption>(); speed(f).Checked = false; Host.Press(f, "确定"); });
                 Assert.Equal(vdRender.RenderingQualityMode.HighQuality, doc.RenderingQuality);
 
                 host.Field<DevComponents.DotNetBar.ButtonItem>("btnOsnap").Visible = true;
@@ -283,7 +281,7 @@ namespace SelbeNo.VDraw.Tests
                     var f = Open<frmSnapSet>();
                     Ctl<CheckedListBox>(f).SetItemChecked(0, true);
                     Ctl<CheckedListBox>(f).SetItemChecked(1, false);
-                    Press(f, "确定");
+                    Host.Press(f, "确定");
                 });
                 Assert.Equal(OsnapMode.END, doc.osnapMode);
                 ResetOptions();
@@ -294,7 +292,7 @@ namespace SelbeNo.VDraw.Tests
         [Fact]
         public void Job28_OptionRules()
         {
-            using (var host = Start(Host.Plan))
+            using (var host = new Host().Open(Host.Plan))
             {
                 var v = host.Viewer;
                 var doc = v.vDraw.ActiveDocument;
@@ -307,7 +305,7 @@ namespace SelbeNo.VDraw.Tests
                 Assert.Equal("仿宋", C_Globals.FontName);
 
                 object result = "";
-                host.Input(() => result = v.SetOption(new { IsSet = true, IsFill = true }), () => Press(Open<frmOption>(), "取消"));
+                host.Input(() => result = v.SetOption(new { IsSet = true, IsFill = true }), () => Host.Press(Open<frmOption>(), "取消"));
                 Assert.Null(result);
                 Assert.False(doc.GlobalRenderProperties.ShowPolyHatch);
                 ResetOptions();
