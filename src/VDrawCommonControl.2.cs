@@ -157,10 +157,11 @@ namespace SelbeNo.VDraw
 
             vDraw.ActiveDocument.EdgeColor = Color.Gray;
 
-            // Cached entity ids, dimension entities and the measuring rectangle all belong to the
-            // cleared drawing, so they are dropped here. Keeping them would leave ids pointing at
-            // entities that no longer exist.
+            // Cached entity ids, model-tree records, dimension entities and the measuring rectangle
+            // all belong to the cleared drawing, so they are dropped here. Keeping them would leave
+            // ids pointing at entities that no longer exist.
             _dictPropertyEntityID.Clear();
+            _listCategoryFamilyInfo.Clear();
 
             _dimEntities.Clear();
             _rectLine = null;

@@ -40,12 +40,12 @@ namespace SelbeNo.VDraw
                 if (vdf?.Document == vDraw.ActiveDocument)
                 {
                     // The box is moved into view coordinates because ZoomWindow takes view-space
-                    // corners. The 1.5 scale then leaves a margin around the entity. Figures from
-                    // another document, or null, are ignored.
+                    // corners. Widening the view 1.5 times then leaves a margin around the entity.
+                    // Figures from another document, or null, are ignored.
                     var box = new Box(vdf.BoundingBox);
                     box.TransformBy(vDraw.ActiveDocument.World2ViewMatrix);
                     vDraw.ActiveDocument.ZoomWindow(box.Min, box.Max);
-                    vDraw.ActiveDocument.ZoomScale(1.5);
+                    vDraw.ActiveDocument.ZoomScale(1 / 1.5);
 
                     this.Bar2ItemCheck();
                 }

@@ -93,7 +93,9 @@ namespace SelbeNo.VDraw
 
         private void btnCancel_2D_Click(object sender, EventArgs e)
         {
-            // Cancels nested commands one at a time until no command loop is left open.
+            // Cancels nested commands one at a time until no command loop is left open, and ends a
+            // running measure as Esc does.
+            InMeasure = false;
             while (vDraw.ActiveDocument.CommandAction.OpenLoops > 0)
             {
                 vDraw.ActiveDocument.CommandAction.Cancel();
@@ -259,6 +261,7 @@ namespace SelbeNo.VDraw
             {
                 ScaleAndTxtHeights.Clear();
             }
+            TextHeights.Clear();
 
             Globals.AutoChangePenColor = false;
             Globals.ShowLineWidth = false;
@@ -361,6 +364,7 @@ namespace SelbeNo.VDraw
             {
                 ScaleAndTxtHeights.Clear();
             }
+            TextHeights.Clear();
 
             Globals.SolidHatchAlpha = 200;
             Globals.ShowingMinPixel = 1;

@@ -47,7 +47,8 @@ namespace SelbeNo.VDraw
 		public void CancalAllCommand()
 		{
              // The loop count is read once before cancelling starts, so each open command loop
-             // gets exactly one Cancel.
+             // gets exactly one Cancel. A running measure ends as with Esc.
+             InMeasure = false;
              int loops = (int)this.vDraw.ActiveDocument.CommandAction.OpenLoops;
 			for (int i = 0; i < loops; i++)
 			{
@@ -718,6 +719,7 @@ namespace SelbeNo.VDraw
                 vDrawCompare.Parent.Controls.Remove(vDrawCompare);
                 vDrawCompare = null;
             }
+            vDraw.Visible = true;
             ReSetVdrawRenderMode(vDraw);
             GC.Collect();
             GC.WaitForPendingFinalizers();

@@ -537,11 +537,11 @@ namespace SelbeNo.VDraw
             // The control is temporarily enlarged to a fixed square of multiple × 5000 pixels so
             // the exported image gets more resolution. Docking is turned off first so the size is
             // not overridden, and it is restored to Fill after the bitmap is copied.
+            vDraw.Dock = DockStyle.None;
             vDraw.Width = multiple * 5000;
             vDraw.Height = multiple * 5000;
             vDraw.Top = 0;
             vDraw.Left = 0;
-            vDraw.Dock = DockStyle.None;
             vDraw.ActiveDocument.CommandAction.Zoom("W", vp.InsertionPoint, vp.InsertionPoint + new gPoint(vp.Width, vp.Height));
             SetViewPortRect(vDraw.ActiveDocument,false);
             vDraw.ActiveDocument.Redraw(true);

@@ -207,7 +207,7 @@ namespace SelbeNo.VDraw.Tests
                 host.Input(() => host.Field<ToolStripMenuItem>("menuCancelHide").PerformClick(), () =>
                 {
                     var list = Find<CheckedListBox>(Host.Dialog());
-                    Assert.Equal("外墙", list.Items.Cast<string>().Single());
+                    Assert.Equal("外墙", list.GetItemText(list.Items.Cast<object>().Single()));
                     list.SetItemChecked(0, true);
                     Host.Press(Host.Dialog(), "确定");
                 });
@@ -241,6 +241,13 @@ namespace SelbeNo.VDraw.Tests
                 host.Click(new gPoint(500, 0));
                 host.Field<ToolStripMenuItem>("menuHideSameType").PerformClick();
                 Assert.Equal(new[] { false, false, true }, lines.Select(l => l.FastVisible));
+                host.Input(() => host.Field<ToolStripMenuItem>("menuCancelHide").PerformClick(), () =>
+                {
+                    var list = Find<CheckedListBox>(Host.Dialog());              // two rows named KL1: one is ticked
+                    list.SetItemChecked(0, true);
+                    Host.Press(Host.Dialog(), "确定");
+                });
+                Assert.Equal(new[] { true, false, true }, lines.Select(l => l.FastVisible));
             }
         }
 

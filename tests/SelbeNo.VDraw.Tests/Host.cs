@@ -17,7 +17,8 @@ namespace SelbeNo.VDraw.Tests
 {
     public sealed class Host : IDisposable
     {
-        public readonly Form Form = new Form { Width = 1200, Height = 800 };
+        // At the screen's top-left corner, so the whole view is on the screen.
+        public readonly Form Form = new Form { Width = 1200, Height = 800, StartPosition = FormStartPosition.Manual };
         public readonly VDrawCommonControl Viewer = new VDrawCommonControl { Dock = DockStyle.Fill };
 
         public Host() : this(viewer => { }) { }
@@ -66,6 +67,9 @@ namespace SelbeNo.VDraw.Tests
             gPoint p = layout.View2PixelMatrix.Transform(layout.World2ViewMatrix.Transform(world));
             return new Point((int)Math.Round(p.x), (int)Math.Round(p.y));
         }
+
+        /// <summary>Whether the view shows the world point.</summary>
+        public bool Shows(gPoint world) => new Rectangle(Point.Empty, Viewer.vDraw.ClientSize).Contains(Pixel(world));
 
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 

@@ -109,8 +109,25 @@ namespace SelbeNo.VDraw.Tests
                 Assert.Contains("长度为:  0㎜", shown[1]);
                 host.Press("btnCleanDim");
                 Assert.All(host.Viewer.vDraw.ActiveDocument.ActiveLayOut.Entities.Cast<vdFigure>().Skip(4), f => Assert.True(f.Deleted));
+
+                // A 3D model in the south-east view: the second point lies on the model under it, not at the view centre's depth.
+                host.Viewer.OpenFile(Host.Drawing(Box, ".bim"));
+                Host.Pump();
+                host.Input(() => host.Press("btnDist"), () => host.Click(new gPoint(0, 0, 0)), () => host.Click(new gPoint(4000, 0, 0)));
+                host.Input(() => host.Press("btnVerDist"), () => host.Click(new gPoint(4000, 0, 0)), () => host.Click(new gPoint(4000, 0, 2000)));
+                texts = Labels(host.Viewer.vDraw.ActiveDocument.ActiveLayOut.Entities.Cast<vdFigure>());
+                Assert.All(texts.Select(double.Parse).Zip(new[] { 4000.0, 2000 }, (a, b) => a - b), d => Assert.InRange(d, -20, 20));
             }
         }
+
+        // A box of 4000 x 3000 x 2000 as its 12 edges.
+        const string Box = @"{'Model':{'Entities':[
+  {'type':'Line','StartPoint':[0,0,0],'EndPoint':[4000,0,0]}, {'type':'Line','StartPoint':[0,3000,0],'EndPoint':[4000,3000,0]},
+  {'type':'Line','StartPoint':[0,0,2000],'EndPoint':[4000,0,2000]}, {'type':'Line','StartPoint':[0,3000,2000],'EndPoint':[4000,3000,2000]},
+  {'type':'Line','StartPoint':[0,0,0],'EndPoint':[0,3000,0]}, {'type':'Line','StartPoint':[4000,0,0],'EndPoint':[4000,3000,0]},
+  {'type':'Line','StartPoint':[0,0,2000],'EndPoint':[0,3000,2000]}, {'type':'Line','StartPoint':[4000,0,2000],'EndPoint':[4000,3000,2000]},
+  {'type':'Line','StartPoint':[0,0,0],'EndPoint':[0,0,2000]}, {'type':'Line','StartPoint':[4000,0,0],'EndPoint':[4000,0,2000]},
+  {'type':'Line','StartPoint':[0,3000,0],'EndPoint':[0,3000,2000]}, {'type':'Line','StartPoint':[4000,3000,0],'EndPoint':[4000,3000,2000]}]}}";
 
         // Job 11: clear the picked measure (its whole measurement), then all of them.
         [Fact]
@@ -214,7 +231,7 @@ namespace SelbeNo.VDraw.Tests
             }
         }
 
-        // Job 29: the cancel buttons, CancalAllCommand and Esc end a running command; nothing is added.
+        // Job 29: the cancel buttons, CancalAllCommand and Esc end a running command (the 2D ones a measure); nothing is added.
         [Theory]
         [InlineData("btnCancel")]
         [InlineData("btnCancel_2D")]
@@ -229,6 +246,9 @@ namespace SelbeNo.VDraw.Tests
                     : how == "btnCancel" ? () => host.Press(how) : () => { host.Viewer.GetButton2D("取消").Visible = true; host.Press(how); };
                 host.Input(() => host.Press("btnRect"), Click(host, 1000, 1000), cancel, Click(host, 2000, 2000), Click(host, 3000, 3000));
                 Assert.Empty(Brush(host));
+                if (how == "btnCancel") return;
+                host.Input(() => host.Press("btnAlignment"), Click(host, 0, 0), cancel, Click(host, 0, 0), Click(host, 5000, 0), Esc(host));
+                Assert.Empty(Dims(host));                                // a running measure ends too
             }
         }
     }

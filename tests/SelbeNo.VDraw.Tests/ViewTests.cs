@@ -63,6 +63,7 @@ namespace SelbeNo.VDraw.Tests
             Assert.Equal(all, doc.ViewSize, 6);
             host.Viewer.ShowEntity(host.Viewer.GetAllFiguresInLayer("walls").OfType<vdPolyline>().Single());
             Near(new gPoint(2500, 2000), doc.ViewCenter);
+            Assert.True(host.Shows(new gPoint(0, 0)) && host.Shows(new gPoint(5000, 4000)));
 
             host.Viewer.SetFullView();
             Color bk = host.Viewer.BackgroundColor;
@@ -254,11 +255,13 @@ namespace SelbeNo.VDraw.Tests
         static readonly string CompareB = CompareA.Replace("1000]", "2000]");
         static readonly Color Grey = Color.FromArgb(125, 125, 125), Green = Color.FromArgb(0, 255, 0), Red = Color.FromArgb(255, 0, 0);
 
-        // Whether the pixels at the world point (or just above or below it) show the colour.
-        bool Marked(gPoint world, Color c)
+        // Whether the pixels at the world point (or just above or below it) show the colour, in the view's bitmap or on the screen.
+        bool Marked(gPoint world, Color c, bool screen = false)
         {
             Point p = host.Pixel(world);
-            return Enumerable.Range(-2, 5).Any(dy => Shown(new Point(p.X, p.Y + dy)).ToArgb() == c.ToArgb());
+            var shot = new Bitmap(1, 5);
+            if (screen) using (var g = Graphics.FromImage(shot)) { Point at = host.Viewer.vDraw.PointToScreen(p); g.CopyFromScreen(at.X, at.Y - 2, 0, 0, shot.Size); }
+            return Enumerable.Range(-2, 5).Any(dy => (screen ? shot.GetPixel(0, dy + 2) : Shown(new Point(p.X, p.Y + dy))).ToArgb() == c.ToArgb());
         }
 
         [Fact]
@@ -272,6 +275,9 @@ namespace SelbeNo.VDraw.Tests
             Assert.True(Marked(new gPoint(2000, 2000), Red));
             host.Input(() => host.Viewer.ZoomWindows(), () => host.Click(new gPoint(1000, -500)), () => host.Click(new gPoint(3000, 2500)));
             Assert.True(Marked(new gPoint(2000, 2000), Red));
+            host.Viewer.SetZoomIn();
+            Host.Pump();
+            Assert.True(Marked(new gPoint(2000, 2000), Red, true) && Marked(new gPoint(2000, 1000), Green, true));
             host.Viewer.ClearDrawingCompare();
             Assert.False(Marked(new gPoint(2000, 2000), Red));
             Assert.False(Marked(new gPoint(2000, 0), Grey));
@@ -281,6 +287,8 @@ namespace SelbeNo.VDraw.Tests
             Assert.False(host.Viewer.vDraw.Visible);
             Assert.True(other.Visible);
             Assert.Equal(3, other.ActiveDocument.Model.Entities.Count);
+            host.Viewer.ClearDrawingCompare();
+            Assert.True(host.Viewer.vDraw.Visible);
         }
 
         // VP1's centre (2524, 1762) shows the plane's (100, 50), 304.8 mm to a foot; VP2, inside it, from its centre (1450, 1350)
@@ -324,7 +332,7 @@ namespace SelbeNo.VDraw.Tests
             Assert.Equal(size, doc.ViewSize, 6);
             using (var img = new Bitmap(png))
             {
-                Assert.Equal(2.0, (double)img.Width / img.Height, 1);
+                Assert.Equal(new Size(5000, 2500), img.Size);
                 var colours = Enumerable.Range(0, img.Width / 7).SelectMany(x => Enumerable.Range(0, img.Height / 7).Select(y => img.GetPixel(x * 7, y * 7).ToArgb()));
                 Assert.Equal(new[] { Color.Black.ToArgb(), Color.White.ToArgb() }, colours.Distinct().OrderBy(v => v));
             }

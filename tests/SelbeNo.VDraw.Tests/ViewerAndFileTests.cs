@@ -110,6 +110,8 @@ namespace SelbeNo.VDraw.Tests
                 var seen = new List<string>();
                 v.IterateFigureWhenLoadModel = (id, f) => seen.Add(id + ":" + f.XProperties.FindName("#guid").PropValue);
                 Assert.True(v.OpenFile(a));
+                Host.Pump();
+                Assert.All(Entities(host).Cast<vdLine>(), l => Assert.True(host.Shows(l.StartPoint) && host.Shows(l.EndPoint)));
                 v.AddFileToCurrent(b, "B");
                 var nodes = host.Field<AdvTree>("treeModel").Nodes;
                 Assert.Equal(new[] { Path.GetFileName(a), "B" }, nodes.Select(n => n.Text));
@@ -131,6 +133,7 @@ namespace SelbeNo.VDraw.Tests
                 Assert.True(v.OpenOneFile(b));
                 Assert.Equal(new[] { Path.GetFileName(b) }, nodes.Select(n => n.Text));
                 Assert.Equal(4, v.GetAllFiguresInLayer(Path.GetFileName(b)).Count);
+                Assert.Equal(3, v.GetAllCategoryFamilyInfo().Count);
             }
         }
 

@@ -130,14 +130,17 @@ namespace SelbeNo.VDraw.Tests
                 Assert.Equal(500329, id);
 
                 var ents = vd.ActiveDocument.ActiveLayOut.Entities;
+                Func<vdRect> frame = () => ents.OfType<vdRect>().Last(r => !r.Deleted && r.XProperties.FindName("TempRec") != null);
                 Func<int> frames = () => ents.OfType<vdRect>().Count(r => !r.Deleted && r.XProperties.FindName("TempRec") != null);
                 v.HighLightFigure(500331, vd);
+                Assert.Equal(new[] { 4990.0, -10 }, new[] { frame().InsertionPoint.x, frame().InsertionPoint.y });  // 2% of the mean side out
                 Assert.IsType<vdLine>(ents.Single(f => f.HighLight));
                 Assert.Equal(1, frames());
                 Assert.True(Centred(host, new gPoint(5500, 0)));
                 v.HighLightFigures(new List<string> { "500329", "500330" }, vd);
                 Assert.Equal(2, ents.Count(f => f.HighLight));
                 Assert.Equal(2, frames());
+                Assert.Equal(new[] { -10.0, 490 }, new[] { frame().InsertionPoint.x, frame().InsertionPoint.y });
                 v.ClearHighLight(vd);
                 Assert.DoesNotContain(ents, f => f.HighLight);
                 Assert.Equal(0, frames());
@@ -185,6 +188,8 @@ namespace SelbeNo.VDraw.Tests
                 v.SetFullView();
                 host.Field<ToolStripMenuItem>("文字查找ToolStripMenuItem").PerformClick();
                 var s = Open<frmSearchText>();
+                Size view = v.vDraw.ClientSize;
+                Assert.False(s.Bounds.Contains(v.vDraw.PointToScreen(new Point(view.Width / 2, view.Height / 2))));  // the found text stays visible
                 Search(s, "客");
                 Assert.True(Centred(host, v.GetAllFiguresInLayer("Notes").Single().BoundingBox.MidPoint));
                 s.Close();
@@ -229,6 +234,9 @@ namespace SelbeNo.VDraw.Tests
                 v.ChangeFont("天正", 0.5);
                 Assert.Equal(150, text.Height, 3);
                 Assert.All(styles, s => Assert.Equal("gbcbig.shx", s.BigFontFile));
+                v.OpenDwgFile(Host.Drawing(Host.Plan.Replace(@"""Height"":300", @"""Height"":0.5")));  // in metres, same handles
+                v.ChangeFont("宋体", 2);
+                Assert.Equal(1, ((vdText)v.GetAllFiguresInLayer("Notes").Single()).Height, 3);
             }
         }
 

@@ -154,8 +154,8 @@ namespace VectorDraw.Geometry
         }
         public void AddPoints(IEnumerable<gPoint> pts) { foreach (var p in pts) AddPoint(p); }
         public void AddBox(Box b) { if (b != null && !b.IsEmpty) { AddPoint(b.mn); AddPoint(b.mx); } }
-        /// <summary>Grows the box by d on every side.</summary>
-        public void AddWidth(double d) { if (IsEmpty) return; mn.x -= d; mn.y -= d; mn.z -= d; mx.x += d; mx.y += d; mx.z += d; }
+        /// <summary>Grows the box by d on every side; points handed out before (Min, Max) stay where they are.</summary>
+        public void AddWidth(double d) { if (IsEmpty) return; mn = new gPoint(mn.x - d, mn.y - d, mn.z - d); mx = new gPoint(mx.x + d, mx.y + d, mx.z + d); }
         public IEnumerable<gPoint> Corners()
         {
             if (IsEmpty) yield break;

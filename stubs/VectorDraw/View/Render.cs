@@ -67,7 +67,8 @@ namespace VectorDraw.Render
             return Layout.HitDepth(pixel, GlobalProperties.PickSize, out z) == null ? null : Layout.PixelToWorld(pixel.X, pixel.Y, z);
         }
 
-        public gPoint GetPixel3dProjection(Point pixel, float z) => Layout.PixelToWorld(pixel.X, pixel.Y, z);
+        // A negative depth takes the depth of the model under the pixel, as the overload above.
+        public gPoint GetPixel3dProjection(Point pixel, float z) => z < 0 ? GetPixel3dProjection(pixel) : Layout.PixelToWorld(pixel.X, pixel.Y, z);
 
         public void GetDepthBuffer(ref float[] buffer, out float zmin, out float zmax)
         {

@@ -71,9 +71,16 @@ namespace VectorDraw.Professional.Control
             lay.SetPixelSize(ClientSize.Width, ClientSize.Height);
             Bitmap bmp = lay.Paint();
             e.Graphics.DrawImageUnscaled(bmp, 0, 0);
-            DrawAfter?.Invoke(this, lay.ActiveRender);
             Overlay?.Invoke(e.Graphics);
             Tracker?.Draw(e.Graphics);
+        }
+
+        // DrawAfter comes once the painted frame (double-buffered) is on the screen, so what a handler draws on the
+        // control stays until the next paint.
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            if (m.Msg == 0x000F && Lay != null) DrawAfter?.Invoke(this, Lay.ActiveRender);
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)

@@ -73,7 +73,8 @@ namespace VectorDraw.Professional.vdObjects
             PerspectiveMod = v.ViewPerspectiveMod;
         }
 
-        // Turns the view to a named direction: vtop, vbottom, vfront, vback, vleft, vright, vine, vinw, vise, visw.
+        // Turns the view to a named direction (vtop, vbottom, vfront, vback, vleft, vright, vine, vinw, vise, visw) and fits
+        // the drawing's extents.
         internal bool SetViewDirection(string name)
         {
             double[] d;
@@ -91,9 +92,8 @@ namespace VectorDraw.Professional.vdObjects
                 case "visw": d = new double[] { -1, -1, 1 }; break;
                 default: return false;
             }
-            gPoint keep = ViewCenter;
             rot = Aff.LookFrom(d[0], d[1], d[2]);
-            ViewCenter = keep;
+            ZoomExtents();
             return true;
         }
 
