@@ -259,9 +259,14 @@ namespace SelbeNo.VDraw.Tests
         bool Marked(gPoint world, Color c, bool screen = false)
         {
             Point p = host.Pixel(world);
-            var shot = new Bitmap(1, 5);
-            if (screen) using (var g = Graphics.FromImage(shot)) { Point at = host.Viewer.vDraw.PointToScreen(p); g.CopyFromScreen(at.X, at.Y - 2, 0, 0, shot.Size); }
-            return Enumerable.Range(-2, 5).Any(dy => (screen ? shot.GetPixel(0, dy + 2) : Shown(new Point(p.X, p.Y + dy))).ToArgb() == c.ToArgb());
+            var column = Enumerable.Range(-2, 5).Select(dy => Shown(new Point(p.X, p.Y + dy)));
+            if (screen)
+            {
+                var shot = new Bitmap(1, 5);
+                using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(host.Viewer.vDraw.PointToScreen(new Point(p.X, p.Y - 2)), Point.Empty, shot.Size);
+                column = Enumerable.Range(0, 5).Select(y => shot.GetPixel(0, y));
+            }
+            return column.Any(x => x.ToArgb() == c.ToArgb());
         }
 
         [Fact]

@@ -130,20 +130,19 @@ namespace SelbeNo.VDraw.Tests
                 Assert.Equal(500329, id);
 
                 var ents = vd.ActiveDocument.ActiveLayOut.Entities;
-                Func<vdRect> frame = () => ents.OfType<vdRect>().Last(r => !r.Deleted && r.XProperties.FindName("TempRec") != null);
-                Func<int> frames = () => ents.OfType<vdRect>().Count(r => !r.Deleted && r.XProperties.FindName("TempRec") != null);
+                Func<List<vdRect>> frames = () => ents.OfType<vdRect>().Where(r => !r.Deleted && r.XProperties.FindName("TempRec") != null).ToList();
                 v.HighLightFigure(500331, vd);
-                Assert.Equal(new[] { 4990.0, -10 }, new[] { frame().InsertionPoint.x, frame().InsertionPoint.y });  // 2% of the mean side out
+                Assert.Equal(new[] { 4990.0, -10 }, new[] { frames().Last().InsertionPoint.x, frames().Last().InsertionPoint.y });  // 2% of the mean side out
                 Assert.IsType<vdLine>(ents.Single(f => f.HighLight));
-                Assert.Equal(1, frames());
+                Assert.Equal(1, frames().Count);
                 Assert.True(Centred(host, new gPoint(5500, 0)));
                 v.HighLightFigures(new List<string> { "500329", "500330" }, vd);
                 Assert.Equal(2, ents.Count(f => f.HighLight));
-                Assert.Equal(2, frames());
-                Assert.Equal(new[] { -10.0, 490 }, new[] { frame().InsertionPoint.x, frame().InsertionPoint.y });
+                Assert.Equal(2, frames().Count);
+                Assert.Equal(new[] { -10.0, 490 }, new[] { frames().Last().InsertionPoint.x, frames().Last().InsertionPoint.y });
                 v.ClearHighLight(vd);
                 Assert.DoesNotContain(ents, f => f.HighLight);
-                Assert.Equal(0, frames());
+                Assert.Equal(0, frames().Count);
             }
         }
 
