@@ -115,6 +115,7 @@ namespace SelbeNo.VDraw
             set
             {
                 this.splitContainer1.Panel1Collapsed = value == null;
+                qrCode.Visible = value != null;
                 _generator = value;
             }
         }

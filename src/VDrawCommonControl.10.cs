@@ -34,8 +34,8 @@ namespace SelbeNo.VDraw
 
             foreach (var elementId in elementIds)
             {
-                // A new collection per id gives each id its own frame; an id with no matches still
-                // gets a rectangle from an empty bounding box.
+                // A new collection per id gives each id its own frame; an id with no matches gets
+                // no frame.
                 vdEntities figureEntities = new vdEntities();
                 foreach (vdFigure f in vdraw.ActiveDocument.ActiveLayOut.Entities)
                 {
@@ -57,6 +57,7 @@ namespace SelbeNo.VDraw
                         }//if (fxp.Name.ToUpper()=="REVIT")
                     }
                 }
+                if (figureEntities.Count == 0) continue;
 
                 var highLightCube = new vdRect(vdraw.ActiveDocument);
                 var box = figureEntities.GetBoundingBox(true, false);
@@ -425,9 +426,10 @@ namespace SelbeNo.VDraw
                 #endregion
                 vDraw.ActiveDocument.osnapMode = OsnapMode.None;
             }
-            catch
+            catch (Exception ee)
             {
-
+                vDraw.ActiveDocument.osnapMode = OsnapMode.None;
+                MessageBox.Show(ee.Message);
             }
         }
 

@@ -315,20 +315,26 @@ namespace SelbeNo.VDraw
             }
             else
             {
-                // Drawing is locked while the model loads and is post-processed. UnLockvDraw must
-                // run on this path so the view is not left frozen.
+                // Drawing is locked while the model loads and is post-processed. UnLockvDraw runs
+                // in the finally block, so the view is not left frozen when loading throws.
                 LockvDraw();
-                //for 3D mode
-                vDraw.ActiveDocument.EntitySelectMode = PickEntityMode.GroupPreferred;
-                AddOneFileToCurrent(filePathName, Path.GetFileName(filePathName));
-                PostProcessEntity(vDraw.ActiveDocument);
-                // Purge removes unused objects and Sort reorders the entities before the
-                // collection is taken and the view is set.
-                vDraw.ActiveDocument.Purge();
-                vDraw.ActiveDocument.ActiveLayOut.Entities.Sort();
-                GC.Collect();
-                SetView();
-                UnLockvDraw();
+                try
+                {
+                    //for 3D mode
+                    vDraw.ActiveDocument.EntitySelectMode = PickEntityMode.GroupPreferred;
+                    AddOneFileToCurrent(filePathName, Path.GetFileName(filePathName));
+                    PostProcessEntity(vDraw.ActiveDocument);
+                    // Purge removes unused objects and Sort reorders the entities before the
+                    // collection is taken and the view is set.
+                    vDraw.ActiveDocument.Purge();
+                    vDraw.ActiveDocument.ActiveLayOut.Entities.Sort();
+                    GC.Collect();
+                    SetView();
+                }
+                finally
+                {
+                    UnLockvDraw();
+                }
             }
             return ret;
         }
@@ -394,6 +400,7 @@ namespace SelbeNo.VDraw
                     dlg.Left = _mousePosition.X;
                     dlg.Top = _mousePosition.Y;
                     var ret = dlg.ShowDialog(this);
+                    dlg.Dispose();
                     if (ret == System.Windows.Forms.DialogResult.Yes)
                     {
                         // The scale is stored per layout name. A new entry is created the first
@@ -414,8 +421,10 @@ namespace SelbeNo.VDraw
                 // measurement, whether or not it was accepted.
                 vDraw.ActiveDocument.osnapMode = OsnapMode.None;
             }
-            catch
+            catch (Exception ee)
             {
+                vDraw.ActiveDocument.osnapMode = OsnapMode.None;
+                MessageBox.Show(ee.Message);
             }
         }
 
@@ -908,7 +917,7 @@ namespace SelbeNo.VDraw
             ViewPortInfo viewInfo = new ViewPortInfo()
             {
                 AspectRatioX = activeView.AspectRatioX,
-                ViewCenter = activeView.ViewCenter.x + "," + activeView.ViewCenter.y + "," + activeView.ViewCenter.z,
+                ViewCenter = FormattableString.Invariant($"{activeView.ViewCenter.x},{activeView.ViewCenter.y},{activeView.ViewCenter.z}"),
                 ViewFocalLength = 100,
                 ViewLensAngle = 100,
                 ViewName = viewName,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -458,10 +459,12 @@ namespace SelbeNo.VDraw
         }
         private string Matrix2String(Matrix mtx)
         {
-            return mtx.A00 + "," + mtx.A01 + "," + mtx.A02 + "," + mtx.A03 + "," +
-                   mtx.A10 + "," + mtx.A11 + "," + mtx.A12 + "," + mtx.A13 + "," +
-                   mtx.A20 + "," + mtx.A21 + "," + mtx.A22 + "," + mtx.A23 + "," +
-                   mtx.A30 + "," + mtx.A31 + "," + mtx.A32 + "," + mtx.A33;
+            // Numbers are written with the invariant culture, so a comma decimal separator never
+            // adds parts to the comma-separated list.
+            return string.Join(",", new[] { mtx.A00, mtx.A01, mtx.A02, mtx.A03,
+                   mtx.A10, mtx.A11, mtx.A12, mtx.A13,
+                   mtx.A20, mtx.A21, mtx.A22, mtx.A23,
+                   mtx.A30, mtx.A31, mtx.A32, mtx.A33 }.Select(v => v.ToString(CultureInfo.InvariantCulture)));
         }
         private Matrix String2Matrix(string content)
         {
@@ -469,26 +472,25 @@ namespace SelbeNo.VDraw
             {
                 var element = content.Split(',');
                 // Expects exactly 16 comma-separated values in the row order written by
-                // Matrix2String. double.Parse follows the current culture, so a comma decimal
-                // separator breaks the split.
+                // Matrix2String, read with the invariant culture it writes them in.
                 if (element.Length != 16) throw new Exception();
                 Matrix matrix = new Matrix();
-                matrix.A00 = double.Parse(element[0]);
-                matrix.A01 = double.Parse(element[1]);
-                matrix.A02 = double.Parse(element[2]);
-                matrix.A03 = double.Parse(element[3]);
-                matrix.A10 = double.Parse(element[4]);
-                matrix.A11 = double.Parse(element[5]);
-                matrix.A12 = double.Parse(element[6]);
-                matrix.A13 = double.Parse(element[7]);
-                matrix.A20 = double.Parse(element[8]);
-                matrix.A21 = double.Parse(element[9]);
-                matrix.A22 = double.Parse(element[10]);
-                matrix.A23 = double.Parse(element[11]);
-                matrix.A30 = double.Parse(element[12]);
-                matrix.A31 = double.Parse(element[13]);
-                matrix.A32 = double.Parse(element[14]);
-                matrix.A33 = double.Parse(element[15]);
+                matrix.A00 = double.Parse(element[0], CultureInfo.InvariantCulture);
+                matrix.A01 = double.Parse(element[1], CultureInfo.InvariantCulture);
+                matrix.A02 = double.Parse(element[2], CultureInfo.InvariantCulture);
+                matrix.A03 = double.Parse(element[3], CultureInfo.InvariantCulture);
+                matrix.A10 = double.Parse(element[4], CultureInfo.InvariantCulture);
+                matrix.A11 = double.Parse(element[5], CultureInfo.InvariantCulture);
+                matrix.A12 = double.Parse(element[6], CultureInfo.InvariantCulture);
+                matrix.A13 = double.Parse(element[7], CultureInfo.InvariantCulture);
+                matrix.A20 = double.Parse(element[8], CultureInfo.InvariantCulture);
+                matrix.A21 = double.Parse(element[9], CultureInfo.InvariantCulture);
+                matrix.A22 = double.Parse(element[10], CultureInfo.InvariantCulture);
+                matrix.A23 = double.Parse(element[11], CultureInfo.InvariantCulture);
+                matrix.A30 = double.Parse(element[12], CultureInfo.InvariantCulture);
+                matrix.A31 = double.Parse(element[13], CultureInfo.InvariantCulture);
+                matrix.A32 = double.Parse(element[14], CultureInfo.InvariantCulture);
+                matrix.A33 = double.Parse(element[15], CultureInfo.InvariantCulture);
                 return matrix;
             }
             catch (Exception)
@@ -507,9 +509,9 @@ namespace SelbeNo.VDraw
                 // returns null.
                 if (element.Length != 3) throw new Exception();
                 gPoint pt = new gPoint();
-                pt.x = double.Parse(element[0]);
-                pt.y = double.Parse(element[1]);
-                pt.z = double.Parse(element[2]);
+                pt.x = double.Parse(element[0], CultureInfo.InvariantCulture);
+                pt.y = double.Parse(element[1], CultureInfo.InvariantCulture);
+                pt.z = double.Parse(element[2], CultureInfo.InvariantCulture);
                 return pt;
             }
             catch (Exception)
@@ -679,6 +681,7 @@ namespace SelbeNo.VDraw
                 _rotateSphere.setDocumentDefaults();
                 vDraw.ActiveDocument.ActiveLayOut.Entities.Add(_rotateSphere);
             }
+            _rotateSphere.Block = block;
             // Without the OpenGL render the insert stays in the layout at its previous position
             // and scale. It is still removed after the rotation ends.
             var render = this.vDraw.ActiveDocument.ActiveRender.ActiveRender as OpenGLRender;

@@ -30,82 +30,90 @@ namespace SelbeNo.VDraw
             // Existing blocks are renamed before AddFromFile, so block names coming from the new
             // file do not clash with ones already in the document.
             ProcessExistingBlkName();
+            // The drawing stays locked while the file is merged; the finally block unlocks it on
+            // every way out, a throw included.
             LockvDraw();
-            vdBlock newBlk = vDraw.ActiveDocument.Blocks.AddFromFile(filePathName, true);
-            if (newBlk == null) { UnLockvDraw(); return false; }
-            // Reusing a layer with the same fileID means loading the same file twice puts both
-            // copies on one layer.
-            vdLayer curLayer = vDraw.ActiveDocument.Layers.FindName(fileID);
-            if (curLayer == null)
-                curLayer = vDraw.ActiveDocument.Layers.Add(fileID);
-            if (isCAdModel)
+            try
             {
-                vdInsert curInsert = CreateInsert(newBlk);
-                if (curInsert != null)
+                vdBlock newBlk = vDraw.ActiveDocument.Blocks.AddFromFile(filePathName, true);
+                if (newBlk == null) { return false; }
+                // Reusing a layer with the same fileID means loading the same file twice puts both
+                // copies on one layer.
+                vdLayer curLayer = vDraw.ActiveDocument.Layers.FindName(fileID);
+                if (curLayer == null)
+                    curLayer = vDraw.ActiveDocument.Layers.Add(fileID);
+                if (isCAdModel)
                 {
-                    curInsert.Layer = curLayer;
-                    // The layer is locked only after the insert is placed on it, so the whole
-                    // model becomes read-only as a single unit.
-                    curLayer.Lock = true;
+                    vdInsert curInsert = CreateInsert(newBlk);
+                    if (curInsert != null)
+                    {
+                        curInsert.Layer = curLayer;
+                        // The layer is locked only after the insert is placed on it, so the whole
+                        // model becomes read-only as a single unit.
+                        curLayer.Lock = true;
+                    }
                 }
+                else
+                {
+                    vDraw.ActiveDocument.GlobalRenderProperties.ShowProgressByForce = true;
+                    // The block is taken out of the block table before its entities are moved, so
+                    // nothing in the document references it once it is disposed.
+                    vDraw.ActiveDocument.Blocks.RemoveItem(newBlk);
+                    foreach (vdFigure fig in newBlk.Entities)
+                    {
+                        // Entities with an empty bounding box are skipped, so they never reach the
+                        // layout and are disposed along with the block.
+                        if (fig.BoundingBox.IsEmpty) continue;
+                        // Each entity is detached from its document registration before being added to
+                        // the layout, so it is re-registered there rather than staying owned by the
+                        // block.
+                        fig.SetUnRegisterDocument(vDraw.ActiveDocument);
+                        vDraw.ActiveDocument.ActiveLayOut.Entities.Add(fig);
+
+                        // 统一做layer替换。
+                        if (fig.Layer.Name != "GRID__") // 图纸中包含名为GRID__的层
+                            fig.Layer = curLayer;
+
+                        // 赋值data
+                        string guid = GetEntityProperty(fig, "#guid");
+                        // An entity is recorded only when #guid, #category and #name are all present
+                        // and non-empty. Otherwise it is still placed in the drawing but is not
+                        // tracked and not passed to IterateFigureWhenLoadModel.
+                        if (string.IsNullOrEmpty(guid))
+                        {
+                            continue;
+                        }
+                        _dictPropertyEntityID[guid] = fig.Id;
+                        string categroy = GetEntityProperty(fig, "#category");
+                        if (string.IsNullOrEmpty(categroy))
+                        {
+                            continue;
+                        }
+                        string family = GetEntityProperty(fig, "#name");
+                        if (string.IsNullOrEmpty(family))
+                        {
+                            continue;
+                        }
+
+                        _listCategoryFamilyInfo.Add(new CategoryFamilyEntityInfo { FileID = fileID, Category = categroy, Family = family, EntityID = fig.Id });
+
+                        IterateFigureWhenLoadModel?.Invoke(fileID, fig);
+                    }
+                    // The entity list is emptied before Dispose, so disposing the block does not
+                    // dispose the figures that were just moved into the layout.
+                    newBlk.Entities.RemoveAll();
+                    newBlk.Deleted = true;
+                    newBlk.Dispose();
+                }
+                // Purge runs before Sort, so the sort only covers what survives the purge.
+                vDraw.ActiveDocument.Purge();
+                vDraw.ActiveDocument.ActiveLayOut.Entities.Sort();
+                GC.Collect();
             }
-            else
+            finally
             {
-                vDraw.ActiveDocument.GlobalRenderProperties.ShowProgressByForce = true;
-                // The block is taken out of the block table before its entities are moved, so
-                // nothing in the document references it once it is disposed.
-                vDraw.ActiveDocument.Blocks.RemoveItem(newBlk);
-                foreach (vdFigure fig in newBlk.Entities)
-                {
-                    // Entities with an empty bounding box are skipped, so they never reach the
-                    // layout and are disposed along with the block.
-                    if (fig.BoundingBox.IsEmpty) continue;
-                    // Each entity is detached from its document registration before being added to
-                    // the layout, so it is re-registered there rather than staying owned by the
-                    // block.
-                    fig.SetUnRegisterDocument(vDraw.ActiveDocument);
-                    vDraw.ActiveDocument.ActiveLayOut.Entities.Add(fig);
-
-                    // 统一做layer替换。
-                    if (fig.Layer.Name != "GRID__") // 图纸中包含名为GRID__的层
-                        fig.Layer = curLayer;
-
-                    // 赋值data
-                    string guid = GetEntityProperty(fig, "#guid");
-                    // An entity is recorded only when #guid, #category and #name are all present
-                    // and non-empty. Otherwise it is still placed in the drawing but is not
-                    // tracked and not passed to IterateFigureWhenLoadModel.
-                    if (string.IsNullOrEmpty(guid))
-                    {
-                        continue;
-                    }
-                    _dictPropertyEntityID[guid] = fig.Id;
-                    string categroy = GetEntityProperty(fig, "#category");
-                    if (string.IsNullOrEmpty(categroy))
-                    {
-                        continue;
-                    }
-                    string family = GetEntityProperty(fig, "#name");
-                    if (string.IsNullOrEmpty(family))
-                    {
-                        continue;
-                    }
-
-                    _listCategoryFamilyInfo.Add(new CategoryFamilyEntityInfo { FileID = fileID, Category = categroy, Family = family, EntityID = fig.Id });
-
-                    IterateFigureWhenLoadModel?.Invoke(fileID, fig);
-                }
-                // The entity list is emptied before Dispose, so disposing the block does not
-                // dispose the figures that were just moved into the layout.
-                newBlk.Entities.RemoveAll();
-                newBlk.Deleted = true;
-                newBlk.Dispose();
+                UnLockvDraw();
             }
-            // Purge runs before Sort, so the sort only covers what survives the purge.
-            vDraw.ActiveDocument.Purge();
-            vDraw.ActiveDocument.ActiveLayOut.Entities.Sort();
-            GC.Collect();
-            UnLockvDraw();
             return true;
         }
 
@@ -184,14 +192,17 @@ namespace SelbeNo.VDraw
             vDraw.ActiveDocument.CommandAction.View3D("RENDER");
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Multiselect = true;
-            // The dialog result is ignored; the file actually loaded is always the filePath
-            // argument.
-            dlg.ShowDialog(this);
+            // A cancelled dialog loads nothing; otherwise the file picked first is loaded in
+            // place of the filePath argument.
+            DialogResult picked = dlg.ShowDialog(this);
+            if (picked == DialogResult.OK) filePath = dlg.FileName;
+            dlg.Dispose();
+            if (picked != DialogResult.OK) return;
             // dtmStart is set here but not read again in this method.
             DateTime dtmStart = DateTime.Now;
-            // If AddFromFile returns null, the RemoveItem and blk.Entities lines below throw,
-            // because no check is made here.
+            // A file that cannot be loaded as a block loads nothing.
             vdBlock blk = vDraw.ActiveDocument.Blocks.AddFromFile(filePath, true);
+            if (blk == null) return;
             vDraw.ActiveDocument.Blocks.RemoveItem(blk);
             foreach (vdFigure fig in blk.Entities)
             {

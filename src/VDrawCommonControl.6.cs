@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Newtonsoft.Json;
@@ -23,14 +24,13 @@ namespace SelbeNo.VDraw
         public bool AddXRef(string fileName, bool toBack)
         {
             // The xref is attached at the origin into the active layout's entities. ChangeOrder
-            // then runs on it before the null check, so a failed attach reaches ChangeOrder with
-            // null.
+            // runs on it only when the attach succeeded.
             var xref = vDraw.ActiveDocument.XrefAttach(fileName,
                  new VectorDraw.Geometry.gPoint(), vDraw.ActiveDocument.ActiveLayOut.Entities);
 
-            vDraw.ActiveDocument.Entities.ChangeOrder(xref, toBack);
             if (xref != null)
             {
+                vDraw.ActiveDocument.Entities.ChangeOrder(xref, toBack);
                 // Any earlier entry for the same file is removed first, because Dictionary.Add
                 // throws on a duplicate key.
                 if (XrefsFigure.ContainsKey(fileName))
@@ -83,9 +83,7 @@ namespace SelbeNo.VDraw
                 {
                     foreach (vdFigure v in vdes)
                     {
-                        // Text lines inside an MText are always set to red, whatever colour was
-                        // passed in.
-                        v.PenColor = new vdColor(Color.Red);
+                        v.PenColor = new vdColor(color);
                         v.PenColor.ByLayer = true;
                         v.Invalidate();
                         v.Update();
@@ -238,9 +236,7 @@ namespace SelbeNo.VDraw
                 {
                     var layoutItem = new ButtonItem();
                     var layoutName = l.Name;
-                    // Trim() returns a new string and its result is discarded here, so surrounding
-                    // spaces remain.
-                    layoutName.Trim();
+                    layoutName = layoutName.Trim();
                     layoutName = layoutName.ToLower();
                     if (layoutName.StartsWith("layout"))
                     {
@@ -568,8 +564,9 @@ namespace SelbeNo.VDraw
             // kept.
             if (strs == null || strs.Count < 1) return;
             // Old brush figures are flagged deleted and removed from the active layout before
-            // redrawing, so a restore replaces the sketch rather than adding to it.
-            foreach (var vdf in vDraw.ActiveDocument.Entities)
+            // redrawing, so a restore replaces the sketch rather than adding to it. A copy of the
+            // list is walked, since figures are removed on the way.
+            foreach (var vdf in vDraw.ActiveDocument.Entities.ToList())
             {
                 if (vdf != null)
                 {
@@ -611,9 +608,9 @@ namespace SelbeNo.VDraw
                         str = new VectorDraw.Geometry.gPoint(strArray[1]);
                         end = new VectorDraw.Geometry.gPoint(strArray[2]);
                         // GetPaintFigures stores an arc as start, end, then the point at parameter
-                        // 0.5. All three are passed to the three-point arc command in that order.
+                        // 0.5. The three-point arc command takes them as start, mid, end.
                         point = new VectorDraw.Geometry.gPoint(strArray[3]);
-                        vDraw.ActiveDocument.CommandAction.CmdArc("3P", str, end, point);
+                        vDraw.ActiveDocument.CommandAction.CmdArc("3P", str, point, end);
                         break;
                     case "Rect":
                         str = new VectorDraw.Geometry.gPoint(strArray[1]);

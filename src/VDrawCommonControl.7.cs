@@ -153,10 +153,9 @@ namespace SelbeNo.VDraw
 
         private void btnArea_2D_Click(object sender, EventArgs e)
         {
+            // Area measurement turns ortho mode off, and the ortho button is unchecked to match.
             vDraw.ActiveDocument.OrthoMode = false;
-            // Area measurement turns ortho mode off in the document but leaves the ortho button
-            // checked.
-            btnOrtho2.Checked = true;
+            btnOrtho2.Checked = false;
             PostMessageToVDraw(1543);
         }
 
@@ -196,6 +195,7 @@ namespace SelbeNo.VDraw
             var osnapfrm = new frmSnapSet();
             osnapfrm.VDraw = vDraw;
             osnapfrm.ShowDialog(this);
+            osnapfrm.Dispose();
         }
 
 
@@ -333,9 +333,11 @@ namespace SelbeNo.VDraw
             var fn = Path.GetFileName(vDraw.ActiveDocument.FileName);
             lblFileName.Text = Path.GetFileNameWithoutExtension(fn) + ".dwg";
             // AutoChangePenColor was set to false at the top of this method, so the recolouring
-            // branch always runs here.
+            // branch always runs here. Colours captured from a previously opened drawing are
+            // dropped first, so this drawing's own pens become the baseline.
             if (!Globals.AutoChangePenColor)
             {
+                if (FigureColors.Count > 0) FigureColors.Clear();
                 UpdateFiguresColor(vDraw.ActiveDocument, Color.Black);
 
 
@@ -436,8 +438,7 @@ namespace SelbeNo.VDraw
             if (!Globals.AutoChangePenColor)
             {
                 // Colours captured from a previously opened drawing are dropped so this drawing's
-                // original pens become the baseline. OpenDwgFile does not clear them before
-                // recolouring.
+                // original pens become the baseline.
                 if (FigureColors.Count > 0) FigureColors.Clear();
                 UpdateFiguresColor(vDraw.ActiveDocument, Color.Black);
 
@@ -538,11 +539,11 @@ namespace SelbeNo.VDraw
                 }
                 foreach (vdLayout item in doc.LayOuts)
                 {
-                    // The active layout was already recoloured above, so it is skipped here to
-                    // avoid a second pass over its figures.
-                    if (item.Name.ToLower() == doc.ActiveLayOut.Name.ToLower()) continue;
                     item.BkColorEx = BackColor;
                     item.BkGradientColor = Color.Transparent;
+                    // The active layout's figures were already recoloured above, so only its
+                    // background is set here, avoiding a second pass over its figures.
+                    if (item.Name.ToLower() == doc.ActiveLayOut.Name.ToLower()) continue;
                     foreach (vdFigure fig in item.Entities)
                     {
                         if (fig != null && (fig.Layer.Name == "__DimEntity" || fig.Layer.Name == "_BrushLayer"))
@@ -717,7 +718,7 @@ namespace SelbeNo.VDraw
                             vdViewport vp = item as vdViewport;
                             vp.UCS("World");
 
-                            if (!vp.FrozenLayerList.Contains("__DimEntity", true)) vp.FrozenLayerList.Add("");
+                            if (!vp.FrozenLayerList.Contains("__DimEntity", true)) vp.FrozenLayerList.Add("__DimEntity");
                             if (!vp.FrozenLayerList.Contains("__MarkLayer", true)) vp.FrozenLayerList.Add("__MarkLayer");
                         }
                     }

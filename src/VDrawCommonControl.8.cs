@@ -61,6 +61,7 @@ namespace SelbeNo.VDraw
             frmOption f = new frmOption();
             f.vdraw = this.vDraw;
             f.ShowDialog(this);
+            f.Dispose();
         }
 
         private void btnLine_MouseUp(object sender, MouseEventArgs e)
@@ -449,6 +450,7 @@ namespace SelbeNo.VDraw
                     f.Left = _mousePosition.X;
                     f.Top = _mousePosition.Y;
                     DialogResult result = f.ShowDialog(this);
+                    f.Dispose();
                     if (result == DialogResult.Yes)
                     {
                         // Applies the scale only when the dialog returns Yes. Any other result
@@ -717,6 +719,7 @@ namespace SelbeNo.VDraw
             if (vDrawCompare != null && vDrawCompare.Parent != null && vDrawCompare.Parent.Controls.Contains(vDrawCompare))
             {
                 vDrawCompare.Parent.Controls.Remove(vDrawCompare);
+                vDrawCompare.Dispose();
                 vDrawCompare = null;
             }
             vDraw.Visible = true;
@@ -735,13 +738,13 @@ namespace SelbeNo.VDraw
                 }
                 Bitmap bmp1 = vDraw.ActiveDocument.ActiveLayOut.MemoryBitmap;
                 if (bmp1 == null) return;
-                // Only the compare bitmap is cloned. The main bitmap is changed in place and then
-                // painted straight onto the control.
+                // Only the compare bitmap is cloned, and the clone is disposed once read. The main
+                // bitmap is changed in place and then painted straight onto the control.
                 Bitmap bmp2 = vDrawCompare.ActiveDocument.ActiveLayOut.MemoryBitmap.Clone() as Bitmap;
                 if (bmp1 == null || bmp2 == null) return;
                 // The two bitmaps are read with the same offsets, so they must match in size. If
                 // the sizes differ, no comparison is made for this frame.
-                if (bmp1.Width != bmp2.Width || bmp1.Height != bmp2.Height) return;
+                if (bmp1.Width != bmp2.Width || bmp1.Height != bmp2.Height) { bmp2.Dispose(); return; }
                 LockBitmap bmpMain = new LockBitmap(bmp1);
                 LockBitmap bmpCompare = new LockBitmap(bmp2);
                 bmpMain.LockBits();
@@ -807,9 +810,10 @@ namespace SelbeNo.VDraw
                 }
                 bmpMain.UnlockBits();
                 bmpCompare.UnlockBits();
+                bmp2.Dispose();
                 // Paints the marked bitmap directly over the control after the normal draw.
-                System.Drawing.Graphics gView = vDraw.CreateGraphics();
-                vdRender.DrawImageUnscaled(gView, bmp1, 0, 0);
+                using (System.Drawing.Graphics gView = vDraw.CreateGraphics())
+                    vdRender.DrawImageUnscaled(gView, bmp1, 0, 0);
             }
             catch (Exception ee) { MessageBox.Show(ee.Message); }
         }

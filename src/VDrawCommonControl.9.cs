@@ -131,8 +131,8 @@ namespace SelbeNo.VDraw
             try
             {
                 InMeasure = true;
-                // Loops until InMeasure is cleared elsewhere. Every exception ends the loop
-                // silently.
+                // Loops until InMeasure is cleared elsewhere. An exception ends the loop with ortho
+                // and snap off, and its message is shown.
                 while (InMeasure)
                 {
                     this.vDraw.Focus();
@@ -169,9 +169,11 @@ namespace SelbeNo.VDraw
                     this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
                 }
             }
-            catch
+            catch (Exception ee)
             {
-
+                this.vDraw.ActiveDocument.OrthoMode = false;
+                this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
+                MessageBox.Show(ee.Message);
             }
         }
         #endregion
@@ -189,7 +191,7 @@ namespace SelbeNo.VDraw
         {
             vDraw.ActiveDocument.OrthoMode = false;
 
-            btnOrtho2.Checked = true;
+            btnOrtho2.Checked = false;
             PostMessageToVDraw(0x607);
         }
         #endregion
@@ -211,9 +213,10 @@ namespace SelbeNo.VDraw
                     this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
                 }
             }
-            catch
+            catch (Exception ee)
             {
-
+                this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
+                MessageBox.Show(ee.Message);
             }
         }
         #endregion
@@ -235,9 +238,10 @@ namespace SelbeNo.VDraw
                     this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
                 }
             }
-            catch
+            catch (Exception ee)
             {
-
+                this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
+                MessageBox.Show(ee.Message);
             }
         }
         #endregion
@@ -495,6 +499,7 @@ namespace SelbeNo.VDraw
             SetViewPortRect(vDraw.ActiveDocument);
             vDraw.Cursor = Cursors.Cross;
             object pt = vDraw.ActiveDocument.ActionUtility.getUserPoint();
+            vDraw.Cursor = Cursors.Default;
             if (pt == null)
             {
                 gpmin = null;
@@ -510,7 +515,6 @@ namespace SelbeNo.VDraw
                     gpmax = null;
                     return null;
                 }
-                vDraw.Cursor = Cursors.Default;
                 gPoint mypt1 = vp.InsertionPoint;
                 // The viewport's opposite corner is the insertion point plus width and height.
                 // Both corners are mapped to model space without rotation, and the rotation and
@@ -529,9 +533,10 @@ namespace SelbeNo.VDraw
 
         public void OverLay(string filePath,vdRect_ViewPort vp,int multiple = 1)
         {
+            // The gradient colour, view centre and view size are saved here and restored after
+            // the export so the user's background and view come back unchanged.
+            Color gradient = vDraw.ActiveDocument.Model.BkGradientColor;
             vDraw.ActiveDocument.Model.BkGradientColor = Color.Transparent;
-            // View centre and view size are saved here and restored after the export so the user's
-            // view comes back unchanged.
             gPoint gptemp = vDraw.ActiveDocument.ViewCenter.Clone() as gPoint;
             double docSize = vDraw.ActiveDocument.ViewSize;
             // The control is temporarily enlarged to a fixed square of multiple × 5000 pixels so
@@ -577,14 +582,16 @@ namespace SelbeNo.VDraw
             // keeps it inside.
             Bitmap newmemBmp = vDraw.ActiveDocument.ActiveLayOut.MemoryBitmap.Clone(rect,System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             vDraw.Dock = DockStyle.Fill;
-            vDraw.ActiveDocument.Model.BkGradientColor = Color.Transparent;
+            vDraw.ActiveDocument.Model.BkGradientColor = gradient;
             vDraw.ActiveDocument.ViewSize = docSize;
             vDraw.ActiveDocument.ViewCenter = gptemp.Clone() as gPoint;
             Color color = vDraw.ActiveDocument.Model.BkColorEx;
             // The background colour is read only after the bitmap is taken. Pixels matching it
             // exactly become white, and every other pixel becomes black.
-            newmemBmp=Change2WhiteBalck(newmemBmp, color);
-            newmemBmp.Save(filePath);
+            Bitmap whiteBlackBmp = Change2WhiteBalck(newmemBmp, color);
+            newmemBmp.Dispose();
+            whiteBlackBmp.Save(filePath);
+            whiteBlackBmp.Dispose();
             vDraw.ActiveDocument.Redraw(true);
         }
 
@@ -957,6 +964,8 @@ namespace SelbeNo.VDraw
                     }
                 }
 			}
+            // An id that no figure carries gets no frame and no zoom.
+            if (vde.Count == 0) { vdraw.ActiveDocument.Redraw(true); return; }
 
             vdRect rect = new vdRect(vdraw.ActiveDocument);
             Box maxbox = vde.GetBoundingBox(true, false);

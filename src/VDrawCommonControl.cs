@@ -96,14 +96,15 @@ namespace SelbeNo.VDraw
         private AdvTree _treeModel = null;
 
         /// <summary>
-        /// This setter only swaps the tree and subscribes to its check event. The tree set before
-        /// it, including the one from the designer, keeps its subscription. Setting the property
-        /// twice with the same tree subscribes it twice. A null value throws.
+        /// This setter swaps the tree and moves the check event subscription from the tree set
+        /// before it, including the one from the designer, to the new one. Setting the property
+        /// twice with the same tree subscribes it once. A null value throws.
         /// </summary>
         public IModelTree TreeModel
         {
             set
             {
+                _treeModel.AfterCheck -= treeModel_AfterCheck;
                 _treeModel = value.GetModelTree();
                 _treeModel.AfterCheck += treeModel_AfterCheck;
             }
@@ -319,7 +320,7 @@ namespace SelbeNo.VDraw
         }
 
         /// <summary>
-        /// The bar is shown on the first nonzero progress and hidden at 0 or 100. Repeated values
+        /// The bar is shown on the first progress between 0 and 100 and hidden at 0 or 100. Repeated values
         /// are skipped. While the drawing is locked, DoEvents is called so the bar can repaint
         /// during long loads, which also lets other queued UI messages run here.
         /// </summary>
@@ -327,7 +328,7 @@ namespace SelbeNo.VDraw
         {
             if (progressbarX.Value != (int)percent)
             {
-                if (!progressbarX.Visible && percent > 0)
+                if (!progressbarX.Visible && percent > 0 && percent < 100)
                 {
                     progressbarX.Visible = true;
                 }

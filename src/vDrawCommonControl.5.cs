@@ -13,6 +13,7 @@ using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Render;
 using vdBlock = VectorDraw.Professional.vdObjects.vdBlock;
 using System.IO;
+using System.Linq;
 
 using System.Collections.Generic;
 using System.Drawing;
@@ -85,11 +86,11 @@ namespace SelbeNo.VDraw
 					SetEntityLayer(txtArea, "__DimEntity", false);
 					txtArea.Update();
 
-					SetOsnap(false);
 					vDraw.ActiveDocument.Redraw(true);
 				}
+				SetOsnap(false);
 			}
-			catch { SetOsnap(false); }
+			catch (Exception ee) { SetOsnap(false); MessageBox.Show(ee.Message); }
 
 			InMeasure = false;
 		}
@@ -112,9 +113,10 @@ namespace SelbeNo.VDraw
 				}
 				this.vDraw.ActiveDocument.osnapMode = OsnapMode.None;
 			}
-			catch
+			catch (Exception ee)
 			{
-
+				this.vDraw.ActiveDocument.osnapMode = OsnapMode.None;
+				MessageBox.Show(ee.Message);
 			}
 
 		}
@@ -523,11 +525,10 @@ namespace SelbeNo.VDraw
 #if !FreeVersion
             vDraw.ActiveDocument.GlobalRenderProperties.ShowMinPixels = 6;
 #endif
-            //get user walkthrough move operation
-            vDraw.ActiveDocument.ActionUtility.getUserWalkThrough(800, true);
             btnWalkThrough.Checked = true;
             if (vDraw.ActiveDocument.PerspectiveMod == vdRender.VdConstPerspectiveMod.None) CleanViewTwistAngle();
             this.SetPerspectiveMode(true);
+            //get user walkthrough move operation
             vDraw.ActiveDocument.ActionUtility.getUserWalkThrough(800, true);
             btnWalkThrough.Checked = false;
         }
@@ -617,7 +618,8 @@ namespace SelbeNo.VDraw
         public void ClearMeasureLayerEntity()
         {
             List<vdFigure> entsToDel = new List<vdFigure>();
-            foreach (vdFigure ent in vDraw.ActiveDocument.Entities)
+            // A measure taken in a paper layout is in that layout's entities, not the model's.
+            foreach (vdFigure ent in vDraw.ActiveDocument.Entities.Concat(vDraw.ActiveDocument.ActiveLayOut.Entities).Distinct())
             {
                 if (ent.Layer.Name == "__DimEntity")
                 {
@@ -628,6 +630,7 @@ namespace SelbeNo.VDraw
             {
                 vdFigure ent = entsToDel[i];
                 vDraw.ActiveDocument.Entities.RemoveItem(ent);
+                vDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(ent);
                 ent.Deleted = true;
                 ent.Update();
                 ent = null;

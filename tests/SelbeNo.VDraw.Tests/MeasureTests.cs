@@ -211,7 +211,7 @@ namespace SelbeNo.VDraw.Tests
                     new MouseEventArgs(MouseButtons.None, 0, host.Pixel(new gPoint(1500, 3500)).X, host.Pixel(new gPoint(1500, 3500)).Y, 0)),
                     Click(host, 2000, 3000), Esc(host));
                 host.Input(() => host.Press("btnRect"), Click(host, 3000, 1000), Click(host, 4000, 2000), Esc(host));
-                host.Input(() => host.Press("btnArc"), Click(host, 3000, 3000), Click(host, 4000, 3000), Click(host, 3500, 3500), Esc(host));
+                host.Input(() => host.Press("btnArc"), Click(host, 3000, 3000), Click(host, 3500, 3500), Click(host, 4000, 3000), Esc(host));
                 host.Input(() => host.Press("btnCircle"), Click(host, 2500, 2500), Click(host, 2800, 2500), Esc(host));
                 // The leader has no button; a host posts its message.
                 host.Input(() => host.Viewer.PostMessageToVDraw(1558), Click(host, 500, 500), Click(host, 800, 900), () => host.Key(Keys.Enter), Esc(host));

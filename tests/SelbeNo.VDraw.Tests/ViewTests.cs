@@ -147,8 +147,13 @@ namespace SelbeNo.VDraw.Tests
             Assert.InRange(host.Pixel(corner).X - at.X, -2, 2);
             Assert.InRange(host.Pixel(corner).Y - at.Y, -2, 2);
 
+            // One walk: its button is checked while it runs, and one Esc ends it.
             double size = doc.ViewSize;
-            host.Input(() => host.Press("btnWalkThrough"), () => host.Key(Keys.Up), () => host.Key(Keys.Escape), () => host.Key(Keys.Escape));
+            var walk = host.Field<ButtonItem>("btnWalkThrough");
+            bool during = false, again = true;
+            host.Input(() => host.Press("btnWalkThrough"), () => { host.Key(Keys.Up); during = walk.Checked; }, () => host.Key(Keys.Escape),
+                () => { again = walk.Checked; host.Key(Keys.Escape); });
+            Assert.True(during && !again);
             Assert.True(host.Viewer.IsPerspectiveMode);
             Assert.True(doc.ViewSize < size);
 
@@ -177,6 +182,22 @@ namespace SelbeNo.VDraw.Tests
             Assert.True(matrix.Zip(doc.World2ViewMatrix.ToArray(), (a, b) => Math.Abs(a - b)).Max() < 1e-9);
             Near(center, doc.ViewCenter);
             Assert.Equal(size, doc.ViewSize, 6);
+
+            // Under a culture with a decimal comma the saved view still comes back, with no message.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                host.Press("btnNEView");
+                matrix = doc.World2ViewMatrix.ToArray();
+                info = host.Viewer.SaveCurrentViewPortInfo();
+                host.Press("btnTopView");
+                Form shown = null;
+                host.Input(() => host.Viewer.SetCurrentViewFromViewInfo(info), () => { shown = Host.Dialog(); if (shown != host.Form) shown.DialogResult = DialogResult.OK; });
+                Assert.Same(host.Form, shown);
+                Assert.True(matrix.Zip(doc.World2ViewMatrix.ToArray(), (a, b) => Math.Abs(a - b)).Max() < 1e-9);
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         // A matrix or centre text that does not parse is refused with a message; the perspective flag comes back.
@@ -226,6 +247,12 @@ namespace SelbeNo.VDraw.Tests
             host.Viewer.setBG(Color.White);
             Assert.Equal(Color.White.ToArgb(), Shown(new Point(2, 2)).ToArgb());
             Assert.NotEqual(Color.White.ToArgb(), Shown(host.Pixel(new gPoint(2500, 0))).ToArgb());
+
+            // On a paper layout the layout shown takes the colour too.
+            host.Press(host.Viewer.bar2.Items.OfType<ButtonItem>().Last());
+            host.Viewer.setBG(Color.Gray);
+            Host.Pump();
+            Assert.Equal(Color.Gray.ToArgb(), Shown(new Point(2, 2)).ToArgb());
         }
 
         // The colour set outlives a reset; a reset with IsPureColor off gives the gradient; the 2D picker with automatic pen colours.

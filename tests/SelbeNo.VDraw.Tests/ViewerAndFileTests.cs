@@ -97,6 +97,12 @@ namespace SelbeNo.VDraw.Tests
                     Assert.False(host.Field<Control>("progressbarX").Visible);
                 }
                 Assert.Equal(Path.GetFileNameWithoutExtension(path) + ".dwg", host.Field<Control>("lblFileName").Text);
+
+                // A second drawing whose line has the first one's id keeps its own pen colour.
+                string red = @"{ ""Model"": {""Entities"":[ {""type"":""Line"",""PenColor"":""#FF0000"",""StartPoint"":[0,0],""EndPoint"":[10,0]} ]} }";
+                v.OpenDwgFile(Host.Drawing(red));
+                v.OpenDwgFile(Host.Drawing(red.Replace("#FF0000", "#00FF00")));
+                Assert.Equal(System.Drawing.Color.Lime.ToArgb(), Entities(host).Single().PenColor.SystemColor.ToArgb());
             }
         }
 
@@ -143,7 +149,8 @@ namespace SelbeNo.VDraw.Tests
             using (var host = new Host())
             {
                 var v = host.Viewer;
-                v.OpenDwgFile(Host.Drawing(Host.Plan));
+                // Opened and reopened as the debug menu's 打开 does (OpenFile), which keeps the drawing's own pen colours.
+                v.OpenFile(Host.Drawing(Host.Plan));
                 string saved = Path.Combine(Path.GetTempPath(), "vdraw-save-" + Guid.NewGuid().ToString("N") + ".vdcl");
                 host.Input(() => host.Press("btnSaveCurrent"), () => Host.Answer(saved), () => Host.Answer());  // file name, then "Saved!"
                 Assert.True(File.Exists(saved));
@@ -153,7 +160,7 @@ namespace SelbeNo.VDraw.Tests
                     + string.Join(",", v.vDraw.ActiveDocument.Layers.Select(l => l.Name));
                 string before = Describe();
                 v.ResetDrawing();
-                v.OpenDwgFile(saved);
+                v.OpenFile(saved, true);
                 Assert.Equal(before, Describe());
                 Assert.Equal("一层平面图", ((vdText)v.vDraw.ActiveDocument.LayOuts.FindName("Layout1").Entities[0]).TextString);
             }
@@ -165,7 +172,7 @@ namespace SelbeNo.VDraw.Tests
             using (var host = new Host())
             {
                 var v = host.Viewer;
-                v.OpenDwgFile(Host.Drawing(Host.Plan.Replace(@"""Layouts"": [", @"""Layouts"": [ {""Name"":""图框""},")));
+                v.OpenDwgFile(Host.Drawing(Host.Plan.Replace(@"""Layouts"": [", @"""Layouts"": [ {""Name"":""图框"",""Entities"":[ {""type"":""Viewport""} ]},")));
                 Assert.Equal(new[] { "图纸", "图框", "布局1" }, Texts(v.bar2));
                 var items = v.bar2.Items.OfType<ButtonItem>().ToList();
                 Host.Pump();
@@ -177,6 +184,12 @@ namespace SelbeNo.VDraw.Tests
                 Assert.Equal("Layout1", v.vDraw.ActiveDocument.ActiveLayOut.Name);
                 Assert.Equal(new[] { false, false, true }, items.Select(i => i.Checked));
                 Assert.Contains(v.vDraw.ActiveDocument.ActiveLayOut.Entities.OfType<vdText>(), t => t.TextString == "一层平面图");
+                // A viewport freezes the measure and mark layers once, however often its layout is shown.
+                host.Press(items[1]);
+                host.Press(items[2]);
+                host.Press(items[1]);
+                var frozen = v.vDraw.ActiveDocument.ActiveLayOut.Entities.OfType<vdViewport>().Single().FrozenLayerList;
+                Assert.Equal(new[] { "__DimEntity", "__MarkLayer" }, frozen);
                 host.Press(items[0]);
                 Assert.Same(v.vDraw.ActiveDocument.Model, v.vDraw.ActiveDocument.ActiveLayOut);
                 Assert.Equal(new[] { true, false, false }, items.Select(i => i.Checked));
@@ -271,6 +284,13 @@ namespace SelbeNo.VDraw.Tests
                 Assert.True(v.Enabled);
                 Assert.True(v.OpenFile(Model("c")));
                 Assert.Equal(4, Entities(host).Count);
+
+                // A host handler that fails while a model loads: the error reaches the host, the control stays usable.
+                v.IterateFigureWhenLoadModel = (id, f) => throw new InvalidOperationException();
+                Assert.Throws<InvalidOperationException>(() => v.OpenOneFile(Model("d")));
+                Assert.True(v.Enabled);
+                Assert.Throws<InvalidOperationException>(() => v.OpenFile(Model("e")));
+                Assert.True(v.Enabled);
             }
         }
     }

@@ -109,13 +109,13 @@ namespace VectorDraw.Professional.vdObjects
             return true;
         }
 
-        // "3P": the arc from the first point to the second passing through the third.
+        // "3P": the arc from the first point through the second to the third.
         public bool CmdArc(string mode, object first, object second, object third)
         {
             gPoint a = first as gPoint ?? U.GetPoint(null, ActionUtility.Band.None);
             gPoint b = a == null ? null : second as gPoint ?? U.GetPoint(a);
-            gPoint c = b == null ? null : third as gPoint ?? U.GetPoint(null, ActionUtility.Band.None, (g, p) => Draw(g, ArcPoints(a, b, p) ?? new[] { a, b }));
-            if (c == null || !ArcThrough(a, b, c, out gPoint center, out double r, out double sa, out double ea)) return false;
+            gPoint c = b == null ? null : third as gPoint ?? U.GetPoint(null, ActionUtility.Band.None, (g, p) => Draw(g, ArcPoints(a, p, b) ?? new[] { a, b }));
+            if (c == null || !ArcThrough(a, c, b, out gPoint center, out double r, out double sa, out double ea)) return false;
             Add(new vdArc { Center = center, Radius = r, StartAngle = sa, EndAngle = ea });
             doc.Redraw(false);
             return true;
