@@ -52,10 +52,10 @@ namespace SelbeNo.VDraw
             //遍历实体属性
             foreach (vdXProperty eachProp in props)
             {
-                if (eachProp.Name.ToString().ToLower().Contains("extensions")) continue;
+                if (eachProp.Name.ToLower().Contains("extensions")) continue;
                 Row NewRow = gridProperty.Rows.Add();
                 NewRow.IsNode = true;
-                var propertyName = eachProp.Name.ToString();
+                var propertyName = eachProp.Name;
                 var propertyValue = eachProp.PropValue.ToString();
                 #region  转换属性栏的名称
                 switch (propertyName)

@@ -18,7 +18,7 @@ namespace SelbeNo.VDraw
                 {
                     vDrawViewer = new VDrawCommonControl();
                 }
-                return (vDrawViewer);
+                return vDrawViewer;
             }
         }
     }

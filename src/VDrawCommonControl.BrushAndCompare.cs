@@ -49,7 +49,7 @@ namespace SelbeNo.VDraw
              // The loop count is read once before cancelling starts, so each open command loop
              // gets exactly one Cancel. A running measure ends as with Esc.
              InMeasure = false;
-             int loops = (int)this.vDraw.ActiveDocument.CommandAction.OpenLoops;
+             int loops = this.vDraw.ActiveDocument.CommandAction.OpenLoops;
 			for (int i = 0; i < loops; i++)
 			{
                 this.vDraw.ActiveDocument.CommandAction.Cancel();
@@ -293,7 +293,6 @@ namespace SelbeNo.VDraw
                 }
             }
             vDraw.ActiveDocument.CommandAction.CmdErase(ss);
-            ss = null;
             vDraw.ActiveDocument.Purge();
             RefreshDrawing(true);
         }
@@ -309,7 +308,6 @@ namespace SelbeNo.VDraw
                 }
             }
             vDraw.ActiveDocument.CommandAction.CmdErase(ss);
-            ss = null;
             RefreshDrawing(true);
         }
 
@@ -483,7 +481,6 @@ namespace SelbeNo.VDraw
         {
             try
             {
-                VectorDrawBaseControl vetorDrawMain = vDraw;
                 VectorDrawBaseControl vDrawCompareTemp = vDrawCompare;
                 if (vDrawCompare == null)
                 {
@@ -493,8 +490,8 @@ namespace SelbeNo.VDraw
                 vdRender.Mode oldMode = vDrawCompareTemp.ActiveDocument.ActiveLayOut.RenderMode;
                 // Copies the main layout's view matrix, centre and size, so both bitmaps show the
                 // same region pixel for pixel. The compare view keeps its own render mode.
-                vdView viewCurrent = new vdView(vetorDrawMain.ActiveDocument.ActiveLayOut, "viewCurrent");
-                viewCurrent.SetFromLayout(vetorDrawMain.ActiveDocument.ActiveLayOut);
+                vdView viewCurrent = new vdView(vDraw.ActiveDocument.ActiveLayOut, "viewCurrent");
+                viewCurrent.SetFromLayout(vDraw.ActiveDocument.ActiveLayOut);
                 vdView viewCur = new VectorDraw.Professional.vdPrimaries.vdView("viewCur");
                 viewCur.ViewWorldToViewMatrix = viewCurrent.ViewWorldToViewMatrix;
                 viewCur.ViewCenter = viewCurrent.ViewCenter;
@@ -616,7 +613,7 @@ namespace SelbeNo.VDraw
 
         public void openDwgFileU3d(String strDwgFile, vdDocument doc)
         {
-            bool ok = doc.Open(strDwgFile);
+            doc.Open(strDwgFile);
             doc.RenderMode = VectorDraw.Render.vdRender.Mode.Wire2d;
             doc.RenderingQuality = vdRender.RenderingQualityMode.QualityHight;
             doc.RenderShowPolyHatch = true;
@@ -705,7 +702,7 @@ namespace SelbeNo.VDraw
             // same way for the pixel comparison.
             vDrawCompare.ActiveDocument.RenderMode = vDraw.ActiveDocument.RenderMode;
             vDrawCompare.ActiveDocument.GlobalRenderProperties.ShowMinPixels = vDraw.ActiveDocument.GlobalRenderProperties.ShowMinPixels;
-            vDrawCompare.ActiveDocument.GlobalRenderProperties.EdgePenWidth = 0.01f; ;
+            vDrawCompare.ActiveDocument.GlobalRenderProperties.EdgePenWidth = 0.01f;
             vDrawCompare.ActiveDocument.ActiveLayOut.BkColorEx = System.Drawing.Color.Black;
             vDrawCompare.ActiveDocument.ActiveLayOut.BkGradientColor = System.Drawing.Color.Transparent;
             ReSetVdrawRenderMode(vDrawCompare);
@@ -856,7 +853,6 @@ namespace SelbeNo.VDraw
                     LockLayerList.Clear();
                     foreach (vdFigure fig in sels)
                     {
-                        List<string> strList = new List<string>();
                         vdXProperties xproperties = fig.XProperties;
                         if (xproperties != null)
                         {

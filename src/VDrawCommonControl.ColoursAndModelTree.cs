@@ -267,7 +267,7 @@ namespace SelbeNo.VDraw
                 gPoint screenPoint = null;
                 StatusCode sc = doc.ActionUtility.getUserPointDCS(ref screenPoint);
                 if (sc != StatusCode.Success) return sc;
-                if ((screenPoint != null))
+                if (screenPoint != null)
                 {
                     //screen pt to logical pt
                     gPoint logicalpt = doc.View2PixelMatrix.Transform(screenPoint);
@@ -278,7 +278,7 @@ namespace SelbeNo.VDraw
                     // the pick ray between the near and far depths is intersected with the
                     // horizontal plane through the centre of all entities, so clicks on empty
                     // background still give a point.
-                    if ((outpt == null) && includeBlankSpace)
+                    if (outpt == null && includeBlankSpace)
                     {
                         float[] f = new float[2]; float zmax, zmin;
                         render.GetDepthBuffer(ref f, out zmin, out zmax);
@@ -379,7 +379,7 @@ namespace SelbeNo.VDraw
                 //seperate into family
                 foreach (IGrouping<string, CategoryFamilyEntityInfo> matchFamily in queryFamily)
                 {
-                    var nodeFamily = this.AddTreeNode(matchFamily.Key, ModelNodeType.eNodeFamily, null,
+                    this.AddTreeNode(matchFamily.Key, ModelNodeType.eNodeFamily, null,
                         nodeCategory.Nodes);
                 }
             }
@@ -419,8 +419,7 @@ namespace SelbeNo.VDraw
         {
             foreach (object item in this.toolBar.Items)
             {
-                ButtonItem buttonItem;
-                if ((buttonItem = item as ButtonItem) != null)
+                if (item is ButtonItem buttonItem)
                 {
                     // The chosen state is stored so it can be read back later, and RecalcLayout
                     // applies the new button sizes.

@@ -208,7 +208,7 @@ namespace SelbeNo.VDraw
                     this.vDraw.Focus();
                     SetOsnap(true);
 
-                    vdDimension dim = DrawDim(1);
+                    DrawDim(1);
 
                     this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
                 }
@@ -233,7 +233,7 @@ namespace SelbeNo.VDraw
                     this.vDraw.Focus();
                     SetOsnap(true);
 
-                    vdDimension dim = DrawDim(0);
+                    DrawDim(0);
 
                     this.vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
                 }
@@ -269,7 +269,7 @@ namespace SelbeNo.VDraw
             fl.TopMost = true;
             // The handler is added on every call, so a reused form gains one more FormClosed
             // subscription each time.
-            fl.FormClosed += new FormClosedEventHandler(Fl_FormClosed);
+            fl.FormClosed += Fl_FormClosed;
             fl.Show();
             vDraw.ActiveDocument.Redraw(true);
         }
@@ -344,7 +344,6 @@ namespace SelbeNo.VDraw
                     this._dimEntities.Remove(fig);
                 }
             }
-            dimEntities = null;
             RefreshDrawing(true);
         }
         #endregion
@@ -381,7 +380,6 @@ namespace SelbeNo.VDraw
                         }
                     }
                     vDraw.ActiveDocument.CommandAction.CmdErase(brushEntities);
-                    brushEntities = null;
                     // Purge runs only after a full brush clear, not after clearing the selected
                     // marks.
                     vDraw.ActiveDocument.Purge();
@@ -397,7 +395,6 @@ namespace SelbeNo.VDraw
                         }
                     }
                     vDraw.ActiveDocument.CommandAction.CmdErase(brushEntities);
-                    brushEntities = null;
                     RefreshDrawing(true);
                     break;
             }
@@ -458,8 +455,7 @@ namespace SelbeNo.VDraw
             }
             if (pt != null && pt is gPoint)
             {
-                gPoint gp = Draw2DtoDraw3D(pt as gPoint);
-                return gp;
+                return Draw2DtoDraw3D(pt as gPoint);
             }
             else return null;
         }
@@ -522,7 +518,7 @@ namespace SelbeNo.VDraw
                 gPoint mypt2 = vp.InsertionPoint + new gPoint(vp.Width, vp.Height);
                 gpmin = Draw2DtoDraw3D1(vp, mypt1);
                 gpmax = Draw2DtoDraw3D1(vp, mypt2);
-                gPoint gpRotated = Draw2DtoDraw3D(vp, mypt2, out CenterPoint, out RotAng);
+                Draw2DtoDraw3D(vp, mypt2, out CenterPoint, out RotAng);
                 return vp;
             }
         }
@@ -608,10 +604,9 @@ namespace SelbeNo.VDraw
                 LockBitmap lockbmp = new LockBitmap(clonebmp);
                 lockbmp.LockBits();
                 int bit = lockbmp.Depth / 8;
-                Color bkcolor = backcolor;
-                byte b = bkcolor.B;
-                byte g = bkcolor.G;
-                byte r = bkcolor.R;
+                byte b = backcolor.B;
+                byte g = backcolor.G;
+                byte r = backcolor.R;
                 for (int w = 0; w < lockbmp.Width; w++)
                 {
                     for (int h = 0; h < lockbmp.Height; h++)
@@ -674,7 +669,6 @@ namespace SelbeNo.VDraw
             RotAng = 0;
             CenterPoint = null;
             if (gp == null) return null;
-            gPoint retpoint = new gPoint();
             if (vp == null) return null;
             double Zoom = vp.ClipMatrix.A00;
             // Converts a sheet point to model coordinates. The offset from the viewport centre is
@@ -704,8 +698,7 @@ namespace SelbeNo.VDraw
                 mat.TranslateMatrix(vp.PlaneMid_PT_New);
                 gpVP = mat.Transform(gpVP);
             }
-            retpoint = new gPoint(gpVP.x, gpVP.y, vp.ViewRange_Top);
-            return retpoint;
+            return new gPoint(gpVP.x, gpVP.y, vp.ViewRange_Top);
         }
 
         /// <summary>
@@ -715,7 +708,6 @@ namespace SelbeNo.VDraw
         private gPoint Draw2DtoDraw3D1(vdRect_ViewPort vp, gPoint gp)
         {
             if (gp == null) return null;
-            gPoint retpoint = new gPoint();
             if (vp == null) return null;
             double Zoom = vp.ClipMatrix.A00;
             double mydx = (gp.x - vp.MidPT.x) / Zoom;
@@ -724,8 +716,7 @@ namespace SelbeNo.VDraw
             double mypt3dy = vp.PlaneMid_PT.y + mydy / 304.8;
 
             gPoint gpVP = new gPoint(mypt3dx, mypt3dy);
-            retpoint = new gPoint(gpVP.x, gpVP.y, vp.ViewRange_Top);
-            return retpoint;
+            return new gPoint(gpVP.x, gpVP.y, vp.ViewRange_Top);
         }
         #endregion
 
@@ -762,7 +753,6 @@ namespace SelbeNo.VDraw
 
                 foreach (vdFigure figure in ss)
                 {
-                    List<string> objId = new List<string>();
                     vdXProperties pros = figure.XProperties;
                     if (pros != null)
                     {
@@ -835,7 +825,6 @@ namespace SelbeNo.VDraw
 
             foreach (vdFigure figure in ss)
             {
-                List<string> objId = new List<string>();
                 vdXProperties pros = figure.XProperties;
                 // A HandleID property takes precedence over REVIT. Its PropValue is unboxed to int
                 // directly, so it must already hold an int. The FindName call runs before the null
@@ -881,15 +870,12 @@ namespace SelbeNo.VDraw
         {
             vdFigure ent = null;
             gPoint pt = new gPoint();
-            Matrix ucs = new Matrix();
-            vdFigure retfigure = null;
             // Picking a figure on a locked layer is allowed, with a warning. Returns the HandleID
             // if present, otherwise the first REVIT value above 10. Returns 0 when nothing
             // qualifies or the pick is cancelled.
             StatusCode result = vdraw.ActiveDocument.ActionUtility.getUserEntity(ref ent, ref pt, vdDocument.LockLayerMethodEnum.ApplyUnLockLayers | vdDocument.LockLayerMethodEnum.WarningMessageBox | vdDocument.LockLayerMethodEnum.TransparentMessageForLockLayers);
             if (result == StatusCode.On)
             {
-                List<string> objId = new List<string>();
                 vdXProperties pros = ent.XProperties;
                 vdXProperty myp = pros.FindName("HandleID");
                 if (myp != null)

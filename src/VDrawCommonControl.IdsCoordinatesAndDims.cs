@@ -138,8 +138,6 @@ namespace SelbeNo.VDraw
         {
             if (gp == null)
                 return null;
-            gPoint planeGp = new gPoint();
-
             vdRect_ViewPort vp = GetViewPortBygPoint(gp);
             if (vp == null)
                 return null;
@@ -169,8 +167,7 @@ namespace SelbeNo.VDraw
             }
             // The Z value is always the top of the viewport's view range, whatever Z the input
             // had.
-            planeGp = new gPoint(xy.x, xy.y, vp.ViewRange_Top);
-            return planeGp;
+            return new gPoint(xy.x, xy.y, vp.ViewRange_Top);
         }
 
         /// <summary>
@@ -537,20 +534,17 @@ namespace SelbeNo.VDraw
                 if (acLayer == null) acLayer = vDraw.ActiveDocument.Layers.Add("__DimEntity");
                 acLayer.PenColor.ColorIndex = 0;
                 vDraw.ActiveDocument.ActiveLayer = vDraw.ActiveDocument.Layers.FindName("__DimEntity");
-                string dimString = string.Empty;
                 // The shown text is the distance divided by the point's pixel scale and multiplied
                 // by HandScale, rounded to a whole number.
                 double dimstring = dist / pixscale * this.HandScale;
-                dimString = System.Math.Round(dimstring, 0).ToString();
+                string dimString = System.Math.Round(dimstring, 0).ToString();
                 // AR
                 if (Flag == 1)
                 {
                     double dimstringX = System.Math.Abs(gp1.x - gp2.x) / pixscale * this.HandScale;
                     double dimstringY = System.Math.Abs(gp1.y - gp2.y) / pixscale * this.HandScale;
-                    string dimStringX = "";
-                    string dimStringY = "";
-                    dimStringX = System.Math.Round(dimstringX, 0).ToString();
-                    dimStringY = System.Math.Round(dimstringY, 0).ToString();
+                    string dimStringX = System.Math.Round(dimstringX, 0).ToString();
+                    string dimStringY = System.Math.Round(dimstringY, 0).ToString();
                     // The AR dimension gets both axis lengths joined by "###", e.g. "300###400".
                     dimString = dimStringX + "###" + dimStringY;
                     vDraw.ActiveDocument.CommandAction.CmdDimAR(pts, ref dim, dimString); // AR标注

@@ -198,8 +198,6 @@ namespace SelbeNo.VDraw
             if (picked == DialogResult.OK) filePath = dlg.FileName;
             dlg.Dispose();
             if (picked != DialogResult.OK) return;
-            // dtmStart is set here but not read again in this method.
-            DateTime dtmStart = DateTime.Now;
             // A file that cannot be loaded as a block loads nothing.
             vdBlock blk = vDraw.ActiveDocument.Blocks.AddFromFile(filePath, true);
             if (blk == null) return;
@@ -404,7 +402,6 @@ namespace SelbeNo.VDraw
         /// <param name="doc"></param>
         private void ProcFigure(vdDocument doc)
         {
-            vdLineTypes lineTypes;
             // Text in a tssdeng style has its special characters replaced. ZIGZAG line types are
             // only matched by exact, case-sensitive name here.
             foreach (vdFigure fig in doc.Entities)
@@ -414,11 +411,9 @@ namespace SelbeNo.VDraw
                     vdText text = fig as vdText;
                     if (text.Style.FontFile.ToLower().Contains("tssdeng"))
                     {
-                        string str = text.TextString;
-                        // The first assignment from TextString is overwritten here. The first
-                        // replacement changes m² to m2, and the next one turns ㎡ into m², so text
-                        // that held ㎡ ends up showing m² rather than m2.
-                        str = text.TextString.Replace("m²", "m2");
+                        // The first replacement changes m² to m2, and the next one turns ㎡ into
+                        // m², so text that held ㎡ ends up showing m² rather than m2.
+                        string str = text.TextString.Replace("m²", "m2");
                         str = str.Replace("㎡", "m²");
                         text.TextString = str.Replace("×", "X");
                     }
@@ -445,8 +440,7 @@ namespace SelbeNo.VDraw
                         fig.LineType = vDraw.ActiveDocument.LineTypes.Solid;
                 }
             }
-            lineTypes = doc.LineTypes;
-            foreach (vdLineType lineType in lineTypes)
+            foreach (vdLineType lineType in doc.LineTypes)
             {
                 foreach (LineTypeSegment segment in lineType.Segments)
                 {
@@ -737,7 +731,6 @@ namespace SelbeNo.VDraw
                     gPoint EndP;
                     if (GetMeasureDistTwoPoints(out StartP, out EndP))
                     {
-                        var dist = StartP.Distance2D(EndP);
                         double ratio = GetScaleBygPoint(StartP);
                         // The 2D distance is divided by the local drawing ratio and multiplied by
                         // HandScale. Example: a distance of 500 with ratio 0.5 and HandScale 1
@@ -772,7 +765,7 @@ namespace SelbeNo.VDraw
                 gPoint EndP;
                 if (GetMeasureDistTwoPoints(out StartP, out EndP))
                 {
-                    CreateDimEntity3D(StartP, EndP, Math.Round((StartP.Distance3D(EndP))).ToString());
+                    CreateDimEntity3D(StartP, EndP, Math.Round(StartP.Distance3D(EndP)).ToString());
                 }
                 //测量完毕后复位
                 vDraw.ActiveDocument.osnapMode = OsnapMode.NONE;
@@ -883,7 +876,6 @@ namespace SelbeNo.VDraw
         {
             try
             {
-                vDraw.Focus();
                 vDraw.Focus();
                 SetOsnap();
                 gPoint StartP;

@@ -596,12 +596,12 @@ namespace SelbeNo.VDraw
 
         private void btnCleanDim_Click(object sender, EventArgs e)
         {
-            _dimEntities.ForEach(new Action<vdFigure>((vdFigure ent) =>
+            _dimEntities.ForEach(ent =>
             {
                 ent.Deleted = true;
                 ent.Update();
                 ent.Invalidate();
-            }));
+            });
             _dimEntities.Clear();
             RefreshDrawing(true);
         }
@@ -633,14 +633,13 @@ namespace SelbeNo.VDraw
                 vDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(ent);
                 ent.Deleted = true;
                 ent.Update();
-                ent = null;
             }
-            _dimEntities.ForEach(new Action<vdFigure>((vdFigure ent) =>
+            _dimEntities.ForEach(ent =>
             {
                 ent.Deleted = true;
                 ent.Update();
                 ent.Invalidate();
-            }));
+            });
             _dimEntities.Clear();
         }
 
@@ -722,7 +721,7 @@ namespace SelbeNo.VDraw
                 {
                     List<vdFigure> ss = this.FindFiguresWithProperty("#name", name);
                     if (ss == null) return;
-                    ss.ForEach(new Action<vdFigure>((vdFigure entity) => entity.FastVisible = false));
+                    ss.ForEach(entity => entity.FastVisible = false);
                 }
             }
             this.RefreshDrawing(true);
@@ -746,7 +745,7 @@ namespace SelbeNo.VDraw
                 hide.StartPosition = FormStartPosition.CenterScreen;
                 if (hide.ShowDialog(this) != DialogResult.OK) return;
                 if (hide.SelectedEntities != null)
-                    hide.SelectedEntities.ForEach(new Action<vdFigure>((vdFigure entity) => entity.FastVisible = true));
+                    hide.SelectedEntities.ForEach(entity => entity.FastVisible = true);
                 this.RefreshDrawing(true);
             }
             else MessageBox.Show("当前没有隐藏的实体。");

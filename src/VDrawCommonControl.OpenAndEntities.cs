@@ -346,8 +346,7 @@ namespace SelbeNo.VDraw
         {
             get
             {
-                var name = vDraw.ActiveDocument.ActiveLayOut.Name;
-                return name;
+                return vDraw.ActiveDocument.ActiveLayOut.Name;
             }
         }
 

@@ -26,27 +26,27 @@ namespace SelbeNo.VDraw
             btnHide.Checked = false;
             VectorDraw.Render.vdRender.Mode temModel = vDraw.ActiveDocument.ActiveLayOut.RenderMode;
 
-            if (temModel == global::VectorDraw.Render.vdRender.Mode.Shade)
+            if (temModel == vdRender.Mode.Shade)
             {
 
                 btnShade.Checked = true;
             }
-            else if (temModel == global::VectorDraw.Render.vdRender.Mode.ShadeOn)
+            else if (temModel == vdRender.Mode.ShadeOn)
             {
 
                 btnShadeOn.Checked = true;
             }
-            else if (temModel == global::VectorDraw.Render.vdRender.Mode.Render)
+            else if (temModel == vdRender.Mode.Render)
             {
 
                 btnRender.Checked = true;
             }
-            else if (temModel == global::VectorDraw.Render.vdRender.Mode.Hide)
+            else if (temModel == vdRender.Mode.Hide)
             {
 
                 btnHide.Checked = true;
             }
-            else if (temModel == global::VectorDraw.Render.vdRender.Mode.Wire2d)
+            else if (temModel == vdRender.Mode.Wire2d)
             {
 
                 btnWire2D.Checked = true;
@@ -939,14 +939,13 @@ namespace SelbeNo.VDraw
             vDraw.ActiveDocument.CommandAction.CmdErase(_selection);
             foreach (vdFigure figure in _selection)
             {
-                VectorDraw.Professional.vdPrimaries.vdFigure fig = _dimEntities.Find(d => d.Id == figure.Id);
+                vdFigure fig = _dimEntities.Find(d => d.Id == figure.Id);
                 if (fig != null)
                 {
                     _dimEntities.Remove(fig);
                 }
             }
 
-            _selection = null;
             RefreshDrawing(true);
         }
     }

@@ -208,7 +208,7 @@ namespace SelbeNo.VDraw
             // arguments are placeholders for that option. The stored colour entry is removed only
             // when the detach succeeds.
             var ret = vDraw.ActiveDocument.CommandAction.CmdXref("D", fileName,
-                new VectorDraw.Geometry.gPoint(), 1.0, 0.0, (short)0);
+                new VectorDraw.Geometry.gPoint(), 1.0, 0.0, 0);
             if (ret) XrefsFigure.Remove(fileName);
             if (ret && XrefsColor.ContainsKey(fileName))
             {
@@ -422,7 +422,6 @@ namespace SelbeNo.VDraw
             if (lst.Count > 0) {
                 tbp3.MergeTriangles(lst);
             }
-            var area = tbp3.Area();
             // The merged polyface is added to vDraw's document. The two source boxes live in a
             // separate throwaway control.
             tbp3.SetUnRegisterDocument(vDraw.ActiveDocument);
@@ -544,7 +543,7 @@ namespace SelbeNo.VDraw
                             str = "PLine";
                             foreach (var v in ployLine.VertexList)
                             {
-                                str += "" + ";" + v.ToPointString(5);
+                                str += ";" + v.ToPointString(5);
                             }
                         }
                         // A brush figure of any other type still adds an empty string, so the list
@@ -602,7 +601,7 @@ namespace SelbeNo.VDraw
                         end = new VectorDraw.Geometry.gPoint(strArray[2]);
                         pnts.Add(str);
                         pnts.Add(end);
-                        vDraw.ActiveDocument.CommandAction.CmdLine((object)pnts);
+                        vDraw.ActiveDocument.CommandAction.CmdLine(pnts);
                         break;
                     case "Arc":
                         str = new VectorDraw.Geometry.gPoint(strArray[1]);
@@ -615,7 +614,7 @@ namespace SelbeNo.VDraw
                     case "Rect":
                         str = new VectorDraw.Geometry.gPoint(strArray[1]);
                         end = new VectorDraw.Geometry.gPoint(strArray[2]);
-                        vDraw.ActiveDocument.CommandAction.CmdRect((object)str, (object)end);
+                        vDraw.ActiveDocument.CommandAction.CmdRect(str, end);
                         break;
                     case "Circle":
                         str = new VectorDraw.Geometry.gPoint(strArray[1]);
@@ -623,7 +622,7 @@ namespace SelbeNo.VDraw
                         // radius with ToString() under the same culture. A string saved under
                         // another culture may fail to parse.
                         radius = double.Parse(strArray[2]);
-                        vDraw.ActiveDocument.CommandAction.CmdCircle((object)str, (object)radius);
+                        vDraw.ActiveDocument.CommandAction.CmdCircle(str, radius);
                         break;
                     case "PLine":
                         for (var i = 1; i < strArray.Length; i++)
@@ -631,7 +630,7 @@ namespace SelbeNo.VDraw
                             str = new VectorDraw.Geometry.gPoint(strArray[i]);
                             pnts.Add(str);
                         }
-                        vDraw.ActiveDocument.CommandAction.CmdPolyLine((object)pnts);
+                        vDraw.ActiveDocument.CommandAction.CmdPolyLine(pnts);
                         break;
                 }
 
@@ -654,7 +653,7 @@ namespace SelbeNo.VDraw
                 layer = vDraw.ActiveDocument.Layers.Add(layerName);
             vDraw.ActiveDocument.ActiveLayer = layer;
             layer.LineWeight = VdConstLineWeight.LW_100;
-            layer.PenColor.ColorIndex = (short)0;
+            layer.PenColor.ColorIndex = 0;
             layer.Lock = false;
             layer.Frozen = false;
             layer.Update();

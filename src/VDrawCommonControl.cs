@@ -377,8 +377,6 @@ namespace SelbeNo.VDraw
         private void VDraw_GripSelectionModified(object sender, vdLayout layout,
             VectorDraw.Professional.vdCollections.vdSelection gripSelection)
         {
-            PickEntityMode selectMode = this.vDraw.ActiveDocument.EntitySelectMode;
-
             if (gripSelection != null)
             {
                 if (vDraw.ActiveDocument.PerspectiveMod == vdRender.VdConstPerspectiveMod.PerspectOFF)
