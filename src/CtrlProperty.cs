@@ -90,13 +90,13 @@ namespace SelbeNo.VDraw
             }
             string typeVal = string.Empty,nameVal=string.Empty;
             //获取构件名称
-            vdXProperty tempVar = entity.XProperties.FindName("#name");
-            if (tempVar != null)
-                nameVal = tempVar.PropValue.ToString();
+            vdXProperty nameProp = entity.XProperties.FindName("#name");
+            if (nameProp != null)
+                nameVal = nameProp.PropValue.ToString();
             //获取构件类型
-            vdXProperty tempVar2 = entity.XProperties.FindName("#category");
-            if (tempVar2 != null)
-                typeVal = tempVar2.PropValue.ToString();
+            vdXProperty categoryProp = entity.XProperties.FindName("#category");
+            if (categoryProp != null)
+                typeVal = categoryProp.PropValue.ToString();
             if (nameVal != string.Empty || typeVal != string.Empty)
                 this.Text = typeVal + " - " + nameVal;
             else

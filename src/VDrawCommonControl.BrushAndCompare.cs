@@ -124,8 +124,8 @@ namespace SelbeNo.VDraw
                         }
                         else
                         {
-                            var ok1 = vDraw.ActiveDocument.Entities.RemoveItem(pline);
-                            if (ok1)
+                            var removed = vDraw.ActiveDocument.Entities.RemoveItem(pline);
+                            if (removed)
                             {
                                 vDraw.ActiveDocument.Redraw(true);
                             }
@@ -516,8 +516,8 @@ namespace SelbeNo.VDraw
         /// <summary>
         /// 将主视图转为水印模式，等待加载几何比较文件
         /// </summary>
-        /// <param name="vetorDrawMain"></param>
-        public void AddCompareFile(string file2, VectorDrawBaseControl vetorDrawMain)
+        /// <param name="vectorDrawMain"></param>
+        public void AddCompareFile(string file2, VectorDrawBaseControl vectorDrawMain)
         {
             InCompareMode = true;
             if (vDrawCompare == null)
@@ -526,9 +526,9 @@ namespace SelbeNo.VDraw
             }
             // The compare control is docked behind the main one in the same parent. It only has to
             // render its bitmap, so it is never shown on top.
-            if (!vetorDrawMain.Parent.Controls.Contains(vDrawCompare))
+            if (!vectorDrawMain.Parent.Controls.Contains(vDrawCompare))
             {
-                vetorDrawMain.Parent.Controls.Add(vDrawCompare);
+                vectorDrawMain.Parent.Controls.Add(vDrawCompare);
                 vDrawCompare.Dock = System.Windows.Forms.DockStyle.Fill;
                 vDrawCompare.SendToBack();
             }
@@ -539,7 +539,7 @@ namespace SelbeNo.VDraw
                 else
                     openDwgFile(file2, vDrawCompare.ActiveDocument);
             }
-            ReSetVdrawRenderMode(vetorDrawMain);
+            ReSetVdrawRenderMode(vectorDrawMain);
             ReSetVdrawRenderMode(vDrawCompare);
         }
 
@@ -779,21 +779,21 @@ namespace SelbeNo.VDraw
                             // layout's background colour. The compare bitmap is tested against
                             // that same colour, so both views need the same background for the
                             // result to mean anything.
-                            bool blackBgColormain = b11 == bkB && r11 == bkR && g11 == bkG;
-                            bool blackBgColorComapre = b22 == bkB && r22 == bkR && g22 == bkG;
-                            if (!blackBgColormain && !blackBgColorComapre)
+                            bool mainIsBackground = b11 == bkB && r11 == bkR && g11 == bkG;
+                            bool compareIsBackground = b22 == bkB && r22 == bkR && g22 == bkG;
+                            if (!mainIsBackground && !compareIsBackground)
                             {
                                 bmpMain.Pixels[nIndex] = 125;
                                 bmpMain.Pixels[nIndex + 1] = 125;
                                 bmpMain.Pixels[nIndex + 2] = 125;
                             }
-                            else if (blackBgColormain && !blackBgColorComapre) //红色
+                            else if (mainIsBackground && !compareIsBackground) //红色
                             {
                                 bmpMain.Pixels[nIndex] = 0;
                                 bmpMain.Pixels[nIndex + 1] = 0;
                                 bmpMain.Pixels[nIndex + 2] = 255;
                             }
-                            else if (!blackBgColormain & blackBgColorComapre) //绿色
+                            else if (!mainIsBackground & compareIsBackground) //绿色
                             {
                                 bmpMain.Pixels[nIndex] = 0;
                                 bmpMain.Pixels[nIndex + 1] = 255;
@@ -924,7 +924,7 @@ namespace SelbeNo.VDraw
         /// <returns></returns>
         VectorDraw.Professional.vdPrimaries.vdTextstyle GetCurrentTextStyle()
         {
-            VectorDraw.Professional.vdPrimaries.vdTextstyle cstyle1 = new VectorDraw.Professional.vdPrimaries.vdTextstyle(vDraw.ActiveDocument);
+            VectorDraw.Professional.vdPrimaries.vdTextstyle textStyle = new VectorDraw.Professional.vdPrimaries.vdTextstyle(vDraw.ActiveDocument);
             // An empty font name, or any name not listed below, falls back to the tssdeng/tssdchn
             // SHX pair.
             if (!string.IsNullOrEmpty(C_Globals.FontName))
@@ -932,34 +932,34 @@ namespace SelbeNo.VDraw
                 switch (C_Globals.FontName)
                 {
                     case "宋体":
-                        cstyle1.FontFile = "宋体";
+                        textStyle.FontFile = "宋体";
                         break;
                     case "仿宋":
-                        cstyle1.FontFile = "simfang.ttf";
+                        textStyle.FontFile = "simfang.ttf";
                         break;
                     case "黑体":
-                        cstyle1.FontFile = "黑体";
+                        textStyle.FontFile = "黑体";
                         break;
                     case "探索者":
-                        cstyle1.FontFile = "tssdeng.shx";
-                        cstyle1.BigFontFile = "tssdchn.shx";
+                        textStyle.FontFile = "tssdeng.shx";
+                        textStyle.BigFontFile = "tssdchn.shx";
                         break;
                     case "天正":
-                        cstyle1.FontFile = "gbenor.shx";
-                        cstyle1.BigFontFile = "gbcbig.shx";
+                        textStyle.FontFile = "gbenor.shx";
+                        textStyle.BigFontFile = "gbcbig.shx";
                         break;
                     default:
-                        cstyle1.FontFile = "tssdeng.shx";
-                        cstyle1.BigFontFile = "tssdchn.shx";
+                        textStyle.FontFile = "tssdeng.shx";
+                        textStyle.BigFontFile = "tssdchn.shx";
                         break;
                 }
             }
             else
             {
-                cstyle1.FontFile = "tssdeng.shx";
-                cstyle1.BigFontFile = "tssdchn.shx";
+                textStyle.FontFile = "tssdeng.shx";
+                textStyle.BigFontFile = "tssdchn.shx";
             }
-            return cstyle1;
+            return textStyle;
         }
     }
 }

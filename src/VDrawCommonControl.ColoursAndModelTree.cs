@@ -60,20 +60,20 @@ namespace SelbeNo.VDraw
         {
             // Keyed by entity Id. Add would throw on a duplicate Id, so the dictionary is cleared
             // first, and each call replaces the previous snapshot.
-            if (_dictEntityStauts == null) _dictEntityStauts = new Dictionary<int, bool>();
-            _dictEntityStauts.Clear();
+            if (_dictEntityStatus == null) _dictEntityStatus = new Dictionary<int, bool>();
+            _dictEntityStatus.Clear();
             foreach (vdFigure vdf in vDraw.ActiveDocument.ActiveLayOut.Entities)
-                _dictEntityStauts.Add(vdf.Id,vdf.FastVisible);
+                _dictEntityStatus.Add(vdf.Id,vdf.FastVisible);
         }
         public void RestoreEntityStatus()
         {
-            if (_dictEntityStauts == null) return;
+            if (_dictEntityStatus == null) return;
             // Ids whose entities no longer exist are skipped. Entities added after the snapshot
             // keep their current visibility.
-            foreach (int id in _dictEntityStauts.Keys)
+            foreach (int id in _dictEntityStatus.Keys)
             {
                 vdFigure vdf = vDraw.ActiveDocument.ActiveLayOut.Entities.FindFromId(id);
-                if (vdf != null) vdf.FastVisible = _dictEntityStauts[id];
+                if (vdf != null) vdf.FastVisible = _dictEntityStatus[id];
             }
             this.RefreshDrawing(true);
         }
@@ -388,14 +388,14 @@ namespace SelbeNo.VDraw
 
         private Node AddTreeNode(string text, object tag, Image img, NodeCollection nodes)
         {
-            Node nodeFile = new Node();
-            nodeFile.Text = text;
-            nodeFile.Tag = tag;
-            nodeFile.Image = img;
-            nodeFile.CheckBoxVisible = true;
-            nodeFile.Checked = true;
-            nodes.Add(nodeFile);
-            return nodeFile;
+            Node node = new Node();
+            node.Text = text;
+            node.Tag = tag;
+            node.Image = img;
+            node.CheckBoxVisible = true;
+            node.Checked = true;
+            nodes.Add(node);
+            return node;
         }
         private void treeModel_AfterCheck(object sender, AdvTreeCellEventArgs e)
         {
@@ -530,7 +530,7 @@ namespace SelbeNo.VDraw
 
         private void InitRenderProperty()
         {
-            vDraw.ActiveDocument.ActiveLayOut.RenderMode = _rendingMode;
+            vDraw.ActiveDocument.ActiveLayOut.RenderMode = _renderMode;
             vDraw.ActiveDocument.GlobalRenderProperties.SpeedupModel = 1;
             // These favour interactivity on large models: drawing breaks after the timer, the
             // first pass draws a limited range, and items below 6 pixels are skipped.
@@ -626,16 +626,16 @@ namespace SelbeNo.VDraw
                 dynamicRotFlags != vdRenderGlobalProperties.DynamicRotFlags.byPointAndZAxis)
                 return;
             {
-                gPoint equipt = null;
+                gPoint pivot = null;
                 // The pivot is set only when a point was picked, blank space included. The
                 // rotation itself always starts afterwards, using whatever pivot and flag were
                 // already active if no point was picked.
-                if (GetPoint(out equipt, true) == StatusCode.Success)
+                if (GetPoint(out pivot, true) == StatusCode.Success)
                 {
                     vDraw.ActiveDocument.GlobalRenderProperties.DynamicRotFlag = dynamicRotFlags;
-                    vDraw.ActiveDocument.ActiveLayOut.ActiveRender.AroundPoint = equipt;
+                    vDraw.ActiveDocument.ActiveLayOut.ActiveRender.AroundPoint = pivot;
                     if (dynamicRotFlags == vdRenderGlobalProperties.DynamicRotFlags.byCenterSphere)
-                        CreateRotateCenterSphereInsert(equipt);
+                        CreateRotateCenterSphereInsert(pivot);
                 }
                 this.RefreshDrawing(false);
                 // This blocks until the user ends the interactive rotation. The temporary sphere

@@ -516,8 +516,8 @@ namespace SelbeNo.VDraw
                 // Both corners are mapped to model space without rotation, and the rotation and
                 // centre are returned separately.
                 gPoint mypt2 = vp.InsertionPoint + new gPoint(vp.Width, vp.Height);
-                gpmin = Draw2DtoDraw3D1(vp, mypt1);
-                gpmax = Draw2DtoDraw3D1(vp, mypt2);
+                gpmin = Draw2DtoDraw3DUnrotated(vp, mypt1);
+                gpmax = Draw2DtoDraw3DUnrotated(vp, mypt2);
                 Draw2DtoDraw3D(vp, mypt2, out CenterPoint, out RotAng);
                 return vp;
             }
@@ -584,7 +584,7 @@ namespace SelbeNo.VDraw
             Color color = vDraw.ActiveDocument.Model.BkColorEx;
             // The background colour is read only after the bitmap is taken. Pixels matching it
             // exactly become white, and every other pixel becomes black.
-            Bitmap whiteBlackBmp = Change2WhiteBalck(newmemBmp, color);
+            Bitmap whiteBlackBmp = Change2WhiteBlack(newmemBmp, color);
             newmemBmp.Dispose();
             whiteBlackBmp.Save(filePath);
             whiteBlackBmp.Dispose();
@@ -592,7 +592,7 @@ namespace SelbeNo.VDraw
         }
 
 
-        private Bitmap Change2WhiteBalck(Bitmap membmp, Color backcolor)
+        private Bitmap Change2WhiteBlack(Bitmap membmp, Color backcolor)
         {
             try
             {
@@ -705,7 +705,7 @@ namespace SelbeNo.VDraw
         /// Same scaling as Draw2DtoDraw3D but without the rotation to the new plane. The result's z
         /// is always ViewRange_Top.
         /// </summary>
-        private gPoint Draw2DtoDraw3D1(vdRect_ViewPort vp, gPoint gp)
+        private gPoint Draw2DtoDraw3DUnrotated(vdRect_ViewPort vp, gPoint gp)
         {
             if (gp == null) return null;
             if (vp == null) return null;
@@ -731,7 +731,7 @@ namespace SelbeNo.VDraw
             Dictionary<int, int> dic = new Dictionary<int, int>();
             if (vdraw.ActiveDocument.ActionUtility.getUserPoint(ref pt) == StatusCode.On)
             {
-                Dictionary<string, bool> dic1 = new Dictionary<string, bool>();
+                Dictionary<string, bool> lockedLayers = new Dictionary<string, bool>();
                 // Locked layers are unlocked for the window selection so that their figures can be
                 // picked too. Their names are recorded so the lock can be restored afterwards. A
                 // layer name can appear only once, or Add throws.
@@ -739,17 +739,17 @@ namespace SelbeNo.VDraw
                 {
                     if (layer.Lock)
                     {
-                        dic1.Add(layer.Name, true);
+                        lockedLayers.Add(layer.Name, true);
                     }
                     layer.Lock = false;
                 }
 
                 vdraw.ActiveDocument.ActionUtility.getUserStartWindowSelection(pt, ref ss);
-                foreach (KeyValuePair<string, bool> figure in dic1)
+                foreach (KeyValuePair<string, bool> lockedLayer in lockedLayers)
                 {
-                    vdraw.ActiveDocument.Layers.FindName(figure.Key).Lock = true;
+                    vdraw.ActiveDocument.Layers.FindName(lockedLayer.Key).Lock = true;
                 }
-                dic1.Clear();
+                lockedLayers.Clear();
 
                 foreach (vdFigure figure in ss)
                 {
@@ -797,12 +797,12 @@ namespace SelbeNo.VDraw
 
 
             Dictionary<int, int> dic = new Dictionary<int, int>();
-            Dictionary<string, bool> dic1 = new Dictionary<string, bool>();
+            Dictionary<string, bool> lockedLayers = new Dictionary<string, bool>();
             foreach (vdLayer layer in vdraw.ActiveDocument.Layers)
             {
                 if (layer.Lock)
                 {
-                    dic1.Add(layer.Name, true);
+                    lockedLayers.Add(layer.Name, true);
                 }
                 layer.Lock = false;
             }
@@ -817,11 +817,11 @@ namespace SelbeNo.VDraw
             gpoints.AddRange(myBox);
             ss.Select(SelectingMode.CrossingBox, gpoints);
 
-            foreach (KeyValuePair<string, bool> figure in dic1)
+            foreach (KeyValuePair<string, bool> lockedLayer in lockedLayers)
             {
-                vdraw.ActiveDocument.Layers.FindName(figure.Key).Lock = true;
+                vdraw.ActiveDocument.Layers.FindName(lockedLayer.Key).Lock = true;
             }
-            dic1.Clear();
+            lockedLayers.Clear();
 
             foreach (vdFigure figure in ss)
             {

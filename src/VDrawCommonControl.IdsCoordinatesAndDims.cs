@@ -160,8 +160,8 @@ namespace SelbeNo.VDraw
                 Matrix m = new Matrix();
                 var oldRtd = Globals.GetAngle(vp.PlaneMin_PT, vp.PlaneMax_PT);
                 var newRtd = Globals.GetAngle(vp.PlaneMin_PT_New, vp.PlaneMax_PT_New);
-                double minus = Globals.FixAngle(newRtd - oldRtd);
-                m.RotateZMatrix(minus);
+                double angle = Globals.FixAngle(newRtd - oldRtd);
+                m.RotateZMatrix(angle);
                 m.TranslateMatrix(vp.PlaneMid_PT_New);
                 xy = m.Transform(xy);
             }
@@ -208,8 +208,8 @@ namespace SelbeNo.VDraw
                 Matrix m = new Matrix();
                 var oldRtd = Globals.GetAngle(vp.PlaneMax_PT, vp.PlaneMin_PT);
                 var newRtd = Globals.GetAngle(vp.PlaneMax_PT_New, vp.PlaneMin_PT_New);
-                double minus = Globals.FixAngle(oldRtd - newRtd);
-                m.RotateZMatrix(minus);
+                double angle = Globals.FixAngle(oldRtd - newRtd);
+                m.RotateZMatrix(angle);
                 m.TranslateMatrix(vp.PlaneMid_PT);
                 planeGp = m.Transform(planeGp);
             }
@@ -536,15 +536,15 @@ namespace SelbeNo.VDraw
                 vDraw.ActiveDocument.ActiveLayer = vDraw.ActiveDocument.Layers.FindName("__DimEntity");
                 // The shown text is the distance divided by the point's pixel scale and multiplied
                 // by HandScale, rounded to a whole number.
-                double dimstring = dist / pixscale * this.HandScale;
-                string dimString = System.Math.Round(dimstring, 0).ToString();
+                double dimValue = dist / pixscale * this.HandScale;
+                string dimString = System.Math.Round(dimValue, 0).ToString();
                 // AR
                 if (Flag == 1)
                 {
-                    double dimstringX = System.Math.Abs(gp1.x - gp2.x) / pixscale * this.HandScale;
-                    double dimstringY = System.Math.Abs(gp1.y - gp2.y) / pixscale * this.HandScale;
-                    string dimStringX = System.Math.Round(dimstringX, 0).ToString();
-                    string dimStringY = System.Math.Round(dimstringY, 0).ToString();
+                    double dimValueX = System.Math.Abs(gp1.x - gp2.x) / pixscale * this.HandScale;
+                    double dimValueY = System.Math.Abs(gp1.y - gp2.y) / pixscale * this.HandScale;
+                    string dimStringX = System.Math.Round(dimValueX, 0).ToString();
+                    string dimStringY = System.Math.Round(dimValueY, 0).ToString();
                     // The AR dimension gets both axis lengths joined by "###", e.g. "300###400".
                     dimString = dimStringX + "###" + dimStringY;
                     vDraw.ActiveDocument.CommandAction.CmdDimAR(pts, ref dim, dimString); // AR标注

@@ -84,8 +84,8 @@ namespace SelbeNo.VDraw
                             continue;
                         }
                         _dictPropertyEntityID[guid] = fig.Id;
-                        string categroy = GetEntityProperty(fig, "#category");
-                        if (string.IsNullOrEmpty(categroy))
+                        string category = GetEntityProperty(fig, "#category");
+                        if (string.IsNullOrEmpty(category))
                         {
                             continue;
                         }
@@ -95,7 +95,7 @@ namespace SelbeNo.VDraw
                             continue;
                         }
 
-                        _listCategoryFamilyInfo.Add(new CategoryFamilyEntityInfo { FileID = fileID, Category = categroy, Family = family, EntityID = fig.Id });
+                        _listCategoryFamilyInfo.Add(new CategoryFamilyEntityInfo { FileID = fileID, Category = category, Family = family, EntityID = fig.Id });
 
                         IterateFigureWhenLoadModel?.Invoke(fileID, fig);
                     }
@@ -162,8 +162,8 @@ namespace SelbeNo.VDraw
                     string guid = GetEntityProperty(fig, "#guid");
                     if (string.IsNullOrEmpty(guid)) continue;
                     _dictPropertyEntityID[guid] = fig.Id;
-                    string categroy = GetEntityProperty(fig, "#category");
-                    if (string.IsNullOrEmpty(categroy))
+                    string category = GetEntityProperty(fig, "#category");
+                    if (string.IsNullOrEmpty(category))
                     {
                         continue;
                     }
@@ -172,7 +172,7 @@ namespace SelbeNo.VDraw
                     {
                         continue;
                     }
-                    _listCategoryFamilyInfo.Add(new CategoryFamilyEntityInfo { FileID = fileID, Category = categroy, Family = family, EntityID = fig.Id });
+                    _listCategoryFamilyInfo.Add(new CategoryFamilyEntityInfo { FileID = fileID, Category = category, Family = family, EntityID = fig.Id });
                     IterateFigureWhenLoadModel?.Invoke(fileID, fig);
                 }
             }
@@ -320,7 +320,7 @@ namespace SelbeNo.VDraw
                 {
                     // The block table is being enumerated while names are changed; any exception
                     // from the rename is swallowed and that block keeps its old name.
-                    blk.Name = GetValideBlockName(blk.Name);
+                    blk.Name = GetValidBlockName(blk.Name);
                 }
                 catch (Exception)
                 {
@@ -554,7 +554,7 @@ namespace SelbeNo.VDraw
         /// </summary>
         /// <param name="currentBlkName"></param>
         /// <returns></returns>
-        private string GetValideBlockName(string currentBlkName)
+        private string GetValidBlockName(string currentBlkName)
         {
             // Examples: "A" becomes "Afixed__". If that name is taken, the next tries are
             // "A1fixed__", then "A2fixed__".

@@ -312,14 +312,14 @@ namespace SelbeNo.VDraw
 			if (count == 0)
 			{
 				var box = vDraw.ActiveDocument.ActiveLayOut.Entities.GetBoundingBox(true, false);
-				double minWstheight = 0;
+				double minHeight = 0;
 				if (box.Width < 1)
 				{
-					minWstheight = vDraw.ActiveDocument.ActiveLayOut.ActiveRender.Height / 200;
+					minHeight = vDraw.ActiveDocument.ActiveLayOut.ActiveRender.Height / 200;
 				}
 
-				minWstheight = Math.Max(Math.Min(box.Width / 100, 500), minWstheight);
-				return minWstheight;
+				minHeight = Math.Max(Math.Min(box.Width / 100, 500), minHeight);
+				return minHeight;
 			}
 			else
 			{
@@ -676,10 +676,10 @@ namespace SelbeNo.VDraw
 
         private void btnSaveCurrent_Click(object sender, EventArgs e)
         {
-            SaveFileDialog openfile = new SaveFileDialog();
-            openfile.Filter = "*.bim;*.vdcl|*.bim;*.vdcl";
-            if (openfile.ShowDialog(this) != DialogResult.OK) return;
-            if (vDraw.ActiveDocument.SaveAs(openfile.FileName))
+            SaveFileDialog savefile = new SaveFileDialog();
+            savefile.Filter = "*.bim;*.vdcl|*.bim;*.vdcl";
+            if (savefile.ShowDialog(this) != DialogResult.OK) return;
+            if (vDraw.ActiveDocument.SaveAs(savefile.FileName))
                 MessageBox.Show("Saved!");
             else
                 MessageBox.Show("Save Failed!");
@@ -729,19 +729,19 @@ namespace SelbeNo.VDraw
 
         private void menuCancelHide_Click(object sender, EventArgs e)
         {
-            List<HidedEntity> hideenList = new List<HidedEntity>();
+            List<HidedEntity> hiddenList = new List<HidedEntity>();
             foreach (vdFigure ent in vDraw.ActiveDocument.ActiveLayOut.Entities)
             {
                 if (!ent.FastVisible)
                 {
                     string name = GetEntityProperty(ent, "#name");
                     if (!string.IsNullOrEmpty(name))
-                        hideenList.Add(new HidedEntity() { Check = false, Figure = ent, Name = name });
+                        hiddenList.Add(new HidedEntity() { Check = false, Figure = ent, Name = name });
                 }
             }
-            if (hideenList.Count > 0)
+            if (hiddenList.Count > 0)
             {
-                FormHideSetting hide = new FormHideSetting(hideenList);
+                FormHideSetting hide = new FormHideSetting(hiddenList);
                 hide.StartPosition = FormStartPosition.CenterScreen;
                 if (hide.ShowDialog(this) != DialogResult.OK) return;
                 if (hide.SelectedEntities != null)

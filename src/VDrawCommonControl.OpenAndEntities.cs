@@ -187,10 +187,10 @@ namespace SelbeNo.VDraw
             // Only the .bim, .vdcl and .skp extensions return false, ignoring case. Any other
             // name, including one with no extension, returns true, and callers use a true result
             // to take the 2D open path.
-            var is2DModel = filename.EndsWith(".bim", StringComparison.OrdinalIgnoreCase) ||
+            var is3DModel = filename.EndsWith(".bim", StringComparison.OrdinalIgnoreCase) ||
                    filename.EndsWith(".vdcl", StringComparison.OrdinalIgnoreCase) ||
                    filename.EndsWith(".skp", StringComparison.OrdinalIgnoreCase);
-            return !is2DModel;
+            return !is3DModel;
         }
 
         /// <summary>
@@ -472,7 +472,7 @@ namespace SelbeNo.VDraw
             else
             {
                 vDraw.ActiveDocument.GlobalRenderProperties.CustomRenderType = typeof(VectorDraw.Render.opengllist);
-                vDraw.ActiveDocument.ActiveLayOut.RenderMode = this._rendingMode;
+                vDraw.ActiveDocument.ActiveLayOut.RenderMode = this._renderMode;
                 vDraw.ActiveDocument.EntitySelectMode = PickEntityMode.GroupPreferred;
             }
 
@@ -525,7 +525,7 @@ namespace SelbeNo.VDraw
             else
             {
                 vDraw.ActiveDocument.GlobalRenderProperties.CustomRenderType = typeof(VectorDraw.Render.opengllist);
-                vDraw.ActiveDocument.ActiveLayOut.RenderMode = this._rendingMode;
+                vDraw.ActiveDocument.ActiveLayOut.RenderMode = this._renderMode;
                 vDraw.ActiveDocument.EntitySelectMode = PickEntityMode.GroupPreferred;
             }
 
@@ -974,11 +974,11 @@ namespace SelbeNo.VDraw
         /// </summary>
         public void Bar2ItemCheck()
         {
-            string lauoutname = vDraw.ActiveDocument.ActiveLayOut.Name;
+            string activeLayoutName = vDraw.ActiveDocument.ActiveLayOut.Name;
             // An empty layout name is treated as "Model".
-            if (string.IsNullOrEmpty(lauoutname))
+            if (string.IsNullOrEmpty(activeLayoutName))
             {
-                lauoutname = "Model";
+                activeLayoutName = "Model";
             }
 
             foreach (BaseItem baseItem in bar2.Items)
@@ -989,7 +989,7 @@ namespace SelbeNo.VDraw
                     // Every ButtonItem in bar2 needs a non-null Tag holding a layout name,
                     // otherwise ToString throws. Only the button whose tag matches the layout name
                     // is checked.
-                    if (baseItem.Tag.ToString() != lauoutname)
+                    if (baseItem.Tag.ToString() != activeLayoutName)
                     {
                         button.Checked = false;
                     }

@@ -24,29 +24,29 @@ namespace SelbeNo.VDraw
             btnRender.Checked = false;
             btnWire2D.Checked = false;
             btnHide.Checked = false;
-            VectorDraw.Render.vdRender.Mode temModel = vDraw.ActiveDocument.ActiveLayOut.RenderMode;
+            vdRender.Mode renderMode = vDraw.ActiveDocument.ActiveLayOut.RenderMode;
 
-            if (temModel == vdRender.Mode.Shade)
+            if (renderMode == vdRender.Mode.Shade)
             {
 
                 btnShade.Checked = true;
             }
-            else if (temModel == vdRender.Mode.ShadeOn)
+            else if (renderMode == vdRender.Mode.ShadeOn)
             {
 
                 btnShadeOn.Checked = true;
             }
-            else if (temModel == vdRender.Mode.Render)
+            else if (renderMode == vdRender.Mode.Render)
             {
 
                 btnRender.Checked = true;
             }
-            else if (temModel == vdRender.Mode.Hide)
+            else if (renderMode == vdRender.Mode.Hide)
             {
 
                 btnHide.Checked = true;
             }
-            else if (temModel == vdRender.Mode.Wire2d)
+            else if (renderMode == vdRender.Mode.Wire2d)
             {
 
                 btnWire2D.Checked = true;
@@ -620,9 +620,9 @@ namespace SelbeNo.VDraw
 
 
 
-        public void SetFileNameVisible(bool isvisble)
+        public void SetFileNameVisible(bool isVisible)
         {
-            lblFileName.Visible = isvisble;
+            lblFileName.Visible = isVisible;
             lblFileName.BringToFront();
         }
         private void VDrawCommonControl_Load(object sender, EventArgs e)
@@ -681,16 +681,16 @@ namespace SelbeNo.VDraw
             {
                 if (item is DevComponents.DotNetBar.ButtonItem)
                 {
-                    DevComponents.DotNetBar.ButtonItem _tmpitem = item as DevComponents.DotNetBar.ButtonItem;
+                    DevComponents.DotNetBar.ButtonItem button = item as DevComponents.DotNetBar.ButtonItem;
                     // Every ButtonItem in bar2 is expected to have a non-null Tag here, since only
                     // the clicked item's Tag is defaulted above.
                     if (item.Tag.ToString() != _item.Tag.ToString())
                     {
-                        _tmpitem.Checked = false;
+                        button.Checked = false;
                     }
                     else
                     {
-                        _tmpitem.Checked = true;
+                        button.Checked = true;
                     }
                 }
             }
@@ -813,21 +813,21 @@ namespace SelbeNo.VDraw
             int i = 1;
             while (i < GridLayer.Rows.Count)
             {
-                vdLayer lot = vDraw.ActiveDocument.Layers.FindName(GridLayer[i, 2].ToString());
-                if (lot == null) { i++; continue; }
+                vdLayer layer = vDraw.ActiveDocument.Layers.FindName(GridLayer[i, 2].ToString());
+                if (layer == null) { i++; continue; }
                 if (GridLayer.GetCellCheck(i, 0) == C1.Win.C1FlexGrid.CheckEnum.Checked)
                 {
-                    if (!lot.On)
+                    if (!layer.On)
                     {
-                        lot.On = true;
+                        layer.On = true;
                     }
 
                 }
                 else
                 {
-                    if (lot.On)
+                    if (layer.On)
                     {
-                        lot.On = false;
+                        layer.On = false;
                     }
                 }
                 i++;

@@ -325,10 +325,10 @@ namespace SelbeNo.VDraw
                 string tooltipStr = GetEntityTooltipString(entity);
                 // The tip is placed 10 pixels right of and below the cursor, in client
                 // coordinates.
-                Point screen = PointToClient(Cursor.Position);
-                screen.X += 10;
-                screen.Y += 10;
-                entityTip.Show(hinttxt + "\n" + tooltipStr, this, screen);
+                Point tipLocation = PointToClient(Cursor.Position);
+                tipLocation.X += 10;
+                tipLocation.Y += 10;
+                entityTip.Show(hinttxt + "\n" + tooltipStr, this, tipLocation);
             }
             _timerTooltip.Enabled = false;
         }
@@ -500,7 +500,7 @@ namespace SelbeNo.VDraw
         /// </summary>
         public vdArray<string> GetPaintFigures()
         {
-            vdArray<string> SamString = new vdArray<string>();
+            vdArray<string> paintStrings = new vdArray<string>();
             try
             {
                 foreach (vdFigure vdf in vDraw.ActiveDocument.ActiveLayOut.Entities)
@@ -539,22 +539,22 @@ namespace SelbeNo.VDraw
                         }
                         else if (vdf is vdPolyline)
                         {
-                            vdPolyline ployLine = vdf as vdPolyline;
+                            vdPolyline polyLine = vdf as vdPolyline;
                             str = "PLine";
-                            foreach (var v in ployLine.VertexList)
+                            foreach (var v in polyLine.VertexList)
                             {
                                 str += ";" + v.ToPointString(5);
                             }
                         }
                         // A brush figure of any other type still adds an empty string, so the list
                         // stays one-to-one with the brush figures.
-                        SamString.AddItem(str);
+                        paintStrings.AddItem(str);
                     }
                 }
-                return SamString;
+                return paintStrings;
             }
             catch { }
-            return SamString;
+            return paintStrings;
         }
 
         public void SetPaintString(vdArray<string> strs)
@@ -584,7 +584,7 @@ namespace SelbeNo.VDraw
             var entityCount = vDraw.ActiveDocument.Entities.Count;
             foreach (var s in strs)
             {
-                var str = new VectorDraw.Geometry.gPoint();
+                var start = new VectorDraw.Geometry.gPoint();
                 var end = new VectorDraw.Geometry.gPoint();
                 var point = new VectorDraw.Geometry.gPoint();
                 var pnts = new VectorDraw.Geometry.gPoints();
@@ -597,38 +597,38 @@ namespace SelbeNo.VDraw
                 switch (strArray[0])
                 {
                     case "Line":
-                        str = new VectorDraw.Geometry.gPoint(strArray[1]);
+                        start = new VectorDraw.Geometry.gPoint(strArray[1]);
                         end = new VectorDraw.Geometry.gPoint(strArray[2]);
-                        pnts.Add(str);
+                        pnts.Add(start);
                         pnts.Add(end);
                         vDraw.ActiveDocument.CommandAction.CmdLine(pnts);
                         break;
                     case "Arc":
-                        str = new VectorDraw.Geometry.gPoint(strArray[1]);
+                        start = new VectorDraw.Geometry.gPoint(strArray[1]);
                         end = new VectorDraw.Geometry.gPoint(strArray[2]);
                         // GetPaintFigures stores an arc as start, end, then the point at parameter
                         // 0.5. The three-point arc command takes them as start, mid, end.
                         point = new VectorDraw.Geometry.gPoint(strArray[3]);
-                        vDraw.ActiveDocument.CommandAction.CmdArc("3P", str, point, end);
+                        vDraw.ActiveDocument.CommandAction.CmdArc("3P", start, point, end);
                         break;
                     case "Rect":
-                        str = new VectorDraw.Geometry.gPoint(strArray[1]);
+                        start = new VectorDraw.Geometry.gPoint(strArray[1]);
                         end = new VectorDraw.Geometry.gPoint(strArray[2]);
-                        vDraw.ActiveDocument.CommandAction.CmdRect(str, end);
+                        vDraw.ActiveDocument.CommandAction.CmdRect(start, end);
                         break;
                     case "Circle":
-                        str = new VectorDraw.Geometry.gPoint(strArray[1]);
+                        start = new VectorDraw.Geometry.gPoint(strArray[1]);
                         // double.Parse uses the current culture, and GetPaintFigures writes the
                         // radius with ToString() under the same culture. A string saved under
                         // another culture may fail to parse.
                         radius = double.Parse(strArray[2]);
-                        vDraw.ActiveDocument.CommandAction.CmdCircle(str, radius);
+                        vDraw.ActiveDocument.CommandAction.CmdCircle(start, radius);
                         break;
                     case "PLine":
                         for (var i = 1; i < strArray.Length; i++)
                         {
-                            str = new VectorDraw.Geometry.gPoint(strArray[i]);
-                            pnts.Add(str);
+                            start = new VectorDraw.Geometry.gPoint(strArray[i]);
+                            pnts.Add(start);
                         }
                         vDraw.ActiveDocument.CommandAction.CmdPolyLine(pnts);
                         break;
@@ -834,7 +834,7 @@ namespace SelbeNo.VDraw
             if (vDraw.ActiveDocument.RenderMode != vdRender.Mode.ShadeOn)
             {
                 vDraw.ActiveDocument.RenderMode = vdRender.Mode.ShadeOn;
-                _rendingMode = vdRender.Mode.ShadeOn;
+                _renderMode = vdRender.Mode.ShadeOn;
                 btnShadeMode.Checked = true;
             }
             RefreshDrawing(true);

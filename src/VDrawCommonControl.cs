@@ -41,7 +41,7 @@ namespace SelbeNo.VDraw
         /// <summary>
         /// 记录实体状态
         /// </summary>
-        private Dictionary<int, bool> _dictEntityStauts;
+        private Dictionary<int, bool> _dictEntityStatus;
 
         private vdInsert _rotateSphere;
 
@@ -57,7 +57,7 @@ namespace SelbeNo.VDraw
         /// </summary>
         /// 
 
-        private vdRender.Mode _rendingMode = vdRender.Mode.Shade;
+        private vdRender.Mode _renderMode = vdRender.Mode.Shade;
 
         /// <summary>
         /// 是否使用纯色
@@ -86,7 +86,7 @@ namespace SelbeNo.VDraw
         /// <summary>
         /// 记录布局菜单按钮
         /// </summary>
-        private readonly List<ToolStripMenuItem> _laytoutMenuButtons = new List<ToolStripMenuItem>();
+        private readonly List<ToolStripMenuItem> _layoutMenuButtons = new List<ToolStripMenuItem>();
 
         /// <summary>
         /// 记录度量长度
@@ -269,17 +269,17 @@ namespace SelbeNo.VDraw
         {
             get
             {
-                return _rendingMode == vdRender.Mode.ShadeOn;
+                return _renderMode == vdRender.Mode.ShadeOn;
             }
             set
             {
-                _rendingMode = value ? vdRender.Mode.ShadeOn : vdRender.Mode.Shade;
-                btnShadeMode.Checked = _rendingMode == vdRender.Mode.ShadeOn;
+                _renderMode = value ? vdRender.Mode.ShadeOn : vdRender.Mode.Shade;
+                btnShadeMode.Checked = _renderMode == vdRender.Mode.ShadeOn;
                 if (vDraw.ActiveDocument != null)
                 {
                     vDraw.ActiveDocument.EdgeColor = Color.Gray;
                     vDraw.ActiveDocument.GlobalRenderProperties.EdgePenWidth = 0.01f;
-                    vDraw.ActiveDocument.RenderMode = _rendingMode;
+                    vDraw.ActiveDocument.RenderMode = _renderMode;
                 }
             }
         }
@@ -383,8 +383,8 @@ namespace SelbeNo.VDraw
                 {
                     // The list is copied first, so highlights are cleared from a snapshot and not
                     // while the layout collection is being enumerated.
-                    List<vdFigure> dimmesbefore = vDraw.ActiveDocument.ActiveLayOut.Entities.Cast<vdFigure>().Where(vdf => vdf.HighLight).ToList();
-                    dimmesbefore.ForEach(vdf => vdf.HighLight = false);
+                    List<vdFigure> highlightedBefore = vDraw.ActiveDocument.ActiveLayOut.Entities.Cast<vdFigure>().Where(vdf => vdf.HighLight).ToList();
+                    highlightedBefore.ForEach(vdf => vdf.HighLight = false);
                     foreach (vdFigure f in gripSelection)
                     {
                         f.HighLight = true;
