@@ -123,7 +123,7 @@ namespace SelbeNo.VDraw
             vDraw.ActiveDocument.OrthoMode = flag;
             btnOrtho2.Checked = true;
             SetOsnap();
-            PostMessageToVDraw(0x603);
+            PostMessageToVDraw((int)VdConstCommand.cDIST);
         }
 
         public void OrthogonalMeasure()

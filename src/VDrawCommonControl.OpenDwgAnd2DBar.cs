@@ -143,7 +143,7 @@ namespace SelbeNo.VDraw
             vDraw.ActiveDocument.OrthoMode = false;
             btnOrtho2.Checked = false;
             SetOsnap();
-            PostMessageToVDraw(1539);
+            PostMessageToVDraw((int)VdConstCommand.cDIST);
         }
 
         private void btnOrtho2_Click(object sender, EventArgs e)

@@ -432,21 +432,21 @@ namespace SelbeNo.VDraw
         /// </summary>
         private void InitMessageMap()
         {
-            _dictMessageMap.Add(1537, RotateView);
-            _dictMessageMap.Add(1538, RotateWithPoint);
-            _dictMessageMap.Add(1539, MeasureDistance);
+            _dictMessageMap.Add((int)VectorDrawMessages.ID_ORBIT, RotateView);
+            _dictMessageMap.Add((int)VectorDrawMessages.ID_ORBIT_AROUNDPT, RotateWithPoint);
+            _dictMessageMap.Add((int)VdConstCommand.cDIST, MeasureDistance);
             _dictMessageMap.Add(1540, MeasureDistanceVer);
             _dictMessageMap.Add(1541, MeasureDistanceHor);
-            _dictMessageMap.Add(1542, OrthogonalMeasure);
+            _dictMessageMap.Add((int)VdConstCommand.cORTHO, OrthogonalMeasure);
             _dictMessageMap.Add(1543, MeasureArea);
-            _dictMessageMap.Add(1544, AlignmentMeasure);
-            _dictMessageMap.Add(1545, LineMeasure);
+            _dictMessageMap.Add((int)VdConstCommand.cPANDTARGET, AlignmentMeasure);
+            _dictMessageMap.Add((int)VdConstCommand.cUSER, LineMeasure);
 
 
-            _dictMessageMap.Add(1549, MeasureDistance3D);
-            _dictMessageMap.Add(1550, MeasureDistanceVer3D);
-            _dictMessageMap.Add(1551, MeasureDistanceHor3D);
-            _dictMessageMap.Add(1552, MeasureArea3D);
+            _dictMessageMap.Add((int)VectorDrawMessages.ID_DISTANCE, MeasureDistance3D);
+            _dictMessageMap.Add((int)VectorDrawMessages.ID_VERDISTANCE, MeasureDistanceVer3D);
+            _dictMessageMap.Add((int)VectorDrawMessages.ID_HORDISTANCE, MeasureDistanceHor3D);
+            _dictMessageMap.Add((int)VectorDrawMessages.ID_AREA, MeasureArea3D);
 
             _dictMessageMap.Add(1547, Vdraw_Pan);
             _dictMessageMap.Add(1546, ZoomWindows);
@@ -460,7 +460,7 @@ namespace SelbeNo.VDraw
             _dictMessageMap.Add(1557, DrawRect);
             _dictMessageMap.Add(1558, DrawLeader);
 
-            _dictMessageMap.Add(1560, MarkCord);
+            _dictMessageMap.Add((int)VdConstCommand.cMARKCORD, MarkCord);
 
             _dictMessageMap.Add(1559, CloseLayer);
 
