@@ -329,11 +329,11 @@ namespace SelbeNo.VDraw
                 }
                 vDraw.ActiveDocument.Redraw(true);
                 MessageBox.Show($"除了图层“{fig.Layer.Name}”外，其他图层已被关闭");
-                if (fl != null && fl.Visible)
+                if (layerForm != null && layerForm.Visible)
                 {
-                    fl.CurSelectLayer = fig.Layer;
-                    fl.IsCloseLayer = false;
-                    fl.UpdateLayerChecked();
+                    layerForm.CurSelectLayer = fig.Layer;
+                    layerForm.IsCloseLayer = false;
+                    layerForm.UpdateLayerChecked();
                 }
             }
         }
@@ -366,11 +366,11 @@ namespace SelbeNo.VDraw
                         }
                         vDraw.ActiveDocument.Redraw(true);
                         MessageBox.Show($"图层“{fig.Layer.Name}”已被关闭");
-                        if (fl != null && fl.Visible)
+                        if (layerForm != null && layerForm.Visible)
                         {
-                            fl.CurSelectLayer = fig.Layer;
-                            fl.IsCloseLayer = true;
-                            fl.UpdateLayerChecked();
+                            layerForm.CurSelectLayer = fig.Layer;
+                            layerForm.IsCloseLayer = true;
+                            layerForm.UpdateLayerChecked();
                         }
                     }
                     while (vDraw.ActiveDocument.CommandAction.OpenLoops != 0)

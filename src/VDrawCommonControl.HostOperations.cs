@@ -259,18 +259,18 @@ namespace SelbeNo.VDraw
 
         public void Layer2D()
         {
-            if (fl == null)
+            if (layerForm == null)
             {
-                fl = new frmLayer();
+                layerForm = new frmLayer();
             }
 
-            fl.vDraw = vDraw;
-            fl.LayerDefault = LayerDefault;
-            fl.TopMost = true;
+            layerForm.vDraw = vDraw;
+            layerForm.LayerDefault = LayerDefault;
+            layerForm.TopMost = true;
             // The handler is added on every call, so a reused form gains one more FormClosed
             // subscription each time.
-            fl.FormClosed += Fl_FormClosed;
-            fl.Show();
+            layerForm.FormClosed += LayerForm_FormClosed;
+            layerForm.Show();
             vDraw.ActiveDocument.Redraw(true);
         }
 
@@ -302,11 +302,11 @@ namespace SelbeNo.VDraw
                 vDraw.ActiveDocument.Redraw(true);
                 MessageBox.Show("除了图层“" + UserEntity.Layer.Name + "”外，其他图层已被关闭");
 
-                if (fl != null && fl.Visible)
+                if (layerForm != null && layerForm.Visible)
                 {
-                    fl.CurSelectLayer = UserEntity.Layer;
-                    this.fl.IsCloseLayer = false;
-                    fl.UpdateLayerChecked();
+                    layerForm.CurSelectLayer = UserEntity.Layer;
+                    this.layerForm.IsCloseLayer = false;
+                    layerForm.UpdateLayerChecked();
                 }
             }
         }

@@ -667,10 +667,10 @@ namespace SelbeNo.VDraw
                 // If a search form is already open it is brought to the front and no new one is
                 // made.
                 if (CheckActivate()) return;
-                fo = new frmSearchTextUpgrade();
-                fo.vDraw = vDraw;
-                fo.entities = textRegions;
-                fo.Show(this);
+                searchForm = new frmSearchTextUpgrade();
+                searchForm.vDraw = vDraw;
+                searchForm.entities = textRegions;
+                searchForm.Show(this);
             }
             catch
             {
@@ -684,11 +684,11 @@ namespace SelbeNo.VDraw
         {
             try
             {
-                if (fo != null)
+                if (searchForm != null)
                 {
-                    fo.Close();
-                    // fo keeps pointing at the disposed form after closing.
-                    fo.Dispose();
+                    searchForm.Close();
+                    // searchForm keeps pointing at the disposed form after closing.
+                    searchForm.Dispose();
                 }
             }
             catch

@@ -163,21 +163,21 @@ namespace SelbeNo.VDraw
         {
             // Only one layer form is kept at a time. The closed handler clears the field so the
             // next click creates a fresh form.
-            if (fl == null) fl = new frmLayer();
-            fl.vDraw = vDraw;
-            fl.LayerDefault = LayerDefault;
+            if (layerForm == null) layerForm = new frmLayer();
+            layerForm.vDraw = vDraw;
+            layerForm.LayerDefault = LayerDefault;
 
-            fl.TopMost = true;
+            layerForm.TopMost = true;
             // The handler is attached on every click, so a form that is reused while still open
             // gets it more than once.
-            fl.FormClosed += Fl_FormClosed;
-            fl.Show();
+            layerForm.FormClosed += LayerForm_FormClosed;
+            layerForm.Show();
             vDraw.ActiveDocument.Redraw(true);
         }
 
-        private void Fl_FormClosed(object sender, FormClosedEventArgs e)
+        private void LayerForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            fl = null;
+            layerForm = null;
         }
 
         private void btnOrtho_Click(object sender, EventArgs e)

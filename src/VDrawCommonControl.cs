@@ -663,7 +663,7 @@ namespace SelbeNo.VDraw
 
         private bool IsLockvDraw = false;
 
-        private frmLayer fl = null;
+        private frmLayer layerForm = null;
 
         private Dictionary<int, vdColor> FigureColors = new Dictionary<int, vdColor>();
 
@@ -684,7 +684,7 @@ namespace SelbeNo.VDraw
         private int LayerKey = 0;
 
         private System.Collections.Generic.List<vdDimension> lstdim = new List<vdDimension>();
-        frmSearchTextUpgrade fo = null;
+        frmSearchTextUpgrade searchForm = null;
 
 
         private DevComponents.DotNetBar.ButtonItem btnPerspactive;
