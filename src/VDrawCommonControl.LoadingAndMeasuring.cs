@@ -194,10 +194,11 @@ namespace SelbeNo.VDraw
             dlg.Multiselect = true;
             // A cancelled dialog loads nothing; otherwise the file picked first is loaded in
             // place of the filePath argument.
-            DialogResult picked = dlg.ShowDialog(this);
-            if (picked == DialogResult.OK) filePath = dlg.FileName;
-            dlg.Dispose();
-            if (picked != DialogResult.OK) return;
+            using (dlg)
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
+                filePath = dlg.FileName;
+            }
             // A file that cannot be loaded as a block loads nothing.
             vdBlock blk = vDraw.ActiveDocument.Blocks.AddFromFile(filePath, true);
             if (blk == null) return;
